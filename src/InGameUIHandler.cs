@@ -1,4 +1,3 @@
-using KONAdvertSystem;
 using KONCrossPlatformMobileIAP;
 using UnityEngine;
 

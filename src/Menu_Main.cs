@@ -82,20 +82,20 @@ public class Menu_Main : MonoBehaviour {
     /// writes one "TIP: " line into lblLoading.
     /// </summary>
     void SetLoadingMessage() {
-        randomLoadingMessages = new string[5];
+        randomLoadingMessages = new string[8];
         randomLoadingMessages[0] = "Go Fast!";
         randomLoadingMessages[1] = "Get Speed!";
         randomLoadingMessages[2] = "Find Coins to Go Faster!";
         randomLoadingMessages[3] = "Speed Records Drop More Coins";
         randomLoadingMessages[4] = "Hang Time Records Drop More Coins";
-        randomLoadingMessages[4] = "Don't land on your side";
-        randomLoadingMessages[4] = "Land the back of your sled on a downward slope";
-        randomLoadingMessages[4] = "Big changes in speed, will hurt you";
+        randomLoadingMessages[5] = "Don't land on your side";
+        randomLoadingMessages[6] = "Land the back of your sled on a downward slope";
+        randomLoadingMessages[7] = "Big changes in speed, will hurt you";
 
         randomLoadingMessage = "TIP: ";
         // The int overload of Random.Range excludes its upper bound, so this draws an index from 0
-        // to 3. For example, a roll of 2 gives "TIP: Find Coins to Go Faster!".
-        randomLoadingMessage += randomLoadingMessages[UnityEngine.Random.Range(0,4)];
+        // to 7. For example, a roll of 2 gives "TIP: Find Coins to Go Faster!".
+        randomLoadingMessage += randomLoadingMessages[UnityEngine.Random.Range(0,8)];
 
         lblLoading.text = randomLoadingMessage;
     }

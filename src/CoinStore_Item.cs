@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// One item of the coin store (GuiStore.items).
+public class CoinStore_Item : MonoBehaviour {
+}

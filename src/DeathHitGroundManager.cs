@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// On "DeathHitGroundManager": counts the bones broken after death.
+public class DeathHitGroundManager : MonoBehaviour {
+
+	public int bonesBroken;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Floating text driven by FloatingTextDriver.
+public class FloatingText : MonoBehaviour {
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// On the player; turned off on ramps.
+public class HoverStabilizer : MonoBehaviour {
+}

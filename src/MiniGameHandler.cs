@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// On "MiniGameHandler".
+public class MiniGameHandler : MonoBehaviour {
+}

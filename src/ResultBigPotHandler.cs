@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Created under "SystemStuff" by GameManager.GetResultBigPotHandler.
+public class ResultBigPotHandler : MonoBehaviour {
+}

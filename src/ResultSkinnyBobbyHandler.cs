@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Created under "SystemStuff" by GameManager.GetResultSkinnyBobbyHandler.
+public class ResultSkinnyBobbyHandler : MonoBehaviour {
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// On "ShopHandler".
+public class ShopHandler : MonoBehaviour {
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// On "SystemControlHandler".
+public class SystemControlHandler : MonoBehaviour {
+}

@@ -1,0 +1,297 @@
+// Stand-in for Unity 4 physics (UnityEngine), plainly: a Rigidbody moves by its velocity under
+// Physics.gravity, drag and the forces added, and rests on the solid colliders below it; colliders
+// are axis-aligned boxes (boxes, spheres, character controllers, terrain planes); wheels hold the
+// body up within their suspension distance and push it with their motor torque; triggers send
+// OnTriggerEnter/Stay/Exit; Raycast hits every solid collider (all objects are on layer 0).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public enum ForceMode { Force }
+
+	public struct LayerMask {
+		int mask;
+		public static implicit operator int(LayerMask m) { return m.mask; }
+		public static implicit operator LayerMask(int v) { return new LayerMask { mask = v }; }
+	}
+
+	public struct RaycastHit {
+		public Vector3 point, normal;
+	}
+
+	public struct JointSpring {
+		public float spring, damper, targetPosition;
+	}
+
+	public class Joint : Component { }
+
+	public class Rigidbody : Component {
+		public Vector3 velocity, centerOfMass;
+		public float drag, angularDrag = 0.05f, mass = 1;
+		internal Vector3 force, torque, angularVelocity;
+
+		public void AddForce(Vector3 f) { force += f; }
+		public void AddForce(float x, float y, float z) { force += new Vector3(x, y, z); }
+		public void AddForceAtPosition(Vector3 f, Vector3 position, ForceMode mode) { force += f; }
+		public void AddRelativeForce(float x, float y, float z) { force += transform.rotation * new Vector3(x, y, z); }
+		public void AddRelativeTorque(float x, float y, float z) { torque += new Vector3(x, y, z); }
+		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) {
+			Vector3 d = transform.position - explosionPosition;
+			if (d.magnitude <= explosionRadius) force += d.normalized * explosionForce * (1 - d.magnitude / explosionRadius);
+		}
+	}
+
+	public class Collider : Component {
+		public bool enabled = true;
+		public bool isTrigger;
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+		internal Component Body {
+			get {
+				for (Transform t = transform; t != null; t = t.parentTransform) {
+					Component c = t.go.GetComponent<Rigidbody>();
+					if (c != null) return c;
+				}
+				return GetComponent<CharacterController>();
+			}
+		}
+	}
+
+	public class BoxCollider : Collider {
+		public Vector3 center, size = Vector3.one;
+		public override Bounds bounds {
+			get {
+				Vector3 e = Vector3.Scale(size, transform.lossyScale) * 0.5f;
+				Quaternion r = transform.rotation;
+				Vector3 ax = r * new Vector3(e.x, 0, 0), ay = r * new Vector3(0, e.y, 0), az = r * new Vector3(0, 0, e.z);
+				Vector3 ext = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
+				return new Bounds(transform.TransformPoint(center), ext * 2);
+			}
+		}
+	}
+
+	public class SphereCollider : Collider {
+		public Vector3 center;
+		public float radius = 0.5f;
+		public override Bounds bounds {
+			get {
+				Vector3 s = transform.lossyScale;
+				float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+				return new Bounds(transform.TransformPoint(center), Vector3.one * r * 2);
+			}
+		}
+	}
+
+	// A flat terrain tile: its surface is at the object's height, from its corner over size.x and size.z.
+	public class TerrainCollider : Collider {
+		public Vector3 size = new Vector3(1000, 0, 1000);
+		public override Bounds bounds {
+			get { return new Bounds(transform.position + new Vector3(size.x / 2, -0.5f, size.z / 2), new Vector3(size.x, 1, size.z)); }
+		}
+	}
+
+	public class WheelCollider : Collider {
+		public float radius = 0.5f, suspensionDistance = 0.3f, motorTorque;
+		public JointSpring suspensionSpring;
+		public bool isGrounded { get; internal set; }
+		public float rpm { get; internal set; }
+	}
+
+	public class CharacterController : Collider {
+		public Vector3 center;
+		public float radius = 0.5f, height = 2;
+		public bool isGrounded { get; private set; }
+		public Vector3 velocity { get; private set; }
+
+		public override Bounds bounds {
+			get { return new Bounds(transform.position + center, new Vector3(radius * 2, height, radius * 2)); }
+		}
+
+		public void Move(Vector3 motion) {
+			Vector3 start = transform.position;
+			transform.position = start + motion;
+			float bottom = bounds.min.y;
+			float? ground = Physics.GroundBelow(bounds.center, bottom + Math.Abs(motion.y) + 0.5f, this);
+			isGrounded = ground.HasValue && ground.Value >= bottom - 0.01f;
+			if (isGrounded) transform.position += new Vector3(0, ground.Value - bottom, 0);
+			velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
+		}
+	}
+
+	public static class Physics {
+		public static Vector3 gravity { get; set; }
+		const float SideFriction = 8f;
+		static HashSet<Collider[]> touching = new HashSet<Collider[]>();
+
+		static bool Solid(Collider c) { return c.enabled && !c.isTrigger && !(c is WheelCollider) && !c.destroyed && c.go.activeInHierarchy; }
+
+		// The top of the highest solid collider under the point, no higher than maxY.
+		internal static float? GroundBelow(Vector3 point, float maxY, Component self) {
+			float? best = null;
+			foreach (Collider c in EngineHost.All<Collider>()) {
+				if (!Solid(c) || c == self || (self != null && c.Body == self)) continue;
+				Bounds b = c.bounds;
+				if (!b.ContainsXZ(point) || b.max.y > maxY) continue;
+				if (!best.HasValue || b.max.y > best.Value) best = b.max.y;
+			}
+			return best;
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) {
+			RaycastHit hit;
+			return Raycast(origin, direction, out hit, maxDistance, layerMask);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) {
+			hitInfo = new RaycastHit();
+			if ((layerMask & 1) == 0) return false;
+			Vector3 d = direction.normalized;
+			float best = maxDistance;
+			bool found = false;
+			foreach (Collider c in EngineHost.All<Collider>()) {
+				if (!Solid(c)) continue;
+				Bounds b = c.bounds;
+				if (b.Contains(origin)) continue;
+				float t;
+				Vector3 normal;
+				if (Slab(origin, d, b, out t, out normal) && t <= best) {
+					best = t;
+					found = true;
+					hitInfo.point = origin + d * t;
+					hitInfo.normal = normal;
+				}
+			}
+			return found;
+		}
+
+		static bool Slab(Vector3 o, Vector3 d, Bounds b, out float tHit, out Vector3 normal) {
+			float tMin = 0, tMax = float.MaxValue;
+			normal = Vector3.up;
+			tHit = 0;
+			float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, mins = { b.min.x, b.min.y, b.min.z }, maxs = { b.max.x, b.max.y, b.max.z };
+			for (int i = 0; i < 3; i++) {
+				if (Math.Abs(ds[i]) < 1e-8f) {
+					if (os[i] < mins[i] || os[i] > maxs[i]) return false;
+					continue;
+				}
+				float t1 = (mins[i] - os[i]) / ds[i], t2 = (maxs[i] - os[i]) / ds[i];
+				float sign = -1;
+				if (t1 > t2) {
+					float tmp = t1; t1 = t2; t2 = tmp;
+					sign = 1;
+				}
+				if (t1 > tMin) {
+					tMin = t1;
+					normal = new Vector3(i == 0 ? sign : 0, i == 1 ? sign : 0, i == 2 ? sign : 0);
+				}
+				tMax = Math.Min(tMax, t2);
+				if (tMin > tMax) return false;
+			}
+			tHit = tMin;
+			return true;
+		}
+
+		internal static void Simulate(float dt) {
+			foreach (Rigidbody rb in EngineHost.All<Rigidbody>()) Move(rb, dt);
+			Triggers();
+		}
+
+		static void Move(Rigidbody rb, float dt) {
+			Transform t = rb.transform;
+			List<WheelCollider> wheels = new List<WheelCollider>();
+			List<Collider> own = new List<Collider>();
+			foreach (Collider c in rb.GetComponentsInChildren<Collider>()) {
+				if (c.Body != rb || !c.enabled) continue;
+				if (c is WheelCollider) wheels.Add((WheelCollider)c);
+				else if (!c.isTrigger) own.Add(c);
+			}
+			Vector3 forward = Flat(t.forward), right = Flat(t.rotation * Vector3.right);
+			Vector3 force = rb.force;
+			bool grounded = false;
+			foreach (WheelCollider w in wheels) {
+				if (!w.isGrounded) continue;
+				grounded = true;
+				force += forward * (w.motorTorque / w.radius);
+			}
+			Vector3 v = rb.velocity + (gravity + force / rb.mass) * dt;
+			v = v * Math.Max(0, 1 - rb.drag * dt);
+			if (grounded) v -= right * Vector3.Dot(v, right) * Math.Min(1, SideFriction * dt);
+			rb.angularVelocity = (rb.angularVelocity + rb.torque / rb.mass * dt) * Math.Max(0, 1 - rb.angularDrag * dt);
+			if (rb.angularVelocity.magnitude > 0) t.rotation = t.rotation * Quaternion.Euler(rb.angularVelocity * Mathf.Rad2Deg * dt);
+			t.position += v * dt;
+			rb.force = Vector3.zero;
+			rb.torque = Vector3.zero;
+
+			// Rest on what lies below: the lowest point of each collider and of each wheel.
+			float lift = 0;
+			float reach = Math.Abs(v.y) * dt + 0.5f;
+			foreach (Collider c in own) {
+				Bounds b = c.bounds;
+				Vector3 bottom = new Vector3(b.center.x, b.min.y, b.center.z);
+				float? ground = GroundBelow(bottom, bottom.y + reach, rb);
+				if (ground.HasValue) lift = Math.Max(lift, ground.Value - bottom.y);
+			}
+			foreach (WheelCollider w in wheels) {
+				Vector3 p = w.transform.position;
+				float bottom = p.y - w.radius - w.suspensionDistance;
+				float? ground = GroundBelow(p, bottom + reach, rb);
+				if (ground.HasValue) lift = Math.Max(lift, ground.Value - bottom);
+			}
+			if (lift > 0) {
+				t.position += new Vector3(0, lift, 0);
+				if (v.y < 0) v.y = 0;
+			}
+			rb.velocity = v;
+			foreach (WheelCollider w in wheels) {
+				Vector3 p = w.transform.position;
+				float? ground = GroundBelow(p, p.y, rb);
+				w.isGrounded = ground.HasValue && p.y - w.radius - ground.Value <= w.suspensionDistance + 0.05f;
+				w.rpm = w.isGrounded ? Vector3.Dot(v, forward) / (2 * (float)Math.PI * w.radius) * 60 : w.rpm;
+			}
+		}
+
+		static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0, v.z).normalized; }
+
+		static void Triggers() {
+			List<Collider> all = new List<Collider>();
+			foreach (Collider c in EngineHost.All<Collider>()) if (c.enabled && !(c is WheelCollider)) all.Add(c);
+			HashSet<Collider[]> now = new HashSet<Collider[]>(new PairComparer());
+			for (int i = 0; i < all.Count; i++) {
+				for (int j = i + 1; j < all.Count; j++) {
+					Collider a = all[i], b = all[j];
+					if (!a.isTrigger && !b.isTrigger) continue;
+					Component ba = a.Body, bb = b.Body;
+					if ((ba == null && bb == null) || (ba != null && ba == bb)) continue;
+					if (a.bounds.Intersects(b.bounds)) now.Add(new Collider[] { a, b });
+				}
+			}
+			HashSet<Collider[]> before = new HashSet<Collider[]>(touching, new PairComparer());
+			touching = now;
+			foreach (Collider[] pair in now) Notify(pair, before.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+			foreach (Collider[] pair in before) {
+				if (!now.Contains(pair) && Alive(pair[0]) && Alive(pair[1])) Notify(pair, "OnTriggerExit");
+			}
+		}
+
+		static bool Alive(Collider c) { return !c.destroyed && c.enabled && c.go.activeInHierarchy; }
+
+		static void Notify(Collider[] pair, string message) {
+			Tell(pair[0], pair[1], message);
+			Tell(pair[1], pair[0], message);
+		}
+
+		static void Tell(Collider self, Collider other, string message) {
+			if (!Alive(self) || !Alive(other)) return;
+			EngineHost.SendMessage(self.go, message, other);
+			Component body = self.Body;
+			if (body != null && body.go != self.go && !body.destroyed) EngineHost.SendMessage(body.go, message, other);
+		}
+
+		class PairComparer : IEqualityComparer<Collider[]> {
+			public bool Equals(Collider[] a, Collider[] b) {
+				return (ReferenceEquals(a[0], b[0]) && ReferenceEquals(a[1], b[1])) || (ReferenceEquals(a[0], b[1]) && ReferenceEquals(a[1], b[0]));
+			}
+			public int GetHashCode(Collider[] p) { return p[0].GetHashCode() ^ p[1].GetHashCode(); }
+		}
+	}
+}
