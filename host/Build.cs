@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using UnityEngine;
 
 namespace Host {
@@ -26,6 +28,39 @@ namespace Host {
 			return go;
 		}
 
+		// One button a handler, named after it: OnClick_DisplayHelp gives btnDisplayHelp, and
+		// OnClick_btnClose gives btnClose.
+		public static void Buttons(GameObject parent, GameObject target, params string[] handlers) {
+			foreach (string handler in handlers) {
+				string name = handler.Substring(handler.IndexOf('_') + 1);
+				Button(name.StartsWith("btn") ? name : "btn" + name, parent, target, handler);
+			}
+		}
+
+		// For each public field of the component still unset that holds an object or a widget, an
+		// object under parent named after the field; the prefix gives its widget (lbl a label,
+		// sprite a sprite, slider a slider, btn a button).
+		public static void Wire(Component component, GameObject parent) {
+			foreach (FieldInfo f in component.GetType().GetFields()) {
+				UnityEngine.Object current = f.GetValue(component) as UnityEngine.Object;
+				if (current != null) continue;
+				Type t = f.FieldType;
+				if (t == typeof(GameObject)) f.SetValue(component, Widget(f.Name, parent));
+				else if (t == typeof(UILabel) || t == typeof(UISprite) || t == typeof(UISlider) || t == typeof(UIButton)) {
+					f.SetValue(component, Widget(f.Name, parent).GetComponent(t.Name));
+				}
+			}
+		}
+
+		public static GameObject Widget(string name, GameObject parent, bool active = true) {
+			GameObject go = Obj(name, parent, active);
+			if (name.StartsWith("lbl")) go.AddComponent<UILabel>();
+			else if (name.StartsWith("sprite")) go.AddComponent<UISprite>();
+			else if (name.StartsWith("slider") || name.StartsWith("progressBar") || name.StartsWith("ProgressBar")) go.AddComponent<UISlider>();
+			else if (name.StartsWith("btn")) go.AddComponent<UIButton>();
+			return go;
+		}
+
 		// Sets an inspector field by name, for numbered fields such as lblPlaySlot1..6.
 		public static void Set(object component, string field, object value) {
 			component.GetType().GetField(field).SetValue(component, value);
@@ -34,6 +69,12 @@ namespace Host {
 		// A blank sound of the given length.
 		public static AudioClip Clip(string name, float length = 1f) {
 			return new AudioClip(name, length);
+		}
+
+		public static AudioClip[] Clips(string name, int count, float length = 1f) {
+			AudioClip[] clips = new AudioClip[count];
+			for (int i = 0; i < count; i++) clips[i] = Clip(name + i, length);
+			return clips;
 		}
 
 		public static AudioSource Audio(GameObject go, float clipLength = 1f) {

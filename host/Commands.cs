@@ -54,12 +54,13 @@ namespace Host {
 			throw new FormatException();
 		}
 
-		// Holds the key for one frame, or for the seconds given.
+		// Holds the key for one frame, or for the seconds given, then releases it for a frame.
 		static void Press(KeyCode key, float seconds) {
 			EngineHost.SetKey(key, true);
 			EngineHost.Step();
 			if (seconds > 0) EngineHost.Run(seconds - EngineHost.FrameStep);
 			EngineHost.SetKey(key, false);
+			EngineHost.Step();
 		}
 
 		static void Click(string name) {

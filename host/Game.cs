@@ -41,6 +41,7 @@ namespace Host {
 			EngineHost.RegisterScene(Utils.GetSceneName(Utils.GAMESCENES.MENU), MenuScene.Build);
 			EngineHost.RegisterScene(Utils.GetSceneName(Utils.GAMESCENES.ADDUNGEONLURK), AdvertScene.Build);
 			EngineHost.RegisterScene(Utils.GetSceneName(Utils.GAMESCENES.GAME), GameScene.Build);
+			EngineHost.RegisterScene(Utils.GetSceneName(Utils.GAMESCENES.ZONE1RESULTS), ResultsScene.Build);
 			EngineHost.LoadLevel(FirstScene);
 			EngineHost.Step();
 		}

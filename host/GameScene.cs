@@ -1,10 +1,246 @@
+using System;
 using UnityEngine;
+using B = Host.Build;
 
 namespace Host {
-	// The game scene.
+	// The game scene: the handlers the game finds by name, the camera rig, the player with its
+	// sleds, wheels and ragdoll, the terrain, the audio and effect objects, and the UI (GameUi).
+	// Objects are made in the order their scripts must update: the camera rig before the player,
+	// so a camera key press changes the mode before the player shows its message.
 	public static class GameScene {
+		public static GameObject Player, SystemStuff;
+		static MasterCamera masterCamera;
+
 		public static void Build() {
-			Host.Build.Obj("SceneSwitcher").AddComponent<SceneSwitcher>();
+			SystemStuff = B.Obj("SystemStuff");
+			B.Obj("SceneSwitcher").AddComponent<SceneSwitcher>();
+			B.Obj("PersistentData").AddComponent<PersistentData>().isDemo = Game.Options.Lite;
+			BuildHandlers();
+			BuildAudio();
+			BuildCamera();
+			BuildPlayer();
+			BuildWorld();
+			GameUi.Build();
+		}
+
+		static T Handler<T>(string name) where T : Component {
+			return B.Obj(name, SystemStuff).AddComponent<T>();
+		}
+
+		static void BuildHandlers() {
+			Handler<BattleHandler>("BattleHandler");
+			Handler<Collectibles_Handler>("CollectiblesHandler");
+			Handler<DeathHitGroundManager>("DeathHitGroundManager");
+			Handler<DemoHandler>("DemoHandler");
+			Handler<MiniGameHandler>("MiniGameHandler");
+			Handler<OrkHPBarHandler>("OrkHPBarHandler");
+			Handler<OrkRocketFuelBarHandler>("OrkRocketFuelBarHandler");
+			Handler<PauseHandler>("PauseHandler");
+			Handler<PotionsHandler>("PotionsHandler");
+			Handler<ShopHandler>("ShopHandler");
+			Handler<SpawnHandler>("SpawnHandler");
+			Handler<SpinMiniGameHandler>("SpinMiniGameHandler");
+			Handler<StatSubmissionHandler>("StatSubmissionHandler");
+			Handler<SystemControlHandler>("SystemControlHandler");
+			Handler<Skidmarks>("SkidMarks");
+			FXCaster fx = Handler<FXCaster>("FXCaster");
+			foreach (Utils.FxName name in Enum.GetValues(typeof(Utils.FxName))) {
+				fx.fxObjects.Add(EngineHost.Prefab(() => {
+					GameObject effect = B.Obj(name.ToString());
+					effect.AddComponent<ParticleSystem>();
+					return effect;
+				}));
+			}
+
+			GameObject skills = B.Obj("SkillsHandler", SystemStuff);
+			skills.AddComponent<SkillsHandler>();
+			foreach (Utils.SkillsNames name in Enum.GetValues(typeof(Utils.SkillsNames))) {
+				SkillsItem item = B.Obj("Skill" + name, skills).AddComponent<SkillsItem>();
+				item.sName = name;
+				item.unlimited = name == Utils.SkillsNames.HEALTH || name == Utils.SkillsNames.BASEHEALTH || name == Utils.SkillsNames.BOOST;
+				item.currentValue = name == Utils.SkillsNames.BASEHEALTH ? 50 : name == Utils.SkillsNames.JUMP ? 1 : 0;
+			}
+
+			Handler<VehiclesHandler>("VehiclesHandler").vehicles = new VehicleItem[] {
+				Sled(Utils.VehicleNames.BASESLED, 0, 1f, 1f, 0, 0),
+				Sled(Utils.VehicleNames.BASESLEDMARKII, 2000, 0.9f, 1.1f, 0, 0),
+				Sled(Utils.VehicleNames.HAMMERHEADSLED, 5000, 0.8f, 1.2f, 0, 0),
+				Sled(Utils.VehicleNames.HAMMERSLEDMARKII, 10000, 0.7f, 1.3f, 0, 0),
+				Sled(Utils.VehicleNames.SKELETONSLED, 20000, 0.6f, 1.4f, 0, 0, true),
+				Sled(Utils.VehicleNames.ROCKETSLED, 35000, 0.6f, 1.4f, 2000, 1),
+				Sled(Utils.VehicleNames.ROCKETSLEDMARKII, 50000, 0.5f, 1.5f, 2500, 2),
+				Sled(Utils.VehicleNames.YETISLED, 0, 0.2f, 1.5f, 3000, 3, true),
+			};
+		}
+
+		static VehicleItem Sled(Utils.VehicleNames name, int cost, float damageResistance, float steering, float rocketPower, float fuelTank, bool regenerates = false) {
+			return new VehicleItem {
+				vName = name, coinCost = cost, terrainDrag = 0.1f, damageResistance = damageResistance, steeringSensitivity = steering,
+				rocketPower = rocketPower, canUseRockets = rocketPower > 0, fuelTankSize = fuelTank, canRegenerateHealth = regenerates
+			};
+		}
+
+		// Each sound source with blank clips; a RandomAudioGenerator gets a list of them.
+		static void BuildAudio() {
+			GameObject audio = B.Obj("Audio");
+			foreach (string name in new[] { "Audio_Player_SledRide", "Audio_Player_Jump", "Audio_Player_Landing", "Audio_Player_Falling", "Audio_Player_Rockets", "Audio_RagDollSlide", "Audio_PlayerDeathMusic", "Audio_Achievement_Music", "Audio_Pause", "Audio_UnPause" }) {
+				B.Audio(B.Obj(name, audio), 2f);
+			}
+			GameObject wind = B.Obj("Audio_AmbientWind", audio);
+			B.Audio(wind, 30f).loop = true;
+			wind.AddComponent<AudioWindAmbience>();
+			wind.AddComponent<Audio_AmbientMusic>();
+			foreach (string name in new[] { "Audio_Trinket_Voices", "Audio_HighSpeed_Voices", "Audio_Flying_Voices", "Audio_Achievement_Voices", "Audio_Hurt_Voices", "Audio_PitchUp", "Audio_Coin_Sounds", "Audio_Coin_Voices", "Audio_FX", "Audio_MusicSelector" }) {
+				Voices(B.Obj(name, audio), 24, 1f);
+			}
+			GameObject music = B.Obj("Audio_MusicHandler", audio);
+			Voices(music, Enum.GetValues(typeof(AudioSelector.SONGNAME)).Length, 60f);
+			music.AddComponent<AudioSourceDebug>();
+		}
+
+		static RandomAudioGenerator Voices(GameObject go, int clips, float length) {
+			go.AddComponent<AudioSource>();
+			RandomAudioGenerator voices = go.AddComponent<RandomAudioGenerator>();
+			voices.clips = B.Clips(go.name, clips, length);
+			return voices;
+		}
+
+		static void BuildCamera() {
+			GameObject rig = B.Obj("MasterCamera");
+			masterCamera = rig.AddComponent<MasterCamera>();
+			rig.AddComponent<MCScroll>();
+			masterCamera.rotationObject = B.Obj("MC.RotationPoint", rig);
+			GameObject cam = B.Obj("Main Camera", masterCamera.rotationObject);
+			cam.tag = "MainCamera";
+			cam.AddComponent<Camera>();
+			B.Obj("CameraFade").AddComponent<DoCamFade>();
+			B.Obj("DirectionalLight").AddComponent<Light>();
+		}
+
+		static void BuildPlayer() {
+			Player = B.Obj("Player_Prefab");
+			Player.tag = "Player";
+			Player.transform.position = new Vector3(1000, 952, 100);
+			Rigidbody body = Player.AddComponent<Rigidbody>();
+			body.mass = 100;
+			PlayerMovement move = Player.AddComponent<PlayerMovement>();
+			Player.AddComponent<HoverStabilizer>();
+			move.player = Player;
+			move.isJumping = false;
+			move.terrainLayer = 1;
+			move.gearRatio = new float[] { 4.31f, 2.71f, 1.88f, 1.41f, 1.13f, 0.93f };
+			move.turnSensitivity = 45f;
+			masterCamera.player = Player;
+
+			GameObject axle = B.Obj("Axle", Player);
+			axle.transform.localPosition = new Vector3(0, -0.3f, 0);
+			axle.AddComponent<BoxCollider>().size = new Vector3(1, 0.4f, 2);
+			move.axle = axle;
+			move.frontLeftWheel = Wheel("WheelFrontLeft", -0.5f, 1f);
+			move.frontRightWheel = Wheel("WheelFrontRight", 0.5f, 1f);
+			move.rearLeftWheel = Wheel("WheelRearLeft", -0.5f, -1f);
+			move.rearRightWheel = Wheel("WheelRearRight", 0.5f, -1f);
+			move.rearRearWheel = Wheel("WheelRearRear", 0, -1.5f);
+
+			GameObject magnet = B.Obj("Magnet", Player);
+			magnet.tag = "Magnet";
+			SphereCollider magnetTrigger = magnet.AddComponent<SphereCollider>();
+			magnetTrigger.isTrigger = true;
+			magnetTrigger.radius = 5;
+
+			move.sled = B.Obj("VehiclesParent", Player);
+			move.skiDudeParent = B.Obj("SkiDudeParent", Player);
+			move.sledder = B.Obj(move.sledderName, move.skiDudeParent);
+			move.sledderAlive = B.Obj("SkiBoyAlive", move.sledder);
+			Animation animation = move.sledderAlive.AddComponent<Animation>();
+			foreach (string clip in new[] { "RightTurnFast", "PullForward", "HandStandFast", "SledStandNormal", "LeftTurnFast", "LeftTurnNormal", "RightTurnNormal", "SledStandCross", "SledBackflip", "SpeedUp", "HoldSledIdle" }) {
+				animation.AddClip(new AnimationClip(clip, 1f), clip);
+			}
+			move.sledderRagdoll = B.Obj("ArmatureRagdoll", move.sledder, false);
+			move.sledderRagdoll.AddComponent<Rigidbody>().mass = 10;
+			move.sledderRagdoll.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 1.8f);
+			move.sledderRagdoll.AddComponent<SkidmarksSled>();
+			move.sledderRagdoll.AddComponent<DisableRagdollAfterTime>();
+			move.sledderRootBone = B.Obj("RootBone", move.sledderRagdoll);
+			B.Obj("Spine", move.sledderRootBone).AddComponent<Joint>();
+			move.frostPotionGO = B.Obj("FrostPotionFX", Player, false);
+			move.rocketBoosterFX = new GameObject[] { B.Obj("RocketFX_Left", Player, false), B.Obj("RocketFX_Right", Player, false) };
+
+			foreach (Utils.VehicleNames name in Enum.GetValues(typeof(Utils.VehicleNames))) {
+				GameObject model = B.Obj("Sled_" + name, move.sled, false);
+				PlayerVehicle vehicle = B.Obj("Vehicle_" + name, move.sled).AddComponent<PlayerVehicle>();
+				vehicle.vehicleName = name;
+				vehicle.vehicleToManage = model;
+				vehicle.player = Player;
+				vehicle.sledder = move.sledder;
+				move.playerVehicles.Add(vehicle);
+			}
+		}
+
+		static WheelCollider Wheel(string name, float x, float z) {
+			GameObject go = B.Obj(name, Player);
+			go.transform.localPosition = new Vector3(x, -0.5f, z);
+			WheelCollider wheel = go.AddComponent<WheelCollider>();
+			wheel.radius = 0.4f;
+			return wheel;
+		}
+
+		// The terrain tiles of both pagers: the first at the origin, the others parked far off
+		// until the pager moves them ahead; the effect and scenery objects; and the course: a
+		// canyon between two ridges with two boulders in its way.
+		static void BuildWorld() {
+			TerrainPager(B.Obj("TerrainPagerHD"), "TerrainHD", 6);
+			TerrainPager(B.Obj("TerrainPagerMobile"), "TerrainMobile", 6);
+			PlatformSpecificDisabler disabler = B.Obj("PlatformSpecificDisabler").AddComponent<PlatformSpecificDisabler>();
+			disabler.goToDisableOnDesktop = new[] { GameObject.Find("TerrainPagerMobile") };
+			disabler.goToDisableOnMobile = new[] { GameObject.Find("TerrainPagerHD") };
+			disabler.goToDisableOnWeb = new[] { GameObject.Find("TerrainPagerHD") };
+
+			GameObject snow = B.Obj("Light Snow");
+			ParticleEmitter emitter = snow.AddComponent<ParticleEmitter>();
+			snow.AddComponent<SnowFollowPlayer>().pEmit = emitter;
+			SnowFollowPlayerTrailer trailer = snow.AddComponent<SnowFollowPlayerTrailer>();
+			trailer.pEmit = emitter;
+			trailer.goToFollow = Player.GetComponent<PlayerMovement>().sledderRagdoll;
+			trailer.enabled = false;
+			B.Obj("SkidSmoke").AddComponent<ParticleEmitter>();
+			B.Obj("Far_Big_Smoke_White").AddComponent<ParticleSystem>();
+
+			GameObject sky = B.Obj("SkySphere");
+			sky.AddComponent<DontMoveSkySphere>();
+			sky.AddComponent<SlowRotate>();
+			GameObject watcher = B.Obj("YetiStatue");
+			watcher.transform.position = new Vector3(1040, 950, 200);
+			watcher.AddComponent<SmoothLookAtPlayer>();
+			GameObject tumbleweed = B.Obj("Tumbleweed");
+			tumbleweed.transform.position = new Vector3(980, 950, 150);
+			tumbleweed.AddComponent<Rigidbody>();
+			tumbleweed.AddComponent<BoxCollider>();
+			tumbleweed.AddComponent<AddRandomForce>();
+			foreach (float x in new[] { 900f, 1100f }) {
+				GameObject ridge = B.Obj("Ridge");
+				ridge.transform.position = new Vector3(x, 500, 1050);
+				ridge.AddComponent<BoxCollider>().size = new Vector3(6, 1000, 1700);
+			}
+			foreach (float z in new[] { 1500f, 1800f }) {
+				GameObject boulder = B.Obj("Boulder");
+				boulder.transform.position = new Vector3(1000, 1000 - z / 2, z);
+				boulder.AddComponent<BoxCollider>().size = new Vector3(z / 30 + z / 30 - 80, 20, 10);
+			}
+			B.Obj("DoLater").AddComponent<DoLater>();
+			B.Obj("FpsCounter").AddComponent<ZenraLia.UI.FpsCounter>();
+		}
+
+		static void TerrainPager(GameObject go, string tileName, int tiles) {
+			TerrainPager pager = go.AddComponent<TerrainPager>();
+			for (int i = 0; i < tiles; i++) {
+				GameObject tile = B.Obj(tileName + i, go);
+				tile.AddComponent<Terrain>();
+				tile.AddComponent<TerrainCollider>().size = new Vector3(pager.terrainWidth, pager.terrainHeight, pager.terrainDepth);
+				Vector3 sector = i == 0 ? Vector3.zero : new Vector3(100 + i, -100, 100);
+				tile.transform.position = pager.ToActualPositionFromSector(sector);
+				pager.tPages.Add(new TerrainPages { terrain = tile, currentPos = sector });
+			}
 		}
 	}
 }

@@ -1,22 +1,33 @@
 using UnityEngine;
 
-// Coin and booster stock.
+// The current player's coin wallet, kept in PlayerPrefs under "{id}{CURRENCYTYPE}currency".
 public static class CoinStore {
 
 	public enum CURRENCYTYPE { COINS }
 
 	public enum BOOSTERTYPE { SPEEDBOOST, HEALTHPOTION }
 
-	public static int GetCurrencyCount(CURRENCYTYPE type) {
-		return 0;
+	static string Key(CURRENCYTYPE type) {
+		return Utils.GetCurrentPlayerID().ToString() + type.ToString() + "currency";
 	}
 
-	// A negative amount spends.
+	public static int GetCurrencyCount(CURRENCYTYPE type) {
+		return PlayerPrefs.GetInt(Key(type), 0);
+	}
+
+	// A negative amount spends, which marks coins as used this round; save writes the prefs.
 	public static void AddCurrency(CURRENCYTYPE type, int amount, bool save = false) {
+		PlayerPrefs.SetInt(Key(type), GetCurrencyCount(type) + amount);
+		if(amount < 0) {
+			GameManager.SetHasUsedCoinsThisRound(true);
+		}
+		if(save) {
+			PlayerPrefs.Save();
+		}
 	}
 
 	public static bool HasCurrency(CURRENCYTYPE type, int amount) {
-		return false;
+		return GetCurrencyCount(type) >= amount;
 	}
 
 	public static int GetBoosterCount(BOOSTERTYPE type) {

@@ -162,9 +162,10 @@ public class GameManager : Singleton<GameManager> {
 	//Manage GameOver Logic here..
 	public static void GameOver(bool goToMenu){
 
-		// Round state is cleared before leaving because this object persists. Otherwise coins-used
-		// and money would carry into the next round. Money is already zero when the results scene
-		// loads.
+		// Round state is cleared before leaving because this object persists. Otherwise coins-used,
+		// money and a pause from the in-game menu would carry into the next round. Money is already
+		// zero when the results scene loads.
+		GameManager.GetPauseHandler().PauseGame(false);
 		GameManager.SetHasUsedCoinsThisRound(false);
 		GameManager.SetMoney(0);
 		

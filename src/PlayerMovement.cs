@@ -1031,10 +1031,9 @@ public class PlayerMovement : MonoBehaviour {
 		if(Singleton<GameManager>.Instance.isInGame) {
 			Utils.AddToPlayerStat(Utils.PSTATS.DEATHS,1);
 			int deaths = Utils.GetPlayerStat(Utils.PSTATS.DEATHS);
-			// An integer divided by an integer then % 1 is always 0, so these fire on every death
-			// at or above 25 and 100.
-			if(deaths >= 100 && deaths / 100 % 1 == 0) GameManager.GetAchievementManager().UnlockAchievement(Utils.ACHIEVEMENTNAMES.DEATHKING);
-			if(deaths >= 25 && deaths / 25 % 1 == 0) GameManager.GetAchievementManager().UnlockAchievement(Utils.ACHIEVEMENTNAMES.DEATHMACHINE);
+			// These fire on every 100th and every 25th death.
+			if(deaths >= 100 && deaths % 100 == 0) GameManager.GetAchievementManager().UnlockAchievement(Utils.ACHIEVEMENTNAMES.DEATHKING);
+			if(deaths >= 25 && deaths % 25 == 0) GameManager.GetAchievementManager().UnlockAchievement(Utils.ACHIEVEMENTNAMES.DEATHMACHINE);
 			GameManager.GetAchievementManager().UnlockAchievement(Utils.ACHIEVEMENTNAMES.DEATHVIRGIN);
 		}
 	}
@@ -1370,9 +1369,9 @@ public class PlayerMovement : MonoBehaviour {
 					GameManager.GetAudioPlayerRockets().Play();
 				}
 				foreach(GameObject fx in rocketBoosterFX) fx.SetActive(true);
-				// Fuel is changed by the consumption rate each frame the rockets fire, and
+				// Fuel is used up by the consumption rate each frame the rockets fire, and
 				// CanUseRockets gates further use.
-				GameManager.GetOrkRocketFuelBarHandler().AddToCurrentFuel(GameManager.GetOrkRocketFuelBarHandler().rocketFuelConsumptionRate);
+				GameManager.GetOrkRocketFuelBarHandler().AddToCurrentFuel(-GameManager.GetOrkRocketFuelBarHandler().rocketFuelConsumptionRate);
 
 				var baseBoost = GameManager.GetOrkRocketFuelBarHandler().rocketBoostBase;
 				var gravity = GameManager.GetSkillsHandler().GetCurrentSkillAmount(Utils.SkillsNames.GRAVITY);

@@ -1,25 +1,36 @@
 using UnityEngine;
 
-// On "VehiclesHandler": the sleds and which one is equipped.
+// On "VehiclesHandler": the sled catalogue (set in the inspector) and the equipped sled, kept in
+// step with the player's saved one.
 public class VehiclesHandler : MonoBehaviour {
 
 	public Utils.VehicleNames equippedVehicleName;
+	public VehicleItem[] vehicles = new VehicleItem[0];
+
+	void Awake() {
+		equippedVehicleName = Utils.GetEquippedVehicleName();
+	}
 
 	public Utils.VehicleNames GetEquippedVehicleName() {
-		return default(Utils.VehicleNames);
+		return equippedVehicleName;
 	}
 
 	public void SetEquippedVehicle(Utils.VehicleNames vehicle) {
+		equippedVehicleName = vehicle;
+		Utils.SetEquippedVehicle(vehicle, Utils.GetCurrentPlayerID());
 	}
 
-	// Never null.
 	public VehicleItem GetVehicle(Utils.VehicleNames vehicle) {
-		VehicleItem vi = new VehicleItem();
-		vi.vName = vehicle;
-		return vi;
+		foreach(VehicleItem v in vehicles) {
+			if(v.vName == vehicle) {
+				return v;
+			}
+		}
+		Debug.Log("No vehicle item for " + vehicle.ToString());
+		return new VehicleItem { vName = vehicle };
 	}
 
 	public string GetVehicelCostForLabel(Utils.VehicleNames vehicle) {
-		return string.Empty;
+		return GetVehicle(vehicle).coinCost.ToString();
 	}
 }

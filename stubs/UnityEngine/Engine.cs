@@ -83,6 +83,11 @@ namespace UnityEngine {
 
 		public static void OpenURL(string url) { EngineHost.Write("[url] " + url); }
 
+		// A call to a function of the web page hosting the player: printed, as no page hosts it.
+		public static void ExternalCall(string functionName, params object[] args) {
+			EngineHost.Write("[external] " + functionName + "(" + string.Join(", ", args) + ")");
+		}
+
 		public static bool CanStreamedLevelBeLoaded(string levelName) { return EngineHost.scenes.ContainsKey(levelName); }
 
 		// The load happens at the end of the frame.

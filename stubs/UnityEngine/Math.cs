@@ -231,6 +231,7 @@ namespace UnityEngine {
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
+		public static float Min(float a, float b) { return a < b ? a : b; }
 	}
 
 	public static class Random {

@@ -1,5 +1,6 @@
 // Stand-in for Unity 4 physics (UnityEngine), plainly: a Rigidbody moves by its velocity under
-// Physics.gravity, drag and the forces added, and rests on the solid colliders below it; colliders
+// Physics.gravity, drag and the forces added, rests on the solid colliders below it and is stopped
+// by the sides of those it runs into; colliders
 // are axis-aligned boxes (boxes, spheres, character controllers, terrain planes); wheels hold the
 // body up within their suspension distance and push it with their motor torque; triggers send
 // OnTriggerEnter/Stay/Exit; Raycast hits every solid collider (all objects are on layer 0).
@@ -46,6 +47,18 @@ namespace UnityEngine {
 		public bool isTrigger;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
+		// The top of the collider at the point's x and z, and its normal there.
+		internal virtual bool SurfaceAt(Vector3 p, out float height, out Vector3 normal) {
+			Bounds b = bounds;
+			height = b.max.y;
+			normal = Vector3.up;
+			return b.ContainsXZ(p);
+		}
+
+		internal virtual bool Ray(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal) {
+			return Physics.Slab(origin, direction, bounds, out distance, out normal);
+		}
+
 		internal Component Body {
 			get {
 				for (Transform t = transform; t != null; t = t.parentTransform) {
@@ -82,11 +95,32 @@ namespace UnityEngine {
 		}
 	}
 
-	// A flat terrain tile: its surface is at the object's height, from its corner over size.x and size.z.
+	// A terrain tile from its corner over size.x and size.z. Its blank heightmap is a plain slope:
+	// the surface falls from size.y above the corner at the near edge to the corner's height at the
+	// far edge (size.y 0 gives a flat terrain).
 	public class TerrainCollider : Collider {
 		public Vector3 size = new Vector3(1000, 0, 1000);
 		public override Bounds bounds {
-			get { return new Bounds(transform.position + new Vector3(size.x / 2, -0.5f, size.z / 2), new Vector3(size.x, 1, size.z)); }
+			get { return new Bounds(transform.position + new Vector3(size.x / 2, (size.y - 1) / 2, size.z / 2), new Vector3(size.x, size.y + 1, size.z)); }
+		}
+
+		Vector3 Normal { get { return new Vector3(0, size.z, size.y).normalized; } }
+
+		internal override bool SurfaceAt(Vector3 p, out float height, out Vector3 normal) {
+			Vector3 corner = transform.position;
+			height = corner.y + size.y * (1 - (p.z - corner.z) / size.z);
+			normal = Normal;
+			return bounds.ContainsXZ(p);
+		}
+
+		internal override bool Ray(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal) {
+			normal = Normal;
+			Vector3 top = transform.position + new Vector3(0, size.y, 0);
+			float along = Vector3.Dot(direction, normal);
+			distance = along < 0 ? Vector3.Dot(top - origin, normal) / along : -1;
+			float unused;
+			Vector3 n;
+			return distance >= 0 && SurfaceAt(origin + direction * distance, out unused, out n);
 		}
 	}
 
@@ -125,14 +159,24 @@ namespace UnityEngine {
 
 		static bool Solid(Collider c) { return c.enabled && !c.isTrigger && !(c is WheelCollider) && !c.destroyed && c.go.activeInHierarchy; }
 
-		// The top of the highest solid collider under the point, no higher than maxY.
+		// The highest solid surface under the point, no higher than maxY, and its normal.
 		internal static float? GroundBelow(Vector3 point, float maxY, Component self) {
+			Vector3 normal;
+			return GroundBelow(point, maxY, self, out normal);
+		}
+
+		internal static float? GroundBelow(Vector3 point, float maxY, Component self, out Vector3 normal) {
 			float? best = null;
+			normal = Vector3.up;
 			foreach (Collider c in EngineHost.All<Collider>()) {
 				if (!Solid(c) || c == self || (self != null && c.Body == self)) continue;
-				Bounds b = c.bounds;
-				if (!b.ContainsXZ(point) || b.max.y > maxY) continue;
-				if (!best.HasValue || b.max.y > best.Value) best = b.max.y;
+				float height;
+				Vector3 n;
+				if (!c.SurfaceAt(point, out height, out n) || height > maxY) continue;
+				if (!best.HasValue || height > best.Value) {
+					best = height;
+					normal = n;
+				}
 			}
 			return best;
 		}
@@ -150,11 +194,10 @@ namespace UnityEngine {
 			bool found = false;
 			foreach (Collider c in EngineHost.All<Collider>()) {
 				if (!Solid(c)) continue;
-				Bounds b = c.bounds;
-				if (b.Contains(origin)) continue;
+				if (c.bounds.Contains(origin) && !(c is TerrainCollider)) continue;
 				float t;
 				Vector3 normal;
-				if (Slab(origin, d, b, out t, out normal) && t <= best) {
+				if (c.Ray(origin, d, out t, out normal) && t <= best) {
 					best = t;
 					found = true;
 					hitInfo.point = origin + d * t;
@@ -164,7 +207,7 @@ namespace UnityEngine {
 			return found;
 		}
 
-		static bool Slab(Vector3 o, Vector3 d, Bounds b, out float tHit, out Vector3 normal) {
+		internal static bool Slab(Vector3 o, Vector3 d, Bounds b, out float tHit, out Vector3 normal) {
 			float tMin = 0, tMax = float.MaxValue;
 			normal = Vector3.up;
 			tHit = 0;
@@ -222,24 +265,47 @@ namespace UnityEngine {
 			rb.force = Vector3.zero;
 			rb.torque = Vector3.zero;
 
-			// Rest on what lies below: the lowest point of each collider and of each wheel.
+			// Rest on what lies below: the lowest point of each collider and of each wheel; the
+			// velocity into the surface is taken away.
 			float lift = 0;
+			Vector3 groundNormal = Vector3.up;
 			float reach = Math.Abs(v.y) * dt + 0.5f;
+			List<Vector3> bottoms = new List<Vector3>();
 			foreach (Collider c in own) {
 				Bounds b = c.bounds;
-				Vector3 bottom = new Vector3(b.center.x, b.min.y, b.center.z);
-				float? ground = GroundBelow(bottom, bottom.y + reach, rb);
-				if (ground.HasValue) lift = Math.Max(lift, ground.Value - bottom.y);
+				bottoms.Add(new Vector3(b.center.x, b.min.y, b.center.z));
 			}
-			foreach (WheelCollider w in wheels) {
-				Vector3 p = w.transform.position;
-				float bottom = p.y - w.radius - w.suspensionDistance;
-				float? ground = GroundBelow(p, bottom + reach, rb);
-				if (ground.HasValue) lift = Math.Max(lift, ground.Value - bottom);
+			foreach (WheelCollider w in wheels) bottoms.Add(w.transform.position - new Vector3(0, w.radius + w.suspensionDistance, 0));
+			foreach (Vector3 bottom in bottoms) {
+				Vector3 n;
+				float? ground = GroundBelow(bottom, bottom.y + reach, rb, out n);
+				if (ground.HasValue && ground.Value - bottom.y > lift) {
+					lift = ground.Value - bottom.y;
+					groundNormal = n;
+				}
 			}
 			if (lift > 0) {
 				t.position += new Vector3(0, lift, 0);
-				if (v.y < 0) v.y = 0;
+				float into = Vector3.Dot(v, groundNormal);
+				if (into < 0) v -= groundNormal * into;
+			}
+			// Run into the side of a solid box: pushed back out, the velocity into it taken away.
+			foreach (Collider c in own) {
+				foreach (Collider o in EngineHost.All<Collider>()) {
+					if (!Solid(o) || o is TerrainCollider || o.Body == rb) continue;
+					Bounds a = c.bounds, b = o.bounds;
+					if (!a.Intersects(b) || b.max.y - a.min.y <= reach) continue;
+					float dx = Math.Min(a.max.x - b.min.x, b.max.x - a.min.x), dz = Math.Min(a.max.z - b.min.z, b.max.z - a.min.z);
+					if (dx < dz) {
+						float side = a.center.x < b.center.x ? -1 : 1;
+						t.position += new Vector3(side * dx, 0, 0);
+						if (v.x * side < 0) v.x = 0;
+					} else {
+						float side = a.center.z < b.center.z ? -1 : 1;
+						t.position += new Vector3(0, 0, side * dz);
+						if (v.z * side < 0) v.z = 0;
+					}
+				}
 			}
 			rb.velocity = v;
 			foreach (WheelCollider w in wheels) {
