@@ -9,7 +9,7 @@ namespace Host {
 	// found by name.
 	public static class GameUi {
 		public static GameObject Ngui;
-		static InGameUIHandler ui;
+		public static InGameUIHandler ui;
 
 		public static void Build() {
 			Ngui = B.Obj("Ngui");
@@ -17,9 +17,10 @@ namespace Host {
 			GameObject hud = BuildHud();
 			GameObject quickBar = BuildQuickBar();
 			BuildPanels();
-			BuildShop();
-			BuildAchievements();
-			BuildQuests();
+			PoolsScene.BuildLoading(hud);
+			ShopUi.Build();
+			AchievementsUi.Build();
+			QuestsUi.Build();
 			BuildStats();
 			BuildToolTips();
 			ui.guisToHide = new GuiToHide[] {
@@ -40,16 +41,6 @@ namespace Host {
 			BuffsHandler buffs = B.Obj("BuffsHandler", GameScene.SystemStuff).AddComponent<BuffsHandler>();
 			buffs.goGrid = B.Obj("gridBuffs", hud);
 			buffs.goGrid.AddComponent<UIGrid>();
-
-			PoolingHandler pools = B.Obj("PoolingHandler", GameScene.SystemStuff).AddComponent<PoolingHandler>();
-			GameObject loading = B.Obj("pnlLoadingObjects", hud);
-			pools.sliderLoadingObjects = B.Widget("sliderLoadingObjects", loading, false).GetComponent<UISlider>();
-			pools.lblLoadingText = B.Label("lblLoadingText", loading);
-			pools.lblPercentComplete = B.Label("lblPercentComplete", loading);
-			foreach (System.Reflection.FieldInfo f in typeof(PoolingHandler).GetFields()) {
-				string name = f.Name.Substring(2);
-				if (f.FieldType == typeof(GameObject)) f.SetValue(pools, EngineHost.Prefab(() => B.Obj(name)));
-			}
 
 			MsgDisplay msg = B.Obj("MsgDisplay", GameScene.SystemStuff).AddComponent<MsgDisplay>();
 			msg.lblMessage = B.Label("lblMessage", hud);
@@ -119,96 +110,6 @@ namespace Host {
 			B.Buttons(ui.pnlSettingsShowStartingMenu, Ngui, "OnClick_btnSettings_SetStartingMenuHelpDisplay", "OnClick_btnSettings_SetStartingMenuAchievements",
 				"OnClick_btnSettings_SetStartingMenuTrinkets", "OnClick_btnSettings_SetStartingMenuShopPotions", "OnClick_btnSettings_SetStartingMenuShopSkills",
 				"OnClick_btnSettings_SetStartingMenuShopVehicles");
-		}
-
-		// The shop panel, "Ngui_Shop", with its tabs; each field of GuiShop gets its widget.
-		static void BuildShop() {
-			ui.pnlShop = B.Obj("Ngui_Shop", Ngui, false);
-			B.Audio(ui.pnlShop, 60f);
-			GuiShop shop = ui.pnlShop.AddComponent<GuiShop>();
-			shop.pnlPotions = B.Obj("pnlPotions", ui.pnlShop, false);
-			shop.pnlSkills = B.Obj("pnlSkills", ui.pnlShop, false);
-			shop.pnlVehicles = B.Obj("pnlVehicles", ui.pnlShop, false);
-			foreach (System.Reflection.FieldInfo f in typeof(GuiShop).GetFields()) {
-				if (f.GetValue(shop) != null && !(f.GetValue(shop) is UnityEngine.Object)) continue;
-				string n = f.Name;
-				GameObject parent = n.Contains("Potion") ? shop.pnlPotions : n.Contains("Sled") ? shop.pnlVehicles
-					: n.StartsWith("lblCol") || n.Contains("Trinkets") || n == "lblCoinAmount" || n == "lblShopHelp" || n.StartsWith("tp") ? ui.pnlShop : shop.pnlSkills;
-				if (f.FieldType == typeof(GameObject) && f.GetValue(shop) as GameObject == null) f.SetValue(shop, B.Widget(n, parent));
-				else if (f.FieldType == typeof(UILabel) && f.GetValue(shop) as UILabel == null) f.SetValue(shop, B.Label(n, parent));
-			}
-			foreach (string handler in new[] { "btnBuyHealth", "btnBuyBoost", "btnBuyAirBrakes", "btnBuyCoinBoost", "btnBuyMagnet", "btnBuyBounce", "btnBuyJump" }) {
-				GameObject button = (GameObject)typeof(GuiShop).GetField(handler).GetValue(shop);
-				UIButtonMessage message = button.AddComponent<UIButtonMessage>();
-				message.target = ui.pnlShop;
-				message.functionName = handler == "btnBuyAirBrakes" ? "OnClick_btnBuyAirBrake" : "OnClick_" + handler;
-			}
-			B.Buttons(ui.pnlShop, ui.pnlShop, "OnClick_btnPotions", "OnClick_btnSkills", "OnClick_btnVehicles", "OnClick_btnClose",
-				"OnClick_HideHelpTrinkets", "OnClick_ShowHelpTrinketsLittlePot", "OnClick_ShowHelpTrinketsDirtyHoe", "OnClick_ShowHelpTrinketsGoldenBowl",
-				"OnClick_ShowHelpTrinketsMiniBed", "OnClick_ShowHelpTrinketsOhBucket", "OnClick_ShowHelpTrinketsGreenBook", "OnClick_ShowHelpTrinketsSmokeyPot",
-				"OnClick_ShowHelpTrinketsSmellyStool", "OnClick_ShowHelpTrinketsSnowman", "OnClick_ShowHelpTrinketsSaltySack",
-				"OnClick_ShowHelpTrinketsHeartShapedBox", "OnClick_ShowHelpTrinketsHappyRock", "OnClick_ShowHelpTrinketsBeachBall",
-				"OnClick_ShowHelpTrinketsSkinnyBobby", "OnClick_ShowHelpTrinketsCoyoteCrusher");
-			B.Buttons(shop.pnlPotions, ui.pnlShop, "OnClick_BuyPotionHealth", "OnClick_BuyPotionSpeed", "OnClick_BuyPotionAntiGravity",
-				"OnClick_BuyPotionFrost", "OnClick_BuyPotionLeastResistance", "OnClick_BuyPotionStink", "OnClick_BuyPotionYeti", "OnClick_BuyPotionRainball");
-			foreach (string potion in new[] { "Health", "Speed", "AntiGravity", "Frost", "Slick", "Stink", "Yeti", "Rainball" }) {
-				B.Buttons(shop.pnlPotions, ui.pnlShop, "OnClick_ShowHelpPotion" + potion);
-				B.Buttons((GameObject)typeof(GuiShop).GetField("pnlHelpPotion" + potion).GetValue(shop), ui.pnlShop, "OnClick_HideHelpPotion" + potion);
-			}
-			B.Buttons(shop.pnlSkills, ui.pnlShop, "OnClick_HelpHealthUpgrade", "OnClick_HelpSpeedBoost", "OnClick_HelpAirBrakes", "OnClick_HelpCoinBoost",
-				"OnClick_HelpGravity", "OnClick_HelpMagnet", "OnClick_HelpJump");
-			B.Buttons(shop.pnlVehicles, ui.pnlShop, "OnClick_btnStatusBaseSled", "OnClick_btnBuyBaseSledMarkII", "OnClick_btnBuyHammerHeadSled",
-				"OnClick_btnBuyHammerHeadSledMarkII", "OnClick_btnBuySkeletonSled", "OnClick_btnBuyRocketSled", "OnClick_btnBuyRocketSledMarkII");
-		}
-
-		// One row for each achievement, and the popup shown when one unlocks.
-		static void BuildAchievements() {
-			AchievementManager manager = B.Obj("AchievementManager", GameScene.SystemStuff).AddComponent<AchievementManager>();
-			manager.audioSFX = GameObject.Find("Audio_FX").GetComponent<RandomAudioGenerator>();
-			manager.achievementFX = B.Obj("achievementFX", Ngui);
-			manager.achievementFX.AddComponent<TweenScale>().enabled = false;
-			Array names = Enum.GetValues(typeof(Utils.ACHIEVEMENTNAMES));
-			manager.achievements = new AchievementItem[names.Length];
-			GameObject grid = B.Obj("gridAchievements", ui.pnlAchievements);
-			int i = 0;
-			foreach (Utils.ACHIEVEMENTNAMES name in names) {
-				AchievementItem row = Row(B.Obj("achievement" + name, grid));
-				row.achievementName = name;
-				row.descriptionEarned = Utils.GetAchievementName(name);
-				row.descriptionUnearned = Utils.GetAchievementName(name);
-				row.rewardType = AchievementManager.REWARDTYPE.COINS;
-				row.rewardAmount = 100;
-				manager.achievements[i++] = row;
-			}
-			manager.achievementAnimator = Row(B.Obj("achievementPopup", Ngui));
-			GameObject container = manager.achievementAnimator.achievementContainer;
-			container.SetActive(false);
-			foreach (UITweener tween in new UITweener[] { container.AddComponent<TweenAlpha>(), container.AddComponent<TweenScale>(), container.AddComponent<TweenPosition>() }) {
-				tween.enabled = false;
-			}
-		}
-
-		static AchievementItem Row(GameObject go) {
-			AchievementItem row = go.AddComponent<AchievementItem>();
-			row.achievementContainer = B.Obj("achievementContainer", go);
-			GameObject parent = row.achievementContainer;
-			foreach (string sprite in new[] { "lblDateBg", "bgUnlockedAmount", "bg", "sprite" }) {
-				GameObject widget = B.Obj(sprite, parent);
-				widget.AddComponent<UISprite>();
-				B.Set(row, sprite, widget);
-			}
-			B.Wire(row, parent);
-			return row;
-		}
-
-		static void BuildQuests() {
-			QuestsHandler quests = B.Obj("QuestsHandler", GameScene.SystemStuff).AddComponent<QuestsHandler>();
-			quests.guiQuestsLogWindow = ui.pnlQuestsLog;
-			quests.guiDraggablePanel = B.Obj("pnlQuestsDraggable", ui.pnlQuestsLog).AddComponent<UIDraggablePanel>();
-			quests.guiQuestsGrid = B.Obj("gridQuests", quests.guiDraggablePanel.gameObject).AddComponent<UIGrid>();
-			GameObject giver = B.Obj("SkinnyBobbyQuest");
-			giver.AddComponent<QuestsSkinnyBobby>();
-			giver.AddComponent<PlaceOnGround>();
 		}
 
 		// The stats window shown on death, its record badges hidden until a record is set.
