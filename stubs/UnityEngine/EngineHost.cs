@@ -19,7 +19,7 @@ namespace UnityEngine {
 		internal static Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		internal static string pendingLevel;
 		static HashSet<KeyCode> keys = new HashSet<KeyCode>();
-		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
 		// Game time that one frame lasts before Time.timeScale.
 		public const float FrameStep = 0.02f;
@@ -132,7 +132,8 @@ namespace UnityEngine {
 			Time.time += Time.deltaTime;
 			Input.NextFrame(keys);
 
-			foreach (Behaviour b in Behaviours()) {
+			List<Behaviour> behaviours = Behaviours();
+			foreach (Behaviour b in behaviours) {
 				if (b.awoken && !b.started && b.enabledValue && !b.destroyed && b.go.activeInHierarchy) {
 					b.started = true;
 					object result;
@@ -140,7 +141,7 @@ namespace UnityEngine {
 				}
 			}
 			if (Time.deltaTime > 0) Physics.Simulate(Time.deltaTime);
-			Broadcast("Update");
+			Broadcast(behaviours, "Update");
 			foreach (Coroutine c in coroutines.ToArray()) {
 				if (c.done || c.lastFrame == frame || Time.time < c.resumeAt) continue;
 				if (c.owner.destroyed || !c.owner.go.activeInHierarchy) {
@@ -149,11 +150,11 @@ namespace UnityEngine {
 				}
 				Resume(c);
 			}
-			Broadcast("LateUpdate");
+			Broadcast(behaviours, "LateUpdate");
 			foreach (AudioSource a in All<AudioSource>()) a.Advance(FrameStep);
 			foreach (Animation a in All<Animation>()) if (a.enabledValue) a.Advance(Time.deltaTime);
 			GuiLabels.Clear();
-			Broadcast("OnGUI");
+			Broadcast(behaviours, "OnGUI");
 
 			while (destroyQueue.Count > 0) {
 				Object[] queue = destroyQueue.ToArray();
@@ -169,8 +170,9 @@ namespace UnityEngine {
 			}
 		}
 
-		static void Broadcast(string message) {
-			foreach (Behaviour b in Behaviours()) {
+		// Sent to the scripts that had started when the frame began.
+		static void Broadcast(List<Behaviour> behaviours, string message) {
+			foreach (Behaviour b in behaviours) {
 				if (b.started && b.enabledValue && !b.destroyed && b.go.activeInHierarchy && FindMethod(b.GetType(), message, 0) != null) Send(b, message);
 			}
 		}
@@ -270,7 +272,7 @@ namespace UnityEngine {
 		// Messages ----------------------------------------------------------------------------
 
 		internal static MethodInfo FindMethod(Type type, string name, int parameters) {
-			string key = type.FullName + ":" + name + ":" + parameters;
+			(Type, string, int) key = (type, name, parameters);
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found)) return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType) {

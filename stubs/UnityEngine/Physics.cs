@@ -156,6 +156,17 @@ namespace UnityEngine {
 		public static Vector3 gravity { get; set; }
 		const float SideFriction = 8f;
 		static HashSet<Collider[]> touching = new HashSet<Collider[]>();
+		static List<Collider> colliders = new List<Collider>();
+		static int collidersFrame = -1;
+
+		// The colliders of active objects, gathered once a frame.
+		static List<Collider> Colliders() {
+			if (collidersFrame != EngineHost.frame) {
+				colliders = EngineHost.All<Collider>();
+				collidersFrame = EngineHost.frame;
+			}
+			return colliders;
+		}
 
 		static bool Solid(Collider c) { return c.enabled && !c.isTrigger && !(c is WheelCollider) && !c.destroyed && c.go.activeInHierarchy; }
 
@@ -168,7 +179,7 @@ namespace UnityEngine {
 		internal static float? GroundBelow(Vector3 point, float maxY, Component self, out Vector3 normal) {
 			float? best = null;
 			normal = Vector3.up;
-			foreach (Collider c in EngineHost.All<Collider>()) {
+			foreach (Collider c in Colliders()) {
 				if (!Solid(c) || c == self || (self != null && c.Body == self)) continue;
 				float height;
 				Vector3 n;
@@ -192,7 +203,7 @@ namespace UnityEngine {
 			Vector3 d = direction.normalized;
 			float best = maxDistance;
 			bool found = false;
-			foreach (Collider c in EngineHost.All<Collider>()) {
+			foreach (Collider c in Colliders()) {
 				if (!Solid(c)) continue;
 				if (c.bounds.Contains(origin) && !(c is TerrainCollider)) continue;
 				float t;
@@ -291,7 +302,7 @@ namespace UnityEngine {
 			}
 			// Run into the side of a solid box: pushed back out, the velocity into it taken away.
 			foreach (Collider c in own) {
-				foreach (Collider o in EngineHost.All<Collider>()) {
+				foreach (Collider o in Colliders()) {
 					if (!Solid(o) || o is TerrainCollider || o.Body == rb) continue;
 					Bounds a = c.bounds, b = o.bounds;
 					if (!a.Intersects(b) || b.max.y - a.min.y <= reach) continue;
@@ -320,7 +331,7 @@ namespace UnityEngine {
 
 		static void Triggers() {
 			List<Collider> all = new List<Collider>();
-			foreach (Collider c in EngineHost.All<Collider>()) if (c.enabled && !(c is WheelCollider)) all.Add(c);
+			foreach (Collider c in Colliders()) if (Alive(c) && !(c is WheelCollider)) all.Add(c);
 			HashSet<Collider[]> now = new HashSet<Collider[]>(new PairComparer());
 			for (int i = 0; i < all.Count; i++) {
 				for (int j = i + 1; j < all.Count; j++) {
