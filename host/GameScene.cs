@@ -51,7 +51,7 @@ namespace Host {
 				SkillsItem item = B.Obj("Skill" + name, skills).AddComponent<SkillsItem>();
 				item.sName = name;
 				item.unlimited = name == Utils.SkillsNames.HEALTH || name == Utils.SkillsNames.BASEHEALTH || name == Utils.SkillsNames.BOOST;
-				item.currentValue = name == Utils.SkillsNames.BASEHEALTH ? 50 : name == Utils.SkillsNames.JUMP ? 1 : 0;
+				item.currentValue = name == Utils.SkillsNames.BASEHEALTH ? 50 : name == Utils.SkillsNames.JUMP ? 2 : 0;
 			}
 
 			Handler<VehiclesHandler>("VehiclesHandler").vehicles = new VehicleItem[] {
@@ -123,6 +123,7 @@ namespace Host {
 			move.terrainLayer = 1;
 			move.gearRatio = new float[] { 4.31f, 2.71f, 1.88f, 1.41f, 1.13f, 0.93f };
 			move.turnSensitivity = 45f;
+			move.sensV = 2f;
 			masterCamera.player = Player;
 
 			GameObject axle = B.Obj("Axle", Player);
@@ -174,7 +175,7 @@ namespace Host {
 			GameObject go = B.Obj(name, Player);
 			go.transform.localPosition = new Vector3(x, -0.5f, z);
 			WheelCollider wheel = go.AddComponent<WheelCollider>();
-			wheel.radius = 0.4f;
+			wheel.radius = 0.5f;
 			return wheel;
 		}
 	}

@@ -42,10 +42,10 @@ namespace Host {
 				ridge.transform.position = new Vector3(x, 500, 1050);
 				ridge.AddComponent<BoxCollider>().size = new Vector3(6, 1000, 1700);
 			}
-			foreach (float z in new[] { 1500f, 1800f }) {
+			foreach (Vector3 place in new[] { new Vector3(20, 0, 1500), new Vector3(80, 0, 1800) }) {
 				GameObject boulder = B.Obj("Boulder");
-				boulder.transform.position = new Vector3(1000, 1000 - z / 2, z);
-				boulder.AddComponent<BoxCollider>().size = new Vector3(z / 30 + z / 30 - 80, 20, 10);
+				boulder.transform.position = new Vector3(1000, 1000 - place.z / 2, place.z);
+				boulder.AddComponent<BoxCollider>().size = new Vector3(place.x, 20, 10);
 			}
 			B.Obj("DoLater").AddComponent<DoLater>();
 			B.Obj("FpsCounter").AddComponent<ZenraLia.UI.FpsCounter>();

@@ -21,6 +21,16 @@ namespace Tests {
 
 		public static Options With(string args) { return Options.Parse(args.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
 
+		// A ride of the player in slot 1, started as typed: continue, play, the slot, the advert
+		// closed. arrange runs once the slot's player is chosen, before the game scene loads.
+		public static Session Ride(string options = "", Action arrange = null) {
+			Session s = new Session(With(options)).Do("click btnContinue", "click btnPlay", "click btnResume1");
+			if (arrange != null) arrange();
+			return s.Do("wait 5.1", "click btnClose");
+		}
+
+		public PlayerMovement Player { get { return GameManager.GetPlayerMovement(); } }
+
 		public Session Do(params string[] commands) {
 			foreach (string c in commands) Commands.Execute(c);
 			return this;

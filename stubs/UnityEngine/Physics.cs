@@ -299,6 +299,8 @@ namespace UnityEngine {
 				t.position += new Vector3(0, lift, 0);
 				float into = Vector3.Dot(v, groundNormal);
 				if (into < 0) v -= groundNormal * into;
+				// A body on wheels lies on the surface it rests on.
+				if (wheels.Count > 0) t.rotation = Quaternion.FromToRotation(t.up, groundNormal) * t.rotation;
 			}
 			// Run into the side of a solid box: pushed back out, the velocity into it taken away.
 			foreach (Collider c in own) {
