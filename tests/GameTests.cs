@@ -39,6 +39,16 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void DownBrakesInTheAirWithAirBrakes() {
+			using (Session s = Session.Ride("", () => Utils.SetSkillAmount(Utils.SkillsNames.AIRBRAKES, 20))) {
+				s.Do("hold up 8", "key space", "wait 0.5");
+				float flying = s.Player.curVel;
+				s.Do("hold down 0.5");
+				Assert.True(s.Player.curVel < flying - 10);
+			}
+		}
+
+		[Fact]
 		public void JumpsAreAtMostOneASecond() {
 			using (Session s = Session.Ride()) {
 				s.Do("wait 8", "key space");
