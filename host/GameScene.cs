@@ -20,6 +20,7 @@ namespace Host {
 			BuildCamera();
 			BuildPlayer();
 			WorldScene.Build();
+			PoolsScene.BuildCourse();
 			GameUi.Build();
 		}
 
@@ -137,9 +138,15 @@ namespace Host {
 
 			GameObject magnet = B.Obj("Magnet", Player);
 			magnet.tag = "Magnet";
+			magnet.transform.localPosition = Vector3.zero;
 			SphereCollider magnetTrigger = magnet.AddComponent<SphereCollider>();
 			magnetTrigger.isTrigger = true;
 			magnetTrigger.radius = 5;
+			// The player's own trigger, tagged "Player" with it, for the zones that look for that tag.
+			BoxCollider zone = Player.AddComponent<BoxCollider>();
+			zone.isTrigger = true;
+			zone.size = new Vector3(1, 1, 2);
+			Player.AddComponent<SpawnItemsByPlayer>();
 
 			move.sled = B.Obj("VehiclesParent", Player);
 			move.skiDudeParent = B.Obj("SkiDudeParent", Player);

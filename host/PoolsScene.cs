@@ -4,7 +4,8 @@ using B = Host.Build;
 
 namespace Host {
 	// What the world throws at the rider: the pools of PoolingHandler with their prefabs and its
-	// loading display, and the effects of FXCaster.
+	// loading display, the effects of FXCaster, a ramp on the course, and the runner ahead of the
+	// player with the dead soldier whose halberd it picks up.
 	public static class PoolsScene {
 		// One placeholder effect for each Utils.FxName, in its order.
 		public static void BuildEffects() {
@@ -26,8 +27,61 @@ namespace Host {
 			pools.lblPercentComplete = B.Label("lblPercentComplete", loading);
 			foreach (System.Reflection.FieldInfo f in typeof(PoolingHandler).GetFields()) {
 				string name = f.Name.Substring(2);
-				if (f.FieldType == typeof(GameObject)) f.SetValue(pools, EngineHost.Prefab(() => B.Obj(name)));
+				if (f.FieldType == typeof(GameObject)) f.SetValue(pools, EngineHost.Prefab(() => Pooled(name)));
 			}
+		}
+
+		// A pool's prefab with the pickup script it stands for and the trigger that script needs;
+		// the others (trinkets, results, coins, the white balls, the yeti) stay blank.
+		static GameObject Pooled(string name) {
+			GameObject go = B.Obj(name);
+			if (name == "BallsBlue") Trigger(go).AddComponent<BoosterPickupSpeedBall>();
+			else if (name == "BallsRed") Trigger(go).AddComponent<BoosterPickupHealthBall>();
+			else if (name.StartsWith("PotionSpawn")) {
+				Utils.PotionNames potion = (Utils.PotionNames)Enum.Parse(typeof(Utils.PotionNames), name.Substring("PotionSpawn".Length) + "Potion", true);
+				Trigger(go).AddComponent<PickupPotion>().itemDetail = new PotionItem { pName = potion };
+			} else if (name.EndsWith("Ramp")) {
+				BoxCollider zone = go.AddComponent<BoxCollider>();
+				zone.isTrigger = true;
+				zone.size = new Vector3(8, 3, 12);
+				go.AddComponent<RampBoost>();
+				go.AddComponent<PlayerRampGravity>();
+				go.AddComponent<DisableVehiclePhysicsForRamp>();
+			}
+			return go;
+		}
+
+		static GameObject Trigger(GameObject go) {
+			go.AddComponent<SphereCollider>().isTrigger = true;
+			return go;
+		}
+
+		// A generic ramp on the course, the runner with its weapon holder and treasure chest, and a
+		// dead soldier beside the start whose halberd goes to that holder.
+		public static void BuildCourse() {
+			GameObject ramp = Pooled("GenericRamp");
+			ramp.transform.position = new Vector3(1020, 875, 250);
+
+			GameObject runner = B.Obj("LurkUnchained");
+			runner.transform.position = new Vector3(1000, 941, 120);
+			FollowInFrontOfPlayer follow = runner.AddComponent<FollowInFrontOfPlayer>();
+			follow.layerMask = 1;
+			follow.treasureChest = EngineHost.Prefab(() => B.Obj("TreasureChest"));
+			B.Obj("LurkUnchainedWeaponHolder", runner);
+
+			GameObject soldier = B.Obj("DeadSoldier");
+			soldier.transform.position = new Vector3(1050, 926, 150);
+			soldier.AddComponent<Rigidbody>().drag = 1;
+			soldier.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 1.8f);
+			soldier.AddComponent<AddForceToDeadSoldier>();
+			soldier.AddComponent<DisableRagdollAfterTime>();
+			PickupHalberd pickup = soldier.AddComponent<PickupHalberd>();
+			pickup.halberd = B.Obj("Halberd", soldier, false);
+			pickup.head = B.Obj("Head", soldier);
+			pickup.head.transform.localPosition = new Vector3(0, 0, 1);
+			pickup.head.AddComponent<Rigidbody>();
+			pickup.head.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
+			pickup.head.AddComponent<Joint>();
 		}
 	}
 }
