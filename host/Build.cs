@@ -5,9 +5,15 @@ using UnityEngine;
 namespace Host {
 	// What the scene builders share: objects, labels, buttons wired to their handler, blank sounds.
 	public static class Build {
+		// A child sits at its parent's origin, as one authored under it in the editor.
 		public static GameObject Obj(string name, GameObject parent = null, bool active = true) {
 			GameObject go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
+			if (parent != null) {
+				go.transform.parent = parent.transform;
+				go.transform.localPosition = Vector3.zero;
+				go.transform.localRotation = Quaternion.identity;
+				go.transform.localScale = Vector3.one;
+			}
 			if (!active) go.SetActive(false);
 			return go;
 		}

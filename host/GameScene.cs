@@ -52,7 +52,7 @@ namespace Host {
 				SkillsItem item = B.Obj("Skill" + name, skills).AddComponent<SkillsItem>();
 				item.sName = name;
 				item.unlimited = name == Utils.SkillsNames.HEALTH || name == Utils.SkillsNames.BASEHEALTH || name == Utils.SkillsNames.BOOST;
-				item.currentValue = name == Utils.SkillsNames.BASEHEALTH ? 50 : name == Utils.SkillsNames.JUMP ? 2 : 0;
+				item.currentValue = name == Utils.SkillsNames.BASEHEALTH ? 50 : 0;
 			}
 
 			Handler<VehiclesHandler>("VehiclesHandler").vehicles = new VehicleItem[] {
@@ -61,9 +61,9 @@ namespace Host {
 				Sled(Utils.VehicleNames.HAMMERHEADSLED, 5000, 0.8f, 1.2f, 0, 0),
 				Sled(Utils.VehicleNames.HAMMERSLEDMARKII, 10000, 0.7f, 1.3f, 0, 0),
 				Sled(Utils.VehicleNames.SKELETONSLED, 20000, 0.6f, 1.4f, 0, 0, true),
-				Sled(Utils.VehicleNames.ROCKETSLED, 35000, 0.6f, 1.4f, 2000, 1),
-				Sled(Utils.VehicleNames.ROCKETSLEDMARKII, 50000, 0.5f, 1.5f, 2500, 2),
-				Sled(Utils.VehicleNames.YETISLED, 0, 0.2f, 1.5f, 3000, 3, true),
+				Sled(Utils.VehicleNames.ROCKETSLED, 35000, 0.6f, 1.4f, 30000, 5),
+				Sled(Utils.VehicleNames.ROCKETSLEDMARKII, 50000, 0.5f, 1.5f, 40000, 8),
+				Sled(Utils.VehicleNames.YETISLED, 0, 0.2f, 1.5f, 50000, 10, true),
 			};
 		}
 
@@ -116,7 +116,7 @@ namespace Host {
 			Player.tag = "Player";
 			Player.transform.position = new Vector3(1000, 952, 100);
 			Rigidbody body = Player.AddComponent<Rigidbody>();
-			body.mass = 100;
+			body.mass = 1000;
 			PlayerMovement move = Player.AddComponent<PlayerMovement>();
 			Player.AddComponent<HoverStabilizer>();
 			move.player = Player;
@@ -124,7 +124,6 @@ namespace Host {
 			move.terrainLayer = 1;
 			move.gearRatio = new float[] { 4.31f, 2.71f, 1.88f, 1.41f, 1.13f, 0.93f };
 			move.turnSensitivity = 45f;
-			move.sensV = 2f;
 			masterCamera.player = Player;
 
 			GameObject axle = B.Obj("Axle", Player);
@@ -139,7 +138,6 @@ namespace Host {
 
 			GameObject magnet = B.Obj("Magnet", Player);
 			magnet.tag = "Magnet";
-			magnet.transform.localPosition = Vector3.zero;
 			SphereCollider magnetTrigger = magnet.AddComponent<SphereCollider>();
 			magnetTrigger.isTrigger = true;
 			magnetTrigger.radius = 5;

@@ -17,7 +17,7 @@ namespace Tests {
 
 		[Fact]
 		public void TheSledRunsDownhillDrivesSteersAndJumps() {
-			using (Session s = Session.Ride()) {
+			using (Session s = Session.Ride("", () => Utils.SetSkillAmount(Utils.SkillsNames.JUMP, 20))) {
 				Vector3 start = s.Player.transform.position;
 				s.Do("wait 5");
 				Vector3 coasted = s.Player.transform.position;
@@ -40,11 +40,17 @@ namespace Tests {
 
 		[Fact]
 		public void DownBrakesInTheAirWithAirBrakes() {
-			using (Session s = Session.Ride("", () => Utils.SetSkillAmount(Utils.SkillsNames.AIRBRAKES, 20))) {
-				s.Do("hold up 8", "key space", "wait 0.5");
-				float flying = s.Player.curVel;
-				s.Do("hold down 0.5");
-				Assert.True(s.Player.curVel < flying - 10);
+			Assert.True(FlightSpeedAfterDown(20) < FlightSpeedAfterDown(0) - 2);
+		}
+
+		static float FlightSpeedAfterDown(int airBrakes) {
+			using (Session s = Session.Ride("", () => {
+				Utils.SetSkillAmount(Utils.SkillsNames.JUMP, 20);
+				Utils.SetSkillAmount(Utils.SkillsNames.AIRBRAKES, airBrakes);
+			})) {
+				s.Do("wait 8", "key space", "wait 0.3", "hold down 1");
+				Vector3 v = s.Player.rigidbody.velocity;
+				return new Vector3(v.x, 0, v.z).magnitude;
 			}
 		}
 
@@ -62,7 +68,10 @@ namespace Tests {
 
 		[Fact]
 		public void RocketsFireInTheAirWhileTheFuelLasts() {
-			using (Session s = Session.Ride("", () => Utils.SetEquippedVehicle(Utils.VehicleNames.ROCKETSLED, 0))) {
+			using (Session s = Session.Ride("", () => {
+				Utils.SetEquippedVehicle(Utils.VehicleNames.ROCKETSLED, 0);
+				Utils.SetSkillAmount(Utils.SkillsNames.JUMP, 20);
+			})) {
 				OrkRocketFuelBarHandler fuel = GameManager.GetOrkRocketFuelBarHandler();
 				s.Do("wait 8");
 				float full = fuel.curRocketFuelLevel;
@@ -105,13 +114,13 @@ namespace Tests {
 	public class RecordTests {
 		[Fact]
 		public void RecordsShowTheirMessagePayCoinsAndUnlockAchievements() {
-			using (Session s = Session.Ride()) {
+			using (Session s = Session.Ride("", () => Utils.SetSkillAmount(Utils.SkillsNames.JUMP, 20))) {
 				s.Do("wait 8");
 				Assert.StartsWith("Top Speed!", s.Label("lblMessage"));
 				int coins = CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS);
 				Assert.True(coins >= 50);
 				Assert.Equal(coins.ToString(), s.Label("lblGoldCount"));
-				s.Do("hold up 16", "key space", "wait 6");
+				s.Do("hold up 8", "key space", "wait 6");
 				Assert.StartsWith("New Top Hangtime!", s.Label("lblMessage"));
 				Assert.True(CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS) > coins);
 				AchievementManager achievements = GameManager.GetAchievementManager();
@@ -123,10 +132,12 @@ namespace Tests {
 	}
 
 	public class DeathTests {
-		// Rides into the first boulder, then around it into the second.
-		static Session Crash() {
+		// Rides into the first boulder; then around it into the second.
+		public static Session Crash() {
 			return Session.Ride().Do("hold up 20", "wait 20");
 		}
+
+		public static readonly string[] AroundTheFirstBoulderIntoTheSecond = { "hold right 2", "hold up 5", "hold left 2", "wait 12" };
 
 		[Fact]
 		public void ASharpLossOfSpeedHurtsAndZeroHealthKills() {
@@ -135,7 +146,7 @@ namespace Tests {
 				Assert.Equal("10", s.Label("lblHealth"));
 				Assert.Equal(10f / 50f, s.Find("progressBarHP").GetComponent<UISlider>().value, 3);
 				PlayerMovement player = s.Player;
-				s.Do("hold right 2", "hold up 2", "hold left 2", "hold up 5", "wait 8");
+				s.Do(AroundTheFirstBoulderIntoTheSecond);
 				Assert.True(player.isDying);
 				Assert.Equal("0", s.Label("lblHealth"));
 				Assert.True(s.Active("ArmatureRagdoll"));
@@ -156,7 +167,8 @@ namespace Tests {
 		public void TheRecordSpeedIsSavedAsMilliseconds() {
 			using (Session s = Crash()) {
 				float top = s.Player.curVel;
-				s.Do("hold right 2", "hold up 2", "hold left 2", "hold up 5", "wait 16");
+				s.Do(AroundTheFirstBoulderIntoTheSecond);
+				s.Do("wait 8");
 				int saved = Utils.GetPlayerStat(Utils.PSTATS.TOPSPEEDRECORD);
 				Assert.True(saved > 50000);
 				Assert.Equal((saved / 1000.0).ToString(), s.Label("lblTopSpeedRecord"));
@@ -185,7 +197,7 @@ namespace Tests {
 
 		[Fact]
 		public void FinishingAfterDeathShowsTheResults() {
-			using (Session s = Session.Ride().Do("hold up 20", "wait 20", "hold right 2", "hold up 2", "hold left 2", "hold up 5", "wait 16")) {
+			using (Session s = DeathTests.Crash().Do(DeathTests.AroundTheFirstBoulderIntoTheSecond).Do("wait 8")) {
 				s.Do("click btnGameOver", "click btnFinishGame");
 				Assert.Equal("Zone1Results", Application.loadedLevelName);
 				Assert.Equal(1, Utils.GetPlayerStat(Utils.PSTATS.DEATHS));
@@ -317,9 +329,9 @@ namespace Tests {
 	public class PlatformTests {
 		[Fact]
 		public void KongregateOnTheWebSubmitsTheStats() {
-			using (Session s = Session.Ride("--platform WindowsWebPlayer --merchant KONGREGATE").Do("wait 8")) {
+			using (Session s = Session.Ride("--platform WindowsWebPlayer --merchant KONGREGATE", () => Utils.SetSkillAmount(Utils.SkillsNames.JUMP, 20)).Do("wait 8")) {
 				Assert.Contains(s.Log, l => l.StartsWith("[external] kongregate.stats.submit(TopSpeed, "));
-				s.Do("hold up 16", "key space", "wait 6");
+				s.Do("hold up 8", "key space", "wait 6");
 				Assert.Contains(s.Log, l => l.StartsWith("[external] kongregate.stats.submit(BestHangTime, "));
 			}
 		}
