@@ -26,7 +26,7 @@ namespace Host {
 			ui.guisToHide = new GuiToHide[] {
 				new GuiToHide { pnlToHide = hud },
 				new GuiToHide { pnlToHide = quickBar },
-				new GuiToHide { pnlToHide = B.Obj("pnlQuestDialogBox", Ngui, false) },
+				new GuiToHide { pnlToHide = QuestsUi.DialogBox },
 			};
 		}
 

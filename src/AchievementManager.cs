@@ -387,7 +387,7 @@ public class AchievementManager : MonoBehaviour
             achievementAnimator.lblTitle.GetComponent<UILabel>().text = Utils.GetAchievementName(ach.achievementName);
             achievementAnimator.lblDescription.GetComponent<UILabel>().text = ach.descriptionEarned;
             achievementAnimator.sprite.GetComponent<UISprite>().spriteName = ach.sprite.GetComponent<UISprite>().spriteName;
-            achievementAnimator.lblReward.GetComponent<UILabel>().text = ach.rewardAmount.ToString() + " " + ach.rewardType.ToString();
+            achievementAnimator.lblReward.GetComponent<UILabel>().text = ach.rewardAmount.ToString() + " " + GetRewardName(ach.rewardType);
             achievementAnimator.achievementContainer.transform.localPosition = Vector3.zero;
             achievementAnimator.achievementContainer.transform.localScale = Vector3.zero;
             
