@@ -138,7 +138,6 @@ namespace Host {
 
 			GameObject magnet = B.Obj("Magnet", Player);
 			magnet.tag = "Magnet";
-			magnet.transform.localPosition = Vector3.zero;
 			SphereCollider magnetTrigger = magnet.AddComponent<SphereCollider>();
 			magnetTrigger.isTrigger = true;
 			magnetTrigger.radius = 5;

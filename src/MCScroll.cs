@@ -1,7 +1,8 @@
 using UnityEngine;
 
 // On "MasterCamera" beside MasterCamera: C or G cycles the camera modes (auto, first person,
-// scroll); the scroll mode zooms between LimitInner and LimitOuter.
+// scroll); from any other mode (replay, quest) it goes to scroll, so two toggles give auto. The
+// scroll mode zooms between LimitInner and LimitOuter.
 public class MCScroll : MonoBehaviour {
 
 	public bool enableWheelScrolling;
@@ -23,8 +24,11 @@ public class MCScroll : MonoBehaviour {
 		case MasterCamera.CameraRotation.FP:
 			masterCamera.cameraRotationMode = MasterCamera.CameraRotation.DEATH;
 			break;
-		default:
+		case MasterCamera.CameraRotation.DEATH:
 			masterCamera.cameraRotationMode = MasterCamera.CameraRotation.ORBITALAUTO;
+			break;
+		default:
+			masterCamera.cameraRotationMode = MasterCamera.CameraRotation.DEATH;
 			break;
 		}
 		enableWheelScrolling = masterCamera.cameraRotationMode == MasterCamera.CameraRotation.DEATH;

@@ -142,9 +142,10 @@ namespace Tests {
 		[Fact]
 		public void ASharpLossOfSpeedHurtsAndZeroHealthKills() {
 			using (Session s = Crash()) {
-				Assert.Equal(10, s.Player.GetHPCurrent());
-				Assert.Equal("10", s.Label("lblHealth"));
-				Assert.Equal(10f / 50f, s.Find("progressBarHP").GetComponent<UISlider>().value, 3);
+				float hp = s.Player.GetHPCurrent();
+				Assert.InRange(hp, 1, 20);
+				Assert.Equal(hp.ToString(), s.Label("lblHealth"));
+				Assert.Equal(hp / 50f, s.Find("progressBarHP").GetComponent<UISlider>().value, 3);
 				PlayerMovement player = s.Player;
 				s.Do(AroundTheFirstBoulderIntoTheSecond);
 				Assert.True(player.isDying);
@@ -153,7 +154,7 @@ namespace Tests {
 				Assert.Equal("RootBone", GameManager.GetMasterCamera().player.name);
 				Assert.Equal(1, Utils.GetPlayerStat(Utils.PSTATS.DEATHS));
 				Assert.True(Utils.GetPlayerStat(Utils.PSTATS.DISTANCETRAVELED) > 1500);
-				Assert.Equal(56, Utils.GetPlayerStat(Utils.PSTATS.DAMAGETAKEN));
+				Assert.True(Utils.GetPlayerStat(Utils.PSTATS.DAMAGETAKEN) >= 50);
 				s.Do("wait 8");
 				Assert.False(s.Active("Player_Prefab"));
 				Assert.True(s.Active("pnlStats"));

@@ -78,7 +78,7 @@ namespace Tests {
 			using (Session s = Session.Ride().Do("wait 10")) {
 				Assert.Equal("In the Zone", s.Label("lblBonusMessage"));
 				// Stopped by the first boulder inside the zone, then around it and out.
-				s.Do("wait 55", "hold right 2", "hold up 2", "hold left 2", "hold up 2");
+				s.Do("wait 55", "hold right 2", "hold up 5", "hold left 2", "wait 1");
 				Assert.Equal("Zone Drop Out", s.Label("lblBonusMessage"));
 				AchievementManager achievements = GameManager.GetAchievementManager();
 				Assert.True(achievements.GetAchievementByName(Utils.ACHIEVEMENTNAMES.ZONETIME1).isUnlocked);
