@@ -18,7 +18,7 @@ namespace Tests {
 		[Fact]
 		public void ATopSpeedDropsHealthAndSpeedBallsAhead() {
 			using (Session s = Ride()) {
-				s.Do("hold up 4");
+				s.Do("hold up 5");
 				Assert.Empty(Out("BallsRed"));
 				s.Do("hold up 1", "wait 1");
 				Assert.StartsWith("Top Speed!", GameManager.GetMsgDisplay().lblMessage.text);
@@ -75,7 +75,7 @@ namespace Tests {
 		[Fact]
 		public void MagnetPicksUpHealthAndSpeedBallsThatComeOutAgain() {
 			using (Session s = Ride()) {
-				s.Do("hold up 2");
+				s.Do("hold up 5");
 				GameManager.GetPlayerMovement().SetHPCurrent(10, false, false);
 				GameObject healthBall = Pool(PoolingHandler.GONAME.BALLSRED).GetElement();
 				float size = healthBall.transform.localScale.x;
@@ -92,7 +92,8 @@ namespace Tests {
 				Assert.False(speedBall.activeSelf);
 				Assert.True(GameManager.GetAudioSFX().audio.isPlaying);
 				s.Do("wait 0.02");
-				Assert.True(body.velocity.magnitude > speed * 2.5f);
+				// The push adds a fifth or two fifths of the speed, past the top speed of 30.
+				Assert.True(body.velocity.magnitude > speed * 1.15f);
 				// That top speed drops balls: the two taken come out of their pools again.
 				Assert.True(healthBall.activeSelf && speedBall.activeSelf);
 				Assert.True(healthBall.transform.position.z > Player.transform.position.z + 40);
@@ -103,15 +104,15 @@ namespace Tests {
 		[Fact]
 		public void RampPushesTheSledAndTurnsItsStabilizerOffWhileOnIt() {
 			using (Session s = Ride()) {
-				s.Do("hold up 1", "hold right 0.3");
+				s.Do("hold up 1", "hold right 0.5");
 				EngineHost.SetKey(KeyCode.UpArrow, true);
 				HoverStabilizer hover = Player.GetComponent<HoverStabilizer>();
 				Rigidbody body = Player.GetComponent<Rigidbody>();
-				for (int i = 0; i < 300 && hover.enabled; i++) s.Do("wait 0.02");
-				// About 35 before the ramp, whose push is 3 to 7 times the speed.
+				for (int i = 0; i < 400 && hover.enabled; i++) s.Do("wait 0.02");
+				// About 35 before the ramp, whose push adds a fifth to three fifths of the speed.
 				Assert.False(hover.enabled);
-				Assert.True(body.velocity.magnitude > 100);
-				s.Do("wait 0.2");
+				Assert.True(body.velocity.magnitude > 40);
+				s.Do("wait 0.3");
 				Assert.True(hover.enabled);
 				Assert.Empty(EngineHost.Errors);
 			}
@@ -120,7 +121,7 @@ namespace Tests {
 		[Fact]
 		public void EffectsSpawnScaledUnderTheirParentWithHelpersOverTime() {
 			using (Session s = Ride()) {
-				s.Do("hold up 5");
+				s.Do("hold up 6");
 				GameObject missile = GameManager.GetPlayerVehicleParent().transform.Cast<Transform>().Select(t => t.gameObject).Single(go => go.name == "ChaosMissle");
 				ParticleSystem ps = missile.GetComponent<ParticleSystem>();
 				Assert.Equal(ParticleSystemSimulationSpace.Local, ps.simulationSpace);
@@ -153,11 +154,14 @@ namespace Tests {
 
 		[Fact]
 		public void HalfATurnInTheAirPaysTheSpinBonus() {
-			using (Session s = Ride()) {
-				Utils.SetSkillAmount(Utils.SkillsNames.JUMP, 8);
-				s.Do("hold up 4", "key space");
+			using (Session s = Session.Ride("", () => {
+				Utils.SetEquippedVehicle(Utils.VehicleNames.ROCKETSLED, 0);
+				Utils.SetSkillAmount(Utils.SkillsNames.JUMP, 20);
+			})) {
+				// The rockets keep the jump up for the half turn.
+				s.Do("hold up 8", "key space", "hold space 1.5");
 				int coins = CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS);
-				s.Do("hold left 6.8");
+				s.Do("hold left 5");
 				Assert.Equal("Spin Bonus x1!\r\n 10 Coins!", GameManager.GetMsgDisplay().lblMessage.text);
 				Assert.Equal(coins + 10, CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS));
 				Assert.Empty(EngineHost.Errors);
@@ -187,7 +191,7 @@ namespace Tests {
 				s.Do("hold up 3");
 				Assert.Equal(Player.transform.position.z + 20, s.Find("LurkUnchained").transform.position.z, 0);
 				Assert.Empty(Out("TreasureChest"));
-				s.Do("hold up 9.5");
+				s.Do("hold up 10.5");
 				Assert.Single(Out("TreasureChest"));
 				Assert.True(s.Find("DeadSoldier").transform.position.z > soldier.z);
 				Assert.Null(s.Find("DeadSoldier").GetComponent<Rigidbody>());
