@@ -7,7 +7,11 @@ namespace Host {
 	public static class Build {
 		public static GameObject Obj(string name, GameObject parent = null, bool active = true) {
 			GameObject go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
+			if (parent != null) {
+				go.transform.parent = parent.transform;
+				// A child starts at its parent's place, as in a prefab.
+				go.transform.localPosition = Vector3.zero;
+			}
 			if (!active) go.SetActive(false);
 			return go;
 		}

@@ -248,8 +248,8 @@ public class BattleAttack : MonoBehaviour
     {
         RaycastHit hit;
 
-        // The ray starts at moveDirection, a velocity rather than a world position.
-        if (Physics.Raycast(moveDirection, -Vector3.up, out hit, distanceToGround + 50000.0f, layerMask))
+        // The ray starts at the creature's position.
+        if (Physics.Raycast(transform.position, -Vector3.up, out hit, distanceToGround + 50000.0f, layerMask))
         {
             moveDirection.y -= hit.normal.y;
         }

@@ -57,16 +57,15 @@ public class PlayerAttack : MonoBehaviour
 	
 	void AttackTimer(bool bolLeftRight)
 	{
-		// With the timer at 0 one branch runs without starting the cooldown; only the else branch
-		// sets it to coolDown.
+		// With the timer at 0 the attack runs and starts the cooldown; during the cooldown nothing
+		// happens.
 		if(attackTimer == 0.0f)
 		{
 			DoAttackLeft();
+			attackTimer = coolDown;
 		}
 		else
 		{
-			DoAttackRight();
-			attackTimer = coolDown;
 		}
 	}
 	

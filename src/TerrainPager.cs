@@ -1084,7 +1084,7 @@ void MoveNorthEast(){
             return 3;
         }
         else if (tx >= 1500f
-             && tz <= 500)
+             && tz < 500)
         {
             return 4;
         }
@@ -1165,7 +1165,7 @@ void MoveNorthEast(){
 
     /// <summary>
     /// Floors a world position to a sector index. Example with width 2000: x = 3500 gives 1, x =
-    /// -500 becomes -2500 and gives -1, so negative positions floor instead of truncating to 0.
+    /// -500 gives -1, so negative positions floor instead of truncating to 0.
     /// </summary>
     public Vector3i ToSectorPosition(Vector3 pos)
     {
@@ -1174,20 +1174,9 @@ void MoveNorthEast(){
         int uy = (int)pos.y;
         int uz = (int)pos.z;
 
-        // Integer division truncates toward zero, so negatives are shifted down one tile first. An
-        // exact multiple such as -2000 becomes -4000 and gives -2, not -1.
-        if (ux < 0)
-        {
-            ux -= terrainWidth;
-        }
-
-        if (uz < 0)
-        {
-            uz -= terrainDepth;
-        }
-
-        ux /= terrainWidth;
-        uz /= terrainDepth;
+        // Floored, so x in (-2000, 0) gives -1 and an exact multiple such as -2000 gives -1 too.
+        ux = (int)Mathf.Floor(pos.x / terrainWidth);
+        uz = (int)Mathf.Floor(pos.z / terrainDepth);
 
         // Sector y is forced to the negated z, so a sector vector always has y == -z. The north
         // and south offsets below keep this pairing, and Vector3 comparisons rely on it.

@@ -1,6 +1,7 @@
 // Stand-in for the Unity 4 audio, animation, particle, light, camera and terrain components
-// (UnityEngine). Nothing is heard or drawn: an AudioSource plays for its clip's length, an Animation
-// plays a clip for its length, the others only hold their values.
+// (UnityEngine). Nothing is heard or drawn: an AudioSource plays for its clip's length (from Awake
+// when set to), an Animation plays a clip for its length (its default clip from Awake when set to)
+// and sends the clip's events by name as it passes them, the others only hold their values.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -16,9 +17,15 @@ namespace UnityEngine {
 		public AudioClip clip;
 		public float pitch = 1, volume = 1;
 		public bool loop;
+		// Unity's default is true; here a source plays on awake only when the scene says so.
+		public bool playOnAwake;
 		public float time { get; set; }
 		bool playing, paused;
 		List<float> oneShots = new List<float>();
+
+		void Awake() {
+			if (playOnAwake) Play();
+		}
 
 		public bool isPlaying { get { return !paused && (playing || oneShots.Count > 0); } }
 
@@ -63,10 +70,18 @@ namespace UnityEngine {
 
 	public class AnimationClip : Object {
 		public float length { get; private set; }
+		internal List<AnimationEvent> events = new List<AnimationEvent>();
 		public AnimationClip(string name, float length) {
 			this.name = name;
 			this.length = length;
 		}
+		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+	}
+
+	// A call by name to the animated object's scripts at a time of the clip, with a string.
+	public class AnimationEvent {
+		public float time;
+		public string functionName, stringParameter;
 	}
 
 	[System.Serializable]
@@ -79,6 +94,12 @@ namespace UnityEngine {
 
 	public class Animation : Behaviour {
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+
+		void Awake() {
+			if (playAutomatically && clip != null) Play(clip.name);
+		}
 
 		public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState { clip = clip }; }
 
@@ -127,8 +148,13 @@ namespace UnityEngine {
 		internal void Advance(float dt) {
 			foreach (AnimationState s in states.Values) {
 				if (!s.playing) continue;
+				float from = s.time;
 				s.time += dt * s.speed;
-				if (s.time >= s.clip.length) {
+				bool ended = s.time >= s.clip.length;
+				foreach (AnimationEvent e in s.clip.events.ToArray()) {
+					if (e.time >= from && (e.time < s.time || ended)) EngineHost.SendMessage(gameObject, e.functionName, e.stringParameter);
+				}
+				if (ended) {
 					s.playing = false;
 					s.time = 0;
 				}

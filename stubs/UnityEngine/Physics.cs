@@ -1,6 +1,6 @@
 // Stand-in for Unity 4 physics (UnityEngine), plainly: a Rigidbody moves by its velocity under
 // Physics.gravity, drag and the forces added, rests on the solid colliders below it and is stopped
-// by the sides of those it runs into; colliders
+// by the sides of those it runs into, as is a character controller it moves; colliders
 // are axis-aligned boxes (boxes, spheres, character controllers, terrain planes); wheels hold the
 // body up within their suspension distance and push it with their motor torque; triggers send
 // OnTriggerEnter/Stay/Exit; Raycast hits every solid collider (all objects are on layer 0).
@@ -148,6 +148,15 @@ namespace UnityEngine {
 			float? ground = Physics.GroundBelow(bounds.center, bottom + Math.Abs(motion.y) + 0.5f, this);
 			isGrounded = ground.HasValue && ground.Value >= bottom - 0.01f;
 			if (isGrounded) transform.position += new Vector3(0, ground.Value - bottom, 0);
+			// Stopped by the sides of the solid colliders it moves into (not by what it steps on).
+			foreach (Collider o in EngineHost.All<Collider>()) {
+				if (o == this || !o.enabled || o.isTrigger || o is WheelCollider || o is TerrainCollider) continue;
+				Bounds a = bounds, b = o.bounds;
+				if (!a.Intersects(b) || b.max.y - a.min.y <= 0.5f) continue;
+				float dx = Math.Min(a.max.x - b.min.x, b.max.x - a.min.x), dz = Math.Min(a.max.z - b.min.z, b.max.z - a.min.z);
+				if (dx < dz) transform.position += new Vector3(a.center.x < b.center.x ? -dx : dx, 0, 0);
+				else transform.position += new Vector3(0, 0, a.center.z < b.center.z ? -dz : dz);
+			}
 			velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
 		}
 	}
