@@ -31,9 +31,10 @@ namespace Host {
 			}
 		}
 
-		// A pool's prefab with the pickup script it stands for and the trigger that script needs;
-		// the others (trinkets, results, coins, the white balls, the yeti) stay blank.
+		// A pool's prefab with the pickup script it stands for and the trigger that script needs, or
+		// the yeti; the others (trinkets, results, coins, the white balls) stay blank.
 		static GameObject Pooled(string name) {
+			if (name == "YetiDude") return WorldScene.BuildYeti(name);
 			GameObject go = B.Obj(name);
 			if (name == "BallsBlue") Trigger(go).AddComponent<BoosterPickupSpeedBall>();
 			else if (name == "BallsRed") Trigger(go).AddComponent<BoosterPickupHealthBall>();

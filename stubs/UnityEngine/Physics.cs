@@ -1,6 +1,6 @@
 // Stand-in for Unity 4 physics (UnityEngine), plainly: a Rigidbody moves by its velocity under
 // Physics.gravity, drag and the forces added, rests on the solid colliders below it and is stopped
-// by the sides of those it runs into; colliders
+// by the sides of those it runs into, as is a character controller it moves; colliders
 // are axis-aligned boxes (boxes, spheres, character controllers, terrain planes); wheels hold the
 // body up within their suspension distance and push it with their motor torque; triggers send
 // OnTriggerEnter/Stay/Exit; Raycast hits every solid collider (all objects are on layer 0).
@@ -148,6 +148,9 @@ namespace UnityEngine {
 			float? ground = Physics.GroundBelow(bounds.center, bottom + Math.Abs(motion.y) + 0.5f, this);
 			isGrounded = ground.HasValue && ground.Value >= bottom - 0.01f;
 			if (isGrounded) transform.position += new Vector3(0, ground.Value - bottom, 0);
+			// Stopped by the sides of the solid colliders it moves into (not by what it steps on).
+			Vector3 unused = Vector3.zero;
+			transform.position += Physics.PushOut(bounds, this, 0.5f, ref unused);
 			velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
 		}
 	}
@@ -216,6 +219,28 @@ namespace UnityEngine {
 				}
 			}
 			return found;
+		}
+
+		// How far the box must move to leave the sides of the solid boxes it overlaps (what lies
+		// within reach below its bottom is ground, not a side); the velocity into them is taken away.
+		internal static Vector3 PushOut(Bounds a, Component self, float reach, ref Vector3 v) {
+			Vector3 push = Vector3.zero;
+			foreach (Collider o in Colliders()) {
+				if (!Solid(o) || o is TerrainCollider || o == self || o.Body == self) continue;
+				Bounds b = o.bounds;
+				if (!a.Intersects(b) || b.max.y - a.min.y <= reach) continue;
+				float dx = Math.Min(a.max.x - b.min.x, b.max.x - a.min.x), dz = Math.Min(a.max.z - b.min.z, b.max.z - a.min.z);
+				if (dx < dz) {
+					float side = a.center.x < b.center.x ? -1 : 1;
+					push.x += side * dx;
+					if (v.x * side < 0) v.x = 0;
+				} else {
+					float side = a.center.z < b.center.z ? -1 : 1;
+					push.z += side * dz;
+					if (v.z * side < 0) v.z = 0;
+				}
+			}
+			return push;
 		}
 
 		internal static bool Slab(Vector3 o, Vector3 d, Bounds b, out float tHit, out Vector3 normal) {
@@ -303,23 +328,7 @@ namespace UnityEngine {
 				if (wheels.Count > 0) t.rotation = Quaternion.FromToRotation(t.up, groundNormal) * t.rotation;
 			}
 			// Run into the side of a solid box: pushed back out, the velocity into it taken away.
-			foreach (Collider c in own) {
-				foreach (Collider o in Colliders()) {
-					if (!Solid(o) || o is TerrainCollider || o.Body == rb) continue;
-					Bounds a = c.bounds, b = o.bounds;
-					if (!a.Intersects(b) || b.max.y - a.min.y <= reach) continue;
-					float dx = Math.Min(a.max.x - b.min.x, b.max.x - a.min.x), dz = Math.Min(a.max.z - b.min.z, b.max.z - a.min.z);
-					if (dx < dz) {
-						float side = a.center.x < b.center.x ? -1 : 1;
-						t.position += new Vector3(side * dx, 0, 0);
-						if (v.x * side < 0) v.x = 0;
-					} else {
-						float side = a.center.z < b.center.z ? -1 : 1;
-						t.position += new Vector3(0, 0, side * dz);
-						if (v.z * side < 0) v.z = 0;
-					}
-				}
-			}
+			foreach (Collider c in own) t.position += PushOut(c.bounds, rb, reach, ref v);
 			rb.velocity = v;
 			foreach (WheelCollider w in wheels) {
 				Vector3 p = w.transform.position;
