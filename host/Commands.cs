@@ -77,11 +77,14 @@ namespace Host {
 			EngineHost.Step();
 		}
 
-		// Each active label with its text, the labels drawn by OnGUI, then the active buttons.
+		// Each active label with its text and each active slider with its value, the labels drawn by
+		// OnGUI, then the active buttons.
 		static void Show() {
 			foreach (GameObject go in EngineHost.Scene()) {
 				UILabel label = go.GetComponent<UILabel>();
 				if (label != null && label.enabled && go.activeInHierarchy) EngineHost.Write(go.name + ": " + label.text.Replace("\r", "").Replace("\n", " / "));
+				UISlider slider = go.GetComponent<UISlider>();
+				if (slider != null && go.activeInHierarchy) EngineHost.Write(go.name + ": " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
 			}
 			foreach (string text in EngineHost.GuiLabels) if (text.Length > 0) EngineHost.Write("gui: " + text);
 			string[] buttons = EngineHost.Scene().Where(go => go.activeInHierarchy && go.GetComponent<UIButton>() != null && go.GetComponent<UIButton>().isEnabled).Select(go => go.name).ToArray();

@@ -36,7 +36,7 @@ namespace Host {
 			Handler<OrkHPBarHandler>("OrkHPBarHandler");
 			Handler<OrkRocketFuelBarHandler>("OrkRocketFuelBarHandler");
 			Handler<PauseHandler>("PauseHandler");
-			Handler<PotionsHandler>("PotionsHandler");
+			Handler<PotionsHandler>("PotionsHandler").potions = Potions();
 			Handler<ShopHandler>("ShopHandler");
 			Handler<SpawnHandler>("SpawnHandler");
 			Handler<SpinMiniGameHandler>("SpinMiniGameHandler");
@@ -55,22 +55,47 @@ namespace Host {
 			}
 
 			Handler<VehiclesHandler>("VehiclesHandler").vehicles = new VehicleItem[] {
-				Sled(Utils.VehicleNames.BASESLED, 0, 1f, 1f, 0, 0),
-				Sled(Utils.VehicleNames.BASESLEDMARKII, 2000, 0.9f, 1.1f, 0, 0),
-				Sled(Utils.VehicleNames.HAMMERHEADSLED, 5000, 0.8f, 1.2f, 0, 0),
-				Sled(Utils.VehicleNames.HAMMERSLEDMARKII, 10000, 0.7f, 1.3f, 0, 0),
-				Sled(Utils.VehicleNames.SKELETONSLED, 20000, 0.6f, 1.4f, 0, 0, true),
-				Sled(Utils.VehicleNames.ROCKETSLED, 35000, 0.6f, 1.4f, 2000, 1),
-				Sled(Utils.VehicleNames.ROCKETSLEDMARKII, 50000, 0.5f, 1.5f, 2500, 2),
-				Sled(Utils.VehicleNames.YETISLED, 0, 0.2f, 1.5f, 3000, 3, true),
+				Sled(Utils.VehicleNames.BASESLED, 0, 0.1f, 1f, 1f, 0, 0),
+				Sled(Utils.VehicleNames.BASESLEDMARKII, 2000, 0.09f, 0.9f, 1.1f, 0, 0),
+				Sled(Utils.VehicleNames.HAMMERHEADSLED, 5000, 0.08f, 0.8f, 1.2f, 0, 0, false, Trinket(Utils.COLLECTIBLEITEMNAMES.HAPPYROCK, 2)),
+				Sled(Utils.VehicleNames.HAMMERSLEDMARKII, 10000, 0.07f, 0.7f, 1.3f, 0, 0, false, Trinket(Utils.COLLECTIBLEITEMNAMES.HAPPYROCK, 3), Trinket(Utils.COLLECTIBLEITEMNAMES.OHBUCKET, 1)),
+				Sled(Utils.VehicleNames.SKELETONSLED, 20000, 0.06f, 0.6f, 1.4f, 0, 0, true, Trinket(Utils.COLLECTIBLEITEMNAMES.SKINNYBOBBY, 2), Trinket(Utils.COLLECTIBLEITEMNAMES.SMELLYSTOOL, 2)),
+				Sled(Utils.VehicleNames.ROCKETSLED, 35000, 0.06f, 0.6f, 1.4f, 2000, 1, false, Trinket(Utils.COLLECTIBLEITEMNAMES.GOLDENBOWL, 2)),
+				Sled(Utils.VehicleNames.ROCKETSLEDMARKII, 50000, 0.05f, 0.5f, 1.5f, 2500, 2, false, Trinket(Utils.COLLECTIBLEITEMNAMES.GOLDENBOWL, 3), Trinket(Utils.COLLECTIBLEITEMNAMES.COYOTECRUSHER, 1)),
+				Sled(Utils.VehicleNames.YETISLED, 0, 0.05f, 0.2f, 1.5f, 3000, 3, true),
 			};
 		}
 
-		static VehicleItem Sled(Utils.VehicleNames name, int cost, float damageResistance, float steering, float rocketPower, float fuelTank, bool regenerates = false) {
+		static VehicleItem Sled(Utils.VehicleNames name, int cost, float drag, float damageResistance, float steering, float rocketPower, float fuelTank, bool regenerates = false, params VehicleTrinketCost[] trinkets) {
 			return new VehicleItem {
-				vName = name, coinCost = cost, terrainDrag = 0.1f, damageResistance = damageResistance, steeringSensitivity = steering,
-				rocketPower = rocketPower, canUseRockets = rocketPower > 0, fuelTankSize = fuelTank, canRegenerateHealth = regenerates
+				vName = name, coinCost = cost, terrainDrag = drag, damageResistance = damageResistance, steeringSensitivity = steering,
+				rocketPower = rocketPower, canUseRockets = rocketPower > 0, fuelTankSize = fuelTank, canRegenerateHealth = regenerates,
+				trinketCost = new System.Collections.Generic.List<VehicleTrinketCost>(trinkets)
 			};
+		}
+
+		static VehicleTrinketCost Trinket(Utils.COLLECTIBLEITEMNAMES name, int count) {
+			return new VehicleTrinketCost { trinketName = name, numberOfTrinkets = count };
+		}
+
+		// Each potion's coins and trinkets; health and speed cost coins only.
+		static PotionItem[] Potions() {
+			return new PotionItem[] {
+				Potion(Utils.PotionNames.HEALTHPOTION, 250),
+				Potion(Utils.PotionNames.SPEEDPOTION, 250),
+				Potion(Utils.PotionNames.ANTIGRAVITYPOTION, 750, Utils.COLLECTIBLEITEMNAMES.THEGREENBOOK, 1),
+				Potion(Utils.PotionNames.FROSTPOTION, 1000, Utils.COLLECTIBLEITEMNAMES.SNOWMAN, 1),
+				Potion(Utils.PotionNames.SLICKPOTION, 750, Utils.COLLECTIBLEITEMNAMES.SALTYSACK, 1),
+				Potion(Utils.PotionNames.STINKPOTION, 500, Utils.COLLECTIBLEITEMNAMES.SMELLYSTOOL, 1),
+				Potion(Utils.PotionNames.YETIPOTION, 5000, Utils.COLLECTIBLEITEMNAMES.SKINNYBOBBY, 2),
+				Potion(Utils.PotionNames.RAINBALLPOTION, 1000, Utils.COLLECTIBLEITEMNAMES.BEACHBALL, 2),
+			};
+		}
+
+		static PotionItem Potion(Utils.PotionNames name, int cost, Utils.COLLECTIBLEITEMNAMES trinket = 0, int trinkets = 0) {
+			PotionItem potion = new PotionItem { pName = name, coinCost = cost };
+			if (trinkets > 0) potion.trinketCost.Add(new PotionTrinketCost { trinketName = trinket, numberOfTrinkets = trinkets });
+			return potion;
 		}
 
 		// Each sound source with blank clips; a RandomAudioGenerator gets a list of them.

@@ -1,6 +1,7 @@
 using UnityEngine;
 
-// The current player's coin wallet, kept in PlayerPrefs under "{id}{CURRENCYTYPE}currency".
+// The current player's coin wallet, kept in PlayerPrefs under "{id}{CURRENCYTYPE}currency". The
+// boosters are the player's speed and health potions, counted through Utils.
 public static class CoinStore {
 
 	public enum CURRENCYTYPE { COINS }
@@ -30,10 +31,15 @@ public static class CoinStore {
 		return GetCurrencyCount(type) >= amount;
 	}
 
+	static Utils.PotionNames Potion(BOOSTERTYPE type) {
+		return type == BOOSTERTYPE.SPEEDBOOST ? Utils.PotionNames.SPEEDPOTION : Utils.PotionNames.HEALTHPOTION;
+	}
+
 	public static int GetBoosterCount(BOOSTERTYPE type) {
-		return 0;
+		return Utils.GetPotionCount(Potion(type));
 	}
 
 	public static void AddBooster(BOOSTERTYPE type, int amount) {
+		Utils.AddToPotionCount(Potion(type), amount);
 	}
 }

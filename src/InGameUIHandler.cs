@@ -219,7 +219,7 @@ public class InGameUIHandler : MonoBehaviour {
 				break;
 
 			case Utils.StartScreenToDisplay.SHOPSKILLS:
-				HideAllWindows(false,false,false,false,false,false,false,false,false,false,true,false);
+				HideAllWindows(false,false,false,false,false,false,false,true,false,false,false,false);
 				break;
 
 			case Utils.StartScreenToDisplay.SHOPVEHICLES:

@@ -1,7 +1,10 @@
 using UnityEngine;
 
-// On "PotionsHandler": quick-bar slots 1..8 use the potions in Utils.PotionNames order.
+// On "PotionsHandler": quick-bar slots 1..8 use the potions in Utils.PotionNames order; the
+// potion catalogue (set in the inspector) holds each potion's price.
 public class PotionsHandler : MonoBehaviour {
+
+	public PotionItem[] potions = new PotionItem[0];
 
 	public void UseSlot1(bool fromPickup) {
 	}
@@ -33,12 +36,23 @@ public class PotionsHandler : MonoBehaviour {
 	public void UseSlot0() {
 	}
 
+	// The coins, then each trinket the potion costs, e.g. "500 + 2 Snowmen".
 	public string GetPotionCostForLabel(Utils.PotionNames potion) {
-		return string.Empty;
+		PotionItem pi = GetPotionItem(potion);
+		string label = pi.coinCost.ToString();
+		foreach(PotionTrinketCost pt in pi.trinketCost) {
+			label += " + " + pt.numberOfTrinkets + " " + Utils.GetTrinketDisplayName(pt.trinketName, pt.numberOfTrinkets > 1);
+		}
+		return label;
 	}
 
 	// Never null.
 	public PotionItem GetPotionItem(Utils.PotionNames potion) {
+		foreach(PotionItem item in potions) {
+			if(item.pName == potion) {
+				return item;
+			}
+		}
 		PotionItem pi = new PotionItem();
 		pi.pName = potion;
 		return pi;

@@ -317,9 +317,6 @@ public static class Utils {
 		foreach (string name in Enum.GetNames(typeof(CoinStore.CURRENCYTYPE))) {
 			PlayerPrefs.DeleteKey(PlayerKey(playerId, name + "currency"));
 		}
-		foreach (string name in Enum.GetNames(typeof(CoinStore.BOOSTERTYPE))) {
-			PlayerPrefs.DeleteKey(PlayerKey(playerId, name + "booster"));
-		}
 
 		PlayerPrefs.Save();
 	}

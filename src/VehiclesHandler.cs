@@ -30,7 +30,13 @@ public class VehiclesHandler : MonoBehaviour {
 		return new VehicleItem { vName = vehicle };
 	}
 
+	// The coins, then each trinket the sled costs, e.g. "5000 + 2 Happy Rocks".
 	public string GetVehicelCostForLabel(Utils.VehicleNames vehicle) {
-		return GetVehicle(vehicle).coinCost.ToString();
+		VehicleItem vi = GetVehicle(vehicle);
+		string label = vi.coinCost.ToString();
+		foreach(VehicleTrinketCost vt in vi.trinketCost) {
+			label += " + " + vt.numberOfTrinkets + " " + Utils.GetTrinketDisplayName(vt.trinketName, vt.numberOfTrinkets > 1);
+		}
+		return label;
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for NGUI (global namespace, as NGUI has it): widgets hold their values, nothing is drawn.
 // A click reaches the button's own scripts as OnClick (EngineHost.SendMessage); UIButtonMessage then
-// sends its function name to its target, as NGUI's does; a tweener runs for its duration and then
-// tells its event receiver. Called members only.
+// sends its function name to its target, as NGUI's does, and UIButtonActivate shows or hides its
+// target; a tweener runs for its duration and then tells its event receiver. Called members only.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
@@ -30,6 +30,16 @@ public class UIButtonMessage : MonoBehaviour {
 
 	void OnClick() {
 		EngineHost.SendMessage(target != null ? target : gameObject, functionName, gameObject);
+	}
+}
+
+// Shows or hides its target when clicked, as NGUI's does.
+public class UIButtonActivate : MonoBehaviour {
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick() {
+		if (target != null) target.SetActive(state);
 	}
 }
 
