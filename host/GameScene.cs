@@ -55,23 +55,35 @@ namespace Host {
 			}
 
 			Handler<VehiclesHandler>("VehiclesHandler").vehicles = new VehicleItem[] {
-				Sled(Utils.VehicleNames.BASESLED, 0, 0.1f, 1f, 1f, 0, 0),
-				Sled(Utils.VehicleNames.BASESLEDMARKII, 2000, 0.09f, 0.9f, 1.1f, 0, 0),
-				Sled(Utils.VehicleNames.HAMMERHEADSLED, 5000, 0.08f, 0.8f, 1.2f, 0, 0, false, Trinket(Utils.COLLECTIBLEITEMNAMES.HAPPYROCK, 2)),
-				Sled(Utils.VehicleNames.HAMMERSLEDMARKII, 10000, 0.07f, 0.7f, 1.3f, 0, 0, false, Trinket(Utils.COLLECTIBLEITEMNAMES.HAPPYROCK, 3), Trinket(Utils.COLLECTIBLEITEMNAMES.OHBUCKET, 1)),
-				Sled(Utils.VehicleNames.SKELETONSLED, 20000, 0.06f, 0.6f, 1.4f, 0, 0, true, Trinket(Utils.COLLECTIBLEITEMNAMES.SKINNYBOBBY, 2), Trinket(Utils.COLLECTIBLEITEMNAMES.SMELLYSTOOL, 2)),
-				Sled(Utils.VehicleNames.ROCKETSLED, 35000, 0.06f, 0.6f, 1.4f, 2000, 1, false, Trinket(Utils.COLLECTIBLEITEMNAMES.GOLDENBOWL, 2)),
-				Sled(Utils.VehicleNames.ROCKETSLEDMARKII, 50000, 0.05f, 0.5f, 1.5f, 2500, 2, false, Trinket(Utils.COLLECTIBLEITEMNAMES.GOLDENBOWL, 3), Trinket(Utils.COLLECTIBLEITEMNAMES.COYOTECRUSHER, 1)),
-				Sled(Utils.VehicleNames.YETISLED, 0, 0.05f, 0.2f, 1.5f, 3000, 3, true),
+				Sled(Utils.VehicleNames.BASESLED, 0, 1f, 1f, 0, 0),
+				Sled(Utils.VehicleNames.BASESLEDMARKII, 2000, 0.9f, 1.1f, 0, 0),
+				Sled(Utils.VehicleNames.HAMMERHEADSLED, 5000, 0.8f, 1.2f, 0, 0),
+				Sled(Utils.VehicleNames.HAMMERSLEDMARKII, 10000, 0.7f, 1.3f, 0, 0),
+				Sled(Utils.VehicleNames.SKELETONSLED, 20000, 0.6f, 1.4f, 0, 0, true),
+				Sled(Utils.VehicleNames.ROCKETSLED, 35000, 0.6f, 1.4f, 2000, 1),
+				Sled(Utils.VehicleNames.ROCKETSLEDMARKII, 50000, 0.5f, 1.5f, 2500, 2),
+				Sled(Utils.VehicleNames.YETISLED, 0, 0.2f, 1.5f, 3000, 3, true),
 			};
 		}
 
-		static VehicleItem Sled(Utils.VehicleNames name, int cost, float drag, float damageResistance, float steering, float rocketPower, float fuelTank, bool regenerates = false, params VehicleTrinketCost[] trinkets) {
+		static VehicleItem Sled(Utils.VehicleNames name, int cost, float damageResistance, float steering, float rocketPower, float fuelTank, bool regenerates = false) {
 			return new VehicleItem {
-				vName = name, coinCost = cost, terrainDrag = drag, damageResistance = damageResistance, steeringSensitivity = steering,
+				vName = name, coinCost = cost, terrainDrag = 0.1f, damageResistance = damageResistance, steeringSensitivity = steering,
 				rocketPower = rocketPower, canUseRockets = rocketPower > 0, fuelTankSize = fuelTank, canRegenerateHealth = regenerates,
-				trinketCost = new System.Collections.Generic.List<VehicleTrinketCost>(trinkets)
+				trinketCost = new System.Collections.Generic.List<VehicleTrinketCost>(SledTrinkets(name))
 			};
+		}
+
+		// The trinkets a sled costs besides its coins; the base sleds and the yeti sled cost none.
+		static VehicleTrinketCost[] SledTrinkets(Utils.VehicleNames name) {
+			switch (name) {
+			case Utils.VehicleNames.HAMMERHEADSLED: return new[] { Trinket(Utils.COLLECTIBLEITEMNAMES.HAPPYROCK, 2) };
+			case Utils.VehicleNames.HAMMERSLEDMARKII: return new[] { Trinket(Utils.COLLECTIBLEITEMNAMES.HAPPYROCK, 3), Trinket(Utils.COLLECTIBLEITEMNAMES.OHBUCKET, 1) };
+			case Utils.VehicleNames.SKELETONSLED: return new[] { Trinket(Utils.COLLECTIBLEITEMNAMES.SKINNYBOBBY, 2), Trinket(Utils.COLLECTIBLEITEMNAMES.SMELLYSTOOL, 2) };
+			case Utils.VehicleNames.ROCKETSLED: return new[] { Trinket(Utils.COLLECTIBLEITEMNAMES.GOLDENBOWL, 2) };
+			case Utils.VehicleNames.ROCKETSLEDMARKII: return new[] { Trinket(Utils.COLLECTIBLEITEMNAMES.GOLDENBOWL, 3), Trinket(Utils.COLLECTIBLEITEMNAMES.COYOTECRUSHER, 1) };
+			default: return new VehicleTrinketCost[0];
+			}
 		}
 
 		static VehicleTrinketCost Trinket(Utils.COLLECTIBLEITEMNAMES name, int count) {

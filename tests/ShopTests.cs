@@ -136,7 +136,7 @@ namespace Tests {
 				Give(100000);
 				Utils.SetSkillAmount(Utils.SkillsNames.HEALTH, 25);
 				Utils.SetSkillAmount(Utils.SkillsNames.BOOST, 25);
-				Utils.SetSkillAmount(Utils.SkillsNames.JUMP, 4);
+				Utils.SetSkillAmount(Utils.SkillsNames.JUMP, 5);
 			})) {
 				s.Do("click btnBuyPotionFrost");
 				Assert.Equal("Get your Frost Potion Now!", s.Label("lblUpgradeTitle"));
