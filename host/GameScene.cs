@@ -37,7 +37,7 @@ namespace Host {
 			Handler<OrkHPBarHandler>("OrkHPBarHandler");
 			Handler<OrkRocketFuelBarHandler>("OrkRocketFuelBarHandler");
 			Handler<PauseHandler>("PauseHandler");
-			Handler<PotionsHandler>("PotionsHandler");
+			Handler<PotionsHandler>("PotionsHandler").potions = Potions();
 			Handler<ShopHandler>("ShopHandler");
 			Handler<SpawnHandler>("SpawnHandler");
 			Handler<SpinMiniGameHandler>("SpinMiniGameHandler");
@@ -70,8 +70,45 @@ namespace Host {
 		static VehicleItem Sled(Utils.VehicleNames name, int cost, float damageResistance, float steering, float rocketPower, float fuelTank, bool regenerates = false) {
 			return new VehicleItem {
 				vName = name, coinCost = cost, terrainDrag = 0.1f, damageResistance = damageResistance, steeringSensitivity = steering,
-				rocketPower = rocketPower, canUseRockets = rocketPower > 0, fuelTankSize = fuelTank, canRegenerateHealth = regenerates
+				rocketPower = rocketPower, canUseRockets = rocketPower > 0, fuelTankSize = fuelTank, canRegenerateHealth = regenerates,
+				trinketCost = new System.Collections.Generic.List<VehicleTrinketCost>(SledTrinkets(name))
 			};
+		}
+
+		// The trinkets a sled costs besides its coins; the base sleds and the yeti sled cost none.
+		static VehicleTrinketCost[] SledTrinkets(Utils.VehicleNames name) {
+			switch (name) {
+			case Utils.VehicleNames.HAMMERHEADSLED: return new[] { Trinket(Utils.COLLECTIBLEITEMNAMES.HAPPYROCK, 2) };
+			case Utils.VehicleNames.HAMMERSLEDMARKII: return new[] { Trinket(Utils.COLLECTIBLEITEMNAMES.HAPPYROCK, 3), Trinket(Utils.COLLECTIBLEITEMNAMES.OHBUCKET, 1) };
+			case Utils.VehicleNames.SKELETONSLED: return new[] { Trinket(Utils.COLLECTIBLEITEMNAMES.SKINNYBOBBY, 2), Trinket(Utils.COLLECTIBLEITEMNAMES.SMELLYSTOOL, 2) };
+			case Utils.VehicleNames.ROCKETSLED: return new[] { Trinket(Utils.COLLECTIBLEITEMNAMES.GOLDENBOWL, 2) };
+			case Utils.VehicleNames.ROCKETSLEDMARKII: return new[] { Trinket(Utils.COLLECTIBLEITEMNAMES.GOLDENBOWL, 3), Trinket(Utils.COLLECTIBLEITEMNAMES.COYOTECRUSHER, 1) };
+			default: return new VehicleTrinketCost[0];
+			}
+		}
+
+		static VehicleTrinketCost Trinket(Utils.COLLECTIBLEITEMNAMES name, int count) {
+			return new VehicleTrinketCost { trinketName = name, numberOfTrinkets = count };
+		}
+
+		// Each potion's coins and trinkets; health and speed cost coins only.
+		static PotionItem[] Potions() {
+			return new PotionItem[] {
+				Potion(Utils.PotionNames.HEALTHPOTION, 250),
+				Potion(Utils.PotionNames.SPEEDPOTION, 250),
+				Potion(Utils.PotionNames.ANTIGRAVITYPOTION, 750, Utils.COLLECTIBLEITEMNAMES.THEGREENBOOK, 1),
+				Potion(Utils.PotionNames.FROSTPOTION, 1000, Utils.COLLECTIBLEITEMNAMES.SNOWMAN, 1),
+				Potion(Utils.PotionNames.SLICKPOTION, 750, Utils.COLLECTIBLEITEMNAMES.SALTYSACK, 1),
+				Potion(Utils.PotionNames.STINKPOTION, 500, Utils.COLLECTIBLEITEMNAMES.SMELLYSTOOL, 1),
+				Potion(Utils.PotionNames.YETIPOTION, 5000, Utils.COLLECTIBLEITEMNAMES.SKINNYBOBBY, 2),
+				Potion(Utils.PotionNames.RAINBALLPOTION, 1000, Utils.COLLECTIBLEITEMNAMES.BEACHBALL, 2),
+			};
+		}
+
+		static PotionItem Potion(Utils.PotionNames name, int cost, Utils.COLLECTIBLEITEMNAMES trinket = 0, int trinkets = 0) {
+			PotionItem potion = new PotionItem { pName = name, coinCost = cost };
+			if (trinkets > 0) potion.trinketCost.Add(new PotionTrinketCost { trinketName = trinket, numberOfTrinkets = trinkets });
+			return potion;
 		}
 
 		// Each sound source with blank clips; a RandomAudioGenerator gets a list of them.
