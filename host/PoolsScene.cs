@@ -32,11 +32,12 @@ namespace Host {
 		}
 
 		// A pool's prefab with the pickup script it stands for and the trigger that script needs, or
-		// the yeti; the others (trinkets, results, coins, the white balls) stay blank.
+		// the yeti; the others (trinkets, results, the white balls) stay blank.
 		static GameObject Pooled(string name) {
 			if (name == "YetiDude") return WorldScene.BuildYeti(name);
 			GameObject go = B.Obj(name);
-			if (name == "BallsBlue") Trigger(go).AddComponent<BoosterPickupSpeedBall>();
+			if (name == "Coin") go.AddComponent<CoinPickup>();
+			else if (name == "BallsBlue") Trigger(go).AddComponent<BoosterPickupSpeedBall>();
 			else if (name == "BallsRed") Trigger(go).AddComponent<BoosterPickupHealthBall>();
 			else if (name.StartsWith("PotionSpawn")) {
 				Utils.PotionNames potion = (Utils.PotionNames)Enum.Parse(typeof(Utils.PotionNames), name.Substring("PotionSpawn".Length) + "Potion", true);

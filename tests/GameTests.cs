@@ -114,21 +114,30 @@ namespace Tests {
 	public class RecordTests {
 		[Fact]
 		public void RecordsShowTheirMessagePayCoinsAndUnlockAchievements() {
-			using (Session s = Session.Ride("", () => Utils.SetSkillAmount(Utils.SkillsNames.JUMP, 20))) {
+			using (Session s = Session.Ride("", () => {
+				Utils.SetEquippedVehicle(Utils.VehicleNames.ROCKETSLED, 0);
+				Utils.SetSkillAmount(Utils.SkillsNames.JUMP, 20);
+			})) {
 				s.Do("wait 8");
 				Assert.StartsWith("Top Speed!", s.Label("lblMessage"));
 				int coins = CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS);
 				Assert.True(coins >= 50);
 				Assert.Equal(coins.ToString(), s.Label("lblGoldCount"));
-				s.Do("hold up 8", "key space", "wait 6");
+				AchievementManager achievements = GameManager.GetAchievementManager();
+				Assert.Equal(s.Player.curVel > 50, achievements.GetAchievementByName(Utils.ACHIEVEMENTNAMES.HIGHSPEED).isUnlocked);
+				// A jump held up by the rockets; the record shows on landing.
+				s.Do("hold up 8", "key space", "hold space 1.5");
+				for (int i = 0; i < 40 && s.Label("lblSpeedAndHangTime").StartsWith("0.00"); i++) s.Do("wait 0.5");
+				float hang = float.Parse(s.Label("lblSpeedAndHangTime").Split(' ')[0], System.Globalization.CultureInfo.InvariantCulture);
 				Assert.StartsWith("New Top Hangtime!", s.Label("lblMessage"));
 				Assert.True(CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS) > coins);
-				AchievementManager achievements = GameManager.GetAchievementManager();
-				Assert.True(achievements.GetAchievementByName(Utils.ACHIEVEMENTNAMES.HIGHSPEED).isUnlocked);
+				Assert.True(hang > 5);
 				Assert.True(achievements.GetAchievementByName(Utils.ACHIEVEMENTNAMES.BIGAIR).isUnlocked);
-				Assert.False(achievements.GetAchievementByName(Utils.ACHIEVEMENTNAMES.LONGAIR).isUnlocked);
+				Assert.Equal(hang > 10, achievements.GetAchievementByName(Utils.ACHIEVEMENTNAMES.LONGAIR).isUnlocked);
+				Assert.True(achievements.GetAchievementByName(Utils.ACHIEVEMENTNAMES.HIGHSPEED).isUnlocked);
 			}
 		}
+
 	}
 
 	public class DeathTests {

@@ -163,7 +163,23 @@ namespace Tests {
 				int coins = CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS);
 				s.Do("hold left 5");
 				Assert.Equal("Spin Bonus x1!\r\n 10 Coins!", GameManager.GetMsgDisplay().lblMessage.text);
-				Assert.Equal(coins + 10, CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS));
+				Assert.True(CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS) >= coins + 10);
+				Assert.Empty(EngineHost.Errors);
+			}
+		}
+
+		[Fact]
+		public void CoinsAheadAreDrawnInPaidAndAddToTheBoost() {
+			using (Session s = Session.Ride("", () => Utils.SetSkillAmount(Utils.SkillsNames.COINBOOST, 20))) {
+				s.Do("wait 2");
+				float torque = Player.GetComponent<PlayerMovement>().GetEngineTorque();
+				Assert.Empty(Out("Coin"));
+				s.Do("wait 8");
+				// Each coin adds 0.15 * (1 + 0.05) * 1.3 to the torque at a full coin boost.
+				int collected = (int)Mathf.Round((Player.GetComponent<PlayerMovement>().GetEngineTorque() - torque) / (0.15f * 1.05f * 1.3f));
+				Assert.True(collected >= 5);
+				Assert.True(CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS) >= collected);
+				Assert.Equal(CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS).ToString(), s.Label("lblGoldCount"));
 				Assert.Empty(EngineHost.Errors);
 			}
 		}
