@@ -30,7 +30,10 @@ namespace Host {
 
 		static void BuildHandlers() {
 			Handler<BattleHandler>("BattleHandler");
-			Handler<Collectibles_Handler>("CollectiblesHandler");
+			Collectibles_Handler collectibles = Handler<Collectibles_Handler>("CollectiblesHandler");
+			collectibles.uncommonTrinkets = new[] { Utils.COLLECTIBLEITEMNAMES.GOLDENBOWL, Utils.COLLECTIBLEITEMNAMES.MINIBED, Utils.COLLECTIBLEITEMNAMES.OHBUCKET, Utils.COLLECTIBLEITEMNAMES.SNOWMAN, Utils.COLLECTIBLEITEMNAMES.THEDIRTYHOE };
+			collectibles.rareTrinkets = new[] { Utils.COLLECTIBLEITEMNAMES.COYOTECRUSHER, Utils.COLLECTIBLEITEMNAMES.HEARTSHAPEDBOX, Utils.COLLECTIBLEITEMNAMES.THEGREENBOOK };
+			collectibles.legendaryTrinkets = new[] { Utils.COLLECTIBLEITEMNAMES.SKINNYBOBBY };
 			Handler<DeathHitGroundManager>("DeathHitGroundManager");
 			Handler<DemoHandler>("DemoHandler");
 			Handler<MiniGameHandler>("MiniGameHandler");
@@ -200,6 +203,8 @@ namespace Host {
 			move.sledderRootBone = B.Obj("RootBone", move.sledderRagdoll);
 			B.Obj("Spine", move.sledderRootBone).AddComponent<Joint>();
 			move.frostPotionGO = B.Obj("FrostPotionFX", Player, false);
+			move.dirtyHoeResult = B.Obj("DirtyHoeResult", Player, false);
+			move.ohBucketResult = B.Obj("OhBucketResult", Player, false);
 			move.rocketBoosterFX = new GameObject[] { B.Obj("RocketFX_Left", Player, false), B.Obj("RocketFX_Right", Player, false) };
 
 			foreach (Utils.VehicleNames name in Enum.GetValues(typeof(Utils.VehicleNames))) {

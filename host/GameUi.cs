@@ -41,6 +41,8 @@ namespace Host {
 			BuffsHandler buffs = B.Obj("BuffsHandler", GameScene.SystemStuff).AddComponent<BuffsHandler>();
 			buffs.goGrid = B.Obj("gridBuffs", hud);
 			buffs.goGrid.AddComponent<UIGrid>();
+			buffs.prefabName = "Prefabs/guiBuffsItem";
+			EngineHost.RegisterResource(buffs.prefabName, EngineHost.Prefab(BuffIcon));
 
 			MsgDisplay msg = B.Obj("MsgDisplay", GameScene.SystemStuff).AddComponent<MsgDisplay>();
 			msg.lblMessage = B.Label("lblMessage", hud);
@@ -69,6 +71,13 @@ namespace Host {
 			ui.lblBrokenBones = B.Label("lblBrokenBones", ui.pnlFinishGame, "0");
 			B.Buttons(ui.pnlFinishGame, Ngui, "OnClick_FinishGame");
 			return hud;
+		}
+
+		// A buff's icon in the HUD's grid: its title, description, time left, icon and colour.
+		static GameObject BuffIcon() {
+			GameObject icon = B.Obj("guiBuffsItem");
+			B.Wire(icon.AddComponent<BuffsItem>(), icon);
+			return icon;
 		}
 
 		static GameObject BuildQuickBar() {

@@ -32,7 +32,7 @@ namespace Host {
 		}
 
 		// A pool's prefab with the pickup script it stands for and the trigger that script needs, or
-		// the yeti; the others (trinkets, results, the white balls) stay blank.
+		// the yeti; the others (results, the white balls) stay blank.
 		static GameObject Pooled(string name) {
 			if (name == "YetiDude") return WorldScene.BuildYeti(name);
 			GameObject go = B.Obj(name);
@@ -42,6 +42,10 @@ namespace Host {
 			else if (name.StartsWith("PotionSpawn")) {
 				Utils.PotionNames potion = (Utils.PotionNames)Enum.Parse(typeof(Utils.PotionNames), name.Substring("PotionSpawn".Length) + "Potion", true);
 				Trigger(go).AddComponent<PickupPotion>().itemDetail = new PotionItem { pName = potion };
+			} else if (Trinket(name) != Utils.COLLECTIBLEITEMNAMES.BoneSledRegen) {
+				PickupTrinket pickup = Trigger(go).AddComponent<PickupTrinket>();
+				pickup.trinket = Trinket(name);
+				pickup.buff = Buff(pickup.trinket);
 			} else if (name.EndsWith("Ramp")) {
 				BoxCollider zone = go.AddComponent<BoxCollider>();
 				zone.isTrigger = true;
@@ -51,6 +55,27 @@ namespace Host {
 				go.AddComponent<DisableVehiclePhysicsForRamp>();
 			}
 			return go;
+		}
+
+		// The trinket whose pool this is (PoolingHandler.GetGoNameByTrinketName), or BoneSledRegen,
+		// which has none, for the other pools.
+		static Utils.COLLECTIBLEITEMNAMES Trinket(string name) {
+			foreach (Utils.COLLECTIBLEITEMNAMES trinket in Enum.GetValues(typeof(Utils.COLLECTIBLEITEMNAMES))) {
+				if (trinket != Utils.COLLECTIBLEITEMNAMES.BoneSledRegen && PoolingHandler.GetGoNameByTrinketName(trinket).ToString() == name.ToUpperInvariant()) return trinket;
+			}
+			return Utils.COLLECTIBLEITEMNAMES.BoneSledRegen;
+		}
+
+		// The buff a trinket gives, as the shop's trinket help names it.
+		static Utils.BuffNames Buff(Utils.COLLECTIBLEITEMNAMES trinket) {
+			switch (trinket) {
+			case Utils.COLLECTIBLEITEMNAMES.ALITTLEPOT: return Utils.BuffNames.MINIGAMEBIGPOT;
+			case Utils.COLLECTIBLEITEMNAMES.BEACHBALL: return Utils.BuffNames.BALLBOUNCE;
+			case Utils.COLLECTIBLEITEMNAMES.SMOKYPOT: return Utils.BuffNames.SMOKEYPOT;
+			case Utils.COLLECTIBLEITEMNAMES.THEDIRTYHOE: return Utils.BuffNames.POKEDIRTYHOE;
+			case Utils.COLLECTIBLEITEMNAMES.THEGREENBOOK: return Utils.BuffNames.GREENBOOK;
+			default: return (Utils.BuffNames)Enum.Parse(typeof(Utils.BuffNames), trinket.ToString());
+			}
 		}
 
 		static GameObject Trigger(GameObject go) {

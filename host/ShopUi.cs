@@ -16,7 +16,8 @@ namespace Host {
 		}
 
 		// The shop panel, "Ngui_Shop", with its tabs (potions shown first); each field of GuiShop
-		// gets its widget, each help label its closed help panel.
+		// gets its widget, each help label its closed help panel; the trinket counts are in the
+		// trinkets panel.
 		static void BuildShop() {
 			GameUi.ui.pnlShop = B.Obj("Ngui_Shop", GameUi.Ngui, false);
 			B.Audio(GameUi.ui.pnlShop, 60f);
@@ -37,8 +38,8 @@ namespace Host {
 			foreach (System.Reflection.FieldInfo f in typeof(GuiShop).GetFields()) {
 				if (f.GetValue(shop) as UnityEngine.Object != null || !(f.FieldType == typeof(GameObject) || f.FieldType == typeof(UILabel))) continue;
 				string n = f.Name;
-				GameObject parent = n.Contains("Potion") ? shop.pnlPotions : n.Contains("Sled") ? shop.pnlVehicles
-					: n.StartsWith("lblCol") || n == "lblCoinAmount" || n == "lblShopHelp" || n.StartsWith("tp") ? GameUi.ui.pnlShop : shop.pnlSkills;
+				GameObject parent = n.Contains("Potion") ? shop.pnlPotions : n.Contains("Sled") ? shop.pnlVehicles : n.StartsWith("lblCol") ? GameUi.ui.pnlTrinkets
+					: n == "lblCoinAmount" || n == "lblShopHelp" || n.StartsWith("tp") ? GameUi.ui.pnlShop : shop.pnlSkills;
 				f.SetValue(shop, f.FieldType == typeof(GameObject) ? (object)B.Widget(n, parent) : B.Label(n, parent));
 			}
 			foreach (string handler in new[] { "btnBuyHealth", "btnBuyBoost", "btnBuyAirBrakes", "btnBuyCoinBoost", "btnBuyMagnet", "btnBuyBounce", "btnBuyJump" }) {

@@ -578,6 +578,8 @@ public class InGameUIHandler : MonoBehaviour {
 			if(isUserInputEnabled)
 			{
 				HideAllWindows(true,false,false,false,false,false,false,false,false,false,false,false);
+				// The trinket counts shown here are the shop's labels.
+				pnlShop.GetComponent<GuiShop>().RefreshCommonData();
 			}
 		}
 	}

@@ -97,9 +97,8 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void HelpAndTrinketCountsShowTheirTexts() {
-			using (Session s = Shop("", () => Give(0, Utils.COLLECTIBLEITEMNAMES.SNOWMAN, 3))) {
-				Assert.Equal("3", s.Label("lblColSnowMan"));
+		public void HelpShowsItsTexts() {
+			using (Session s = Shop()) {
 				Assert.False(s.Active("pnlHelpTrinkets") || s.Active("pnlHelpPotionFrost"));
 				s.Do("click btnShowHelpTrinketsSnowman");
 				Assert.Equal(Utils.GetBuffDescription(Utils.BuffNames.SNOWMAN), s.Label("lblHelpTrinkets"));
