@@ -108,8 +108,9 @@ namespace Host {
 			};
 		}
 
+		// The chance a chest draws a potion is weighed by its price: health and speed are common.
 		static PotionItem Potion(Utils.PotionNames name, int cost, Utils.COLLECTIBLEITEMNAMES trinket = 0, int trinkets = 0) {
-			PotionItem potion = new PotionItem { pName = name, coinCost = cost };
+			PotionItem potion = new PotionItem { pName = name, coinCost = cost, pRarity = new PotionRarity { chance = 2500f / cost } };
 			if (trinkets > 0) potion.trinketCost.Add(new PotionTrinketCost { trinketName = trinket, numberOfTrinkets = trinkets });
 			return potion;
 		}

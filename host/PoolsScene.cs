@@ -83,7 +83,8 @@ namespace Host {
 			return go;
 		}
 
-		// A generic ramp on the course, the runner with its weapon holder and treasure chest, and a
+		// A generic ramp on the course, the runner with its weapon holder and treasure chest (coins,
+		// a potion or a trinket, or nothing, as the chest's words say), and a
 		// dead soldier beside the start whose halberd goes to that holder.
 		public static void BuildCourse() {
 			GameObject ramp = Pooled("GenericRamp");
@@ -93,7 +94,18 @@ namespace Host {
 			runner.transform.position = new Vector3(1000, 941, 120);
 			FollowInFrontOfPlayer follow = runner.AddComponent<FollowInFrontOfPlayer>();
 			follow.layerMask = 1;
-			follow.treasureChest = EngineHost.Prefab(() => B.Obj("TreasureChest"));
+			follow.treasureChest = EngineHost.Prefab(() => {
+				GameObject chest = Trigger(B.Obj("TreasureChest"));
+				chest.AddComponent<PlaceOnGround>().offset = Vector3.up;
+				chest.AddComponent<TreasureChest>();
+				GameUIText text = chest.GetComponent<GameUIText>();
+				text.emptyChestMessages = new[] { "The chest is empty.", "Only snow in this chest." };
+				text.itemPostfixMessages = new[] { "!", " in the chest!" };
+				text.foundPrefix_Money = "Found ";
+				text.foundPostfix_Money = " coins in the chest!";
+				text.foundPrefix_Item = "Found a ";
+				return chest;
+			});
 			B.Obj("LurkUnchainedWeaponHolder", runner);
 
 			GameObject soldier = B.Obj("DeadSoldier");

@@ -6,7 +6,12 @@ using Xunit;
 namespace Tests {
 	// Potions from the quick bar and from pickups, the buffs of potions and trinkets, and trinkets.
 	public class BuffTests {
-		static Session Ride(Action arrange = null) { return Session.Ride("", arrange).Do("wait 1"); }
+		// The runner stays behind: its chests would bring buffs of their own.
+		static Session Ride(Action arrange = null) {
+			Session s = Session.Ride("", arrange);
+			s.Find("LurkUnchained").SetActive(false);
+			return s.Do("wait 1");
+		}
 
 		static void Stock(params Utils.PotionNames[] potions) {
 			foreach (Utils.PotionNames potion in potions) Utils.AddToPotionCount(potion, 1);

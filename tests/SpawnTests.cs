@@ -185,6 +185,33 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void AChestHoldsCoinsAnItemForTheMagnetOrNothing() {
+			using (Session s = Ride()) {
+				GameObject prefab = s.Find("LurkUnchained").GetComponent<FollowInFrontOfPlayer>().treasureChest;
+				foreach (float[] chances in new[] { new[] { 100f, 0f }, new[] { 0f, 100f }, new[] { 0f, 0f } }) {
+					GameObject chest = (GameObject)Object.Instantiate(prefab, Player.transform.position, Quaternion.identity);
+					chest.GetComponent<TreasureChest>().chanceOfCoins = chances[0];
+					chest.GetComponent<TreasureChest>().chanceOfItem = chances[1];
+					int coins = CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS);
+					s.Do("wait 0.06");
+					string message = GameManager.GetMsgDisplay().lblMessage.text;
+					Assert.Empty(Out("TreasureChest"));
+					if (chances[0] == 100) {
+						Assert.Equal("Found " + (CoinStore.GetCurrencyCount(CoinStore.CURRENCYTYPE.COINS) - coins) + " coins in the chest!", message);
+					} else if (chances[1] == 100) {
+						// The item was put at the rider and picked up at once: a potion's effect and
+						// message, or a trinket counted.
+						Assert.StartsWith("Found a ", message);
+						Assert.True(GameManager.GetMsgDisplayBonus().lblMessage.text.StartsWith("Found ") || GameManager.GetBuffsHandler().buffs.Count > 0);
+					} else {
+						Assert.Contains(message, new[] { "The chest is empty.", "Only snow in this chest." });
+					}
+				}
+				Assert.Empty(EngineHost.Errors);
+			}
+		}
+
+		[Fact]
 		public void SpinBonusGrowsWithEachHalfTurnUntilReset() {
 			using (Session s = Ride()) {
 				SpinMiniGameHandler spin = GameManager.GetSpinMiniGameHandler();
@@ -207,8 +234,15 @@ namespace Tests {
 				s.Do("hold up 3");
 				Assert.Equal(Player.transform.position.z + 20, s.Find("LurkUnchained").transform.position.z, 0);
 				Assert.Empty(Out("TreasureChest"));
-				s.Do("hold up 10.5");
-				Assert.Single(Out("TreasureChest"));
+				// The chest drops before the rider, whose magnet opens it: coins, an item or nothing.
+				string[] chestWords = { "Found ", "The chest is empty.", "Only snow in this chest." };
+				bool opened = false;
+				for (int i = 0; i < 600 && !opened; i++) {
+					s.Do("wait 0.02");
+					opened = chestWords.Any(w => GameManager.GetMsgDisplay().lblMessage.text.StartsWith(w));
+				}
+				Assert.True(opened);
+				Assert.Empty(Out("TreasureChest"));
 				Assert.True(s.Find("DeadSoldier").transform.position.z > soldier.z);
 				Assert.Null(s.Find("DeadSoldier").GetComponent<Rigidbody>());
 				Assert.NotEqual(weed, s.Find("Tumbleweed").transform.position);
