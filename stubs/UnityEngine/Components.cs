@@ -95,10 +95,10 @@ namespace UnityEngine {
 	public class Animation : Behaviour {
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 
+		// The default clip plays automatically.
 		void Awake() {
-			if (playAutomatically && clip != null) Play(clip.name);
+			if (clip != null) Play(clip.name);
 		}
 
 		public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState { clip = clip }; }
