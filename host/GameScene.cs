@@ -197,6 +197,8 @@ namespace Host {
 				animation.AddClip(new AnimationClip(clip, 1f), clip);
 			}
 			move.sledderRagdoll = B.Obj("ArmatureRagdoll", move.sledder, false);
+			// The rider's body sits on the sled, above the rider's feet.
+			move.sledderRagdoll.transform.localPosition = new Vector3(0, 1.2f, 0);
 			move.sledderRagdoll.AddComponent<Rigidbody>().mass = 10;
 			move.sledderRagdoll.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 1.8f);
 			move.sledderRagdoll.AddComponent<SkidmarksSled>();

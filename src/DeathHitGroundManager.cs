@@ -5,7 +5,7 @@ using UnityEngine;
 public class DeathHitGroundManager : MonoBehaviour {
 
 	public int bonesBroken;
-	public float speedLossToBreak = 5f;
+	public float speedLossToBreak = 3f;
 
 	private float lastSpeed;
 

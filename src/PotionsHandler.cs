@@ -13,11 +13,12 @@ public class PotionsHandler : MonoBehaviour {
 		}
 	}
 
-	// A push along the sled's velocity, as a speed ball gives.
+	// A push along the sled's velocity, as a speed ball gives; without a rider (after death) there
+	// is nothing to push.
 	public void UseSlot2(bool fromPickup) {
 		if(UsePotion(Utils.PotionNames.SPEEDPOTION, fromPickup)) {
-			Rigidbody body = GameManager.GetPlayer().rigidbody;
-			body.AddForce(body.velocity * 10000.0f);
+			GameObject player = GameManager.GetPlayer();
+			if(player != null) player.rigidbody.AddForce(player.rigidbody.velocity * 10000.0f);
 			GameManager.GetPlayerMovement().AddStatSpeedBoostsUsed(1);
 			GameManager.GetBuffsHandler().GetNewBuffsItem(Utils.BuffNames.SPEEDPOTION);
 		}

@@ -236,8 +236,8 @@ public class QuestsHandler : MonoBehaviour
 
         int curID = Utils.GetCurrentQuestNumber();
         // Indexes the list by quest number, so the list order must match the quest numbering; a
-        // number at or past Count throws here.
-        if (quests[curID] != null)
+        // number at or past Count (all quests turned in) lists every quest as complete.
+        if (curID >= quests.Count || quests[curID] != null)
         {
             for (int i = 0; i < quests.Count; i++)
             {

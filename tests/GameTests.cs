@@ -174,6 +174,36 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void AHardHitLeavesTheSledOnTheSlopeAndItRidesOn() {
+			using (Session s = Crash()) {
+				Vector3 stopped = s.Player.transform.position;
+				s.Do("wait 5");
+				Assert.True(Vector3.Distance(stopped, s.Player.transform.position) < 1);
+				Assert.True(s.Player.curVel < 1);
+				s.Do("hold right 2", "hold up 5", "hold left 2");
+				Assert.True(s.Player.transform.position.z > 1510);
+				Assert.True(s.Player.curVel > 10);
+			}
+		}
+
+		[Fact]
+		public void TheRagdollLandsAndBreaksBones() {
+			using (Session s = Crash().Do(AroundTheFirstBoulderIntoTheSecond)) {
+				GameObject ragdoll = s.Find("ArmatureRagdoll");
+				float y = ragdoll.transform.position.y;
+				s.Do("wait 8");
+				Assert.InRange(ragdoll.transform.position.y, y - 2, y + 1);
+				int bones = GameManager.GetDeathHitGroundManager().bonesBroken;
+				Assert.True(bones > 0);
+				Assert.Equal(bones.ToString(), s.Label("lblBrokenBones"));
+				// A speed potion used with no rider left pushes nothing.
+				Utils.AddToPotionCount(Utils.PotionNames.SPEEDPOTION, 1);
+				s.Do("click btnQuickSlot2");
+				Assert.Empty(EngineHost.Errors);
+			}
+		}
+
+		[Fact]
 		public void TheRecordSpeedIsSavedAsMilliseconds() {
 			using (Session s = Crash()) {
 				float top = s.Player.curVel;

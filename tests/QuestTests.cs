@@ -216,5 +216,16 @@ namespace Tests {
 				Assert.Contains("lblQuestReward: Receive: Trinkets: 1 Golden Bowl. Potions: 2 Antigravity Potions. ", shown);
 			}
 		}
+
+		[Fact]
+		public void AfterTheLastQuestTheLogListsThemAllCompleted() {
+			using (Session s = Session.Ride("", () => Utils.AddToCurrentQuest(6))) {
+				s.Do("click btnDisplayQuestsLog");
+				string[] shown = s.Show();
+				Assert.Equal(6, Array.FindAll(shown, l => l.StartsWith("lblQuestTitle: ")).Length);
+				Assert.Equal(6, Array.FindAll(shown, l => l == "lblQuestComplete: Completed").Length);
+				Assert.Empty(EngineHost.Errors);
+			}
+		}
 	}
 }

@@ -127,7 +127,7 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void TheYetiLeavesAStinkyRiderAlone() {
+		public void TheYetiLeavesAStinkyRiderAloneSittingOnTheGround() {
 			using (Session s = Ride()) {
 				Battle.chanceToAttackPlayer = 100;
 				Player.GetComponent<PlayerMovement>().isSmellyOrStinky = true;
@@ -135,6 +135,15 @@ namespace Tests {
 				s.Do("wait 0.1");
 				Assert.True(yeti.GetComponent<Animation>().IsPlaying("YetiSlide0"));
 				Assert.Equal(50, Hp(s));
+				// It sits on the ground, and chases once the stink is gone.
+				Vector3 sitting = yeti.transform.position;
+				s.Do("wait 1");
+				Assert.True(Vector3.Distance(sitting, yeti.transform.position) < 2);
+				Player.GetComponent<PlayerMovement>().isSmellyOrStinky = false;
+				s.Do("wait 1");
+				Assert.True(Vector3.Distance(sitting, yeti.transform.position) > 10);
+				Bounds body = yeti.GetComponent<CharacterController>().bounds;
+				Assert.True(Physics.Raycast(new Vector3(body.center.x, body.min.y + 0.1f, body.center.z), Vector3.down, 1, 1));
 			}
 		}
 

@@ -151,6 +151,9 @@ namespace UnityEngine {
 			// Stopped by the sides of the solid colliders it moves into (not by what it steps on).
 			Vector3 unused = Vector3.zero;
 			transform.position += Physics.PushOut(bounds, this, 0.5f, ref unused);
+			// Pushed back up a slope, it is put back on the terrain rather than left under it.
+			ground = Physics.GroundBelow(bounds.center, bounds.min.y, this);
+			if (ground.HasValue) transform.position += new Vector3(0, Math.Max(0, ground.Value - bounds.min.y), 0);
 			velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
 		}
 	}
@@ -173,7 +176,8 @@ namespace UnityEngine {
 
 		static bool Solid(Collider c) { return c.enabled && !c.isTrigger && !(c is WheelCollider) && !c.destroyed && c.go.activeInHierarchy; }
 
-		// The highest solid surface under the point, no higher than maxY, and its normal.
+		// The highest solid surface under the point, no higher than maxY (a terrain tile's at any
+		// height: nothing is under a height field), and its normal.
 		internal static float? GroundBelow(Vector3 point, float maxY, Component self) {
 			Vector3 normal;
 			return GroundBelow(point, maxY, self, out normal);
@@ -186,7 +190,7 @@ namespace UnityEngine {
 				if (!Solid(c) || c == self || (self != null && c.Body == self)) continue;
 				float height;
 				Vector3 n;
-				if (!c.SurfaceAt(point, out height, out n) || height > maxY) continue;
+				if (!c.SurfaceAt(point, out height, out n) || (height > maxY && !(c is TerrainCollider))) continue;
 				if (!best.HasValue || height > best.Value) {
 					best = height;
 					normal = n;
@@ -306,13 +310,7 @@ namespace UnityEngine {
 			float lift = 0;
 			Vector3 groundNormal = Vector3.up;
 			float reach = Math.Abs(v.y) * dt + 0.5f;
-			List<Vector3> bottoms = new List<Vector3>();
-			foreach (Collider c in own) {
-				Bounds b = c.bounds;
-				bottoms.Add(new Vector3(b.center.x, b.min.y, b.center.z));
-			}
-			foreach (WheelCollider w in wheels) bottoms.Add(w.transform.position - new Vector3(0, w.radius + w.suspensionDistance, 0));
-			foreach (Vector3 bottom in bottoms) {
+			foreach (Vector3 bottom in Bottoms(own, wheels)) {
 				Vector3 n;
 				float? ground = GroundBelow(bottom, bottom.y + reach, rb, out n);
 				if (ground.HasValue && ground.Value - bottom.y > lift) {
@@ -329,6 +327,13 @@ namespace UnityEngine {
 			}
 			// Run into the side of a solid box: pushed back out, the velocity into it taken away.
 			foreach (Collider c in own) t.position += PushOut(c.bounds, rb, reach, ref v);
+			// Pushed back up a slope, it is put back on the terrain rather than left under it.
+			float under = 0;
+			foreach (Vector3 bottom in Bottoms(own, wheels)) {
+				float? ground = GroundBelow(bottom, bottom.y, rb);
+				if (ground.HasValue) under = Math.Max(under, ground.Value - bottom.y);
+			}
+			t.position += new Vector3(0, under, 0);
 			rb.velocity = v;
 			foreach (WheelCollider w in wheels) {
 				Vector3 p = w.transform.position;
@@ -336,6 +341,17 @@ namespace UnityEngine {
 				w.isGrounded = ground.HasValue && p.y - w.radius - ground.Value <= w.suspensionDistance + 0.05f;
 				w.rpm = w.isGrounded ? Vector3.Dot(v, forward) / (2 * (float)Math.PI * w.radius) * 60 : w.rpm;
 			}
+		}
+
+		// The lowest point of each collider and of each wheel.
+		static List<Vector3> Bottoms(List<Collider> own, List<WheelCollider> wheels) {
+			List<Vector3> bottoms = new List<Vector3>();
+			foreach (Collider c in own) {
+				Bounds b = c.bounds;
+				bottoms.Add(new Vector3(b.center.x, b.min.y, b.center.z));
+			}
+			foreach (WheelCollider w in wheels) bottoms.Add(w.transform.position - new Vector3(0, w.radius + w.suspensionDistance, 0));
+			return bottoms;
 		}
 
 		static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0, v.z).normalized; }
