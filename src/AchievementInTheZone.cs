@@ -17,12 +17,8 @@ public class AchievementInTheZone : MonoBehaviour
     {
         if(other.tag == "InTheZone")
         {
-            // Zero means not yet started, so only the first entry sets the start time; later
-            // entries keep it, and the measured span runs from the first entry.
-            if(timeEnteredTheZone == 0)
-            {
-                timeEnteredTheZone = Time.time;
-            }
+            // Each entry sets the start time, so the measured span runs from the last entry.
+            timeEnteredTheZone = Time.time;
             GameManager.GetMsgDisplayBonus().DisplayMessage("In the Zone", Utils.MESSAGESTYLEBONUS.NONE, string.Empty);
         }
     }
@@ -35,7 +31,7 @@ public class AchievementInTheZone : MonoBehaviour
             {
                 if (!GameManager.GetPlayerMovement().isDying)
                 {
-                    // Elapsed seconds since the first entry, e.g. entered at 100 and left at 430
+                    // Elapsed seconds since the entry, e.g. entered at 100 and left at 430
                     // gives 330, which passes the 60 and 300 thresholds but not 600.
                     timeInTheZone = Time.time - timeEnteredTheZone;                    
                     // Each threshold is checked on its own, so one long stay can unlock several

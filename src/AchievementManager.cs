@@ -154,8 +154,8 @@ public class AchievementManager : MonoBehaviour
         }
         else
         {//UNLOCK IT!
-            // Count is set to 1 and then incremented, so a first unlock stores 2.
-            PlayerPrefs.SetInt(Utils.GetCurrentPlayerID().ToString() + ach.achievementName.ToString() + "_count", 1);
+            // Count is set to 0 and then incremented, so a first unlock stores 1.
+            PlayerPrefs.SetInt(Utils.GetCurrentPlayerID().ToString() + ach.achievementName.ToString() + "_count", 0);
             SetAchievementStatus(ach, true);
             AddAchievementCount(ach, 0);
             // Stored as a short date string, so the time of day is lost and parsing depends on the

@@ -327,7 +327,8 @@ public class BuffsHandler : MonoBehaviour
 	}
 
 	public void RemoveYetiSled(){
-		List< BuffsItem > bis = buffs.FindAll( delegate( BuffsItem x ) { return x.bName == Utils.BuffNames.YETIPOTION ; } );
+		// A running pickup copy keeps the yeti sled, as the yeti potion does for the pickup.
+		List< BuffsItem > bis = buffs.FindAll( delegate( BuffsItem x ) { return x.bName == Utils.BuffNames.YETIPOTION || x.bName == Utils.BuffNames.YETIPOTIONPICKUP ; } );
 		
 		if( bis.Count <=0 )
 		{
@@ -553,7 +554,8 @@ public class BuffsHandler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Both fades are stopped first so an up and a down fade never fight over the wind volume.
+	/// Both fades are stopped first so an up and a down fade never fight over the wind volume; they
+	/// are started by name, as StopCoroutine stops only those.
 	/// </summary>
 	public void DoLightningVolumeControl(bool state, float timeUp = 1, float timeDown = 0.3f)
 	{
@@ -561,13 +563,13 @@ public class BuffsHandler : MonoBehaviour
 		{
 			StopCoroutine("LightningVolumeControlDown");
 			StopCoroutine("LightningVolumeControlUp");
-		StartCoroutine(LightningVolumeControlUp(timeUp));
+		StartCoroutine("LightningVolumeControlUp", timeUp);
 		}
 		else
 		{
 			StopCoroutine("LightningVolumeControlDown");
 			StopCoroutine("LightningVolumeControlUp");
-			StartCoroutine(LightningVolumeControlDown(timeDown));
+			StartCoroutine("LightningVolumeControlDown", timeDown);
 		}
 	}
 
@@ -763,8 +765,9 @@ public class BuffsHandler : MonoBehaviour
 		
 		yield return new WaitForSeconds(5);
 		
-		// The regen message shows only when ConsumeHealthBall reports success.
-		if(GameManager.GetOrkHPBarHandler().ConsumeHealthBall(0.25f))
+		// The regen heals only while the bed is still active, and its message shows only when
+		// ConsumeHealthBall reports success.
+		if(miniBedActive && GameManager.GetOrkHPBarHandler().ConsumeHealthBall(0.25f))
 		{
 			
 			GameManager.GetMsgDisplayBonus().DisplayMessage( "Resting Health Regen" , Utils.MESSAGESTYLEBONUS.MINIBED, Utils.GetTrinketImageName(Utils.COLLECTIBLEITEMNAMES.MINIBED ) );

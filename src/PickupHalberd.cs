@@ -20,8 +20,8 @@ public class PickupHalberd : MonoBehaviour {
 		
 		yield return new WaitForSeconds(0.3f);
 		
-		// Any failure, such as a missing rigidbody or holder, is swallowed and pickingUp stays
-		// true, so no further attempt starts.
+		// Any failure, such as a missing rigidbody or holder, is swallowed and pickingUp is
+		// cleared, so Update tries again.
 		try {
 			halberd.SetActive(true);
 			halberd.transform.parent = halberdParent.transform;
@@ -33,7 +33,9 @@ public class PickupHalberd : MonoBehaviour {
 			pickingUp = false;
 			// Disabling stops Update, so the pickup runs only once.
 			this.enabled = false;
-		} catch {}
+		} catch {
+			pickingUp = false;
+		}
 
 	}
 	

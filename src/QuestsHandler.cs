@@ -211,8 +211,11 @@ public class QuestsHandler : MonoBehaviour
             }
         }
 
-        // Runs even when no skills were given, so the player movement must exist here.
-        GameManager.GetPlayerMovement().RefreshShopChanges(Utils.GetEquippedVehicleName(), boostAmount, false);
+        // Runs even when no skills were given; skipped, like the stat above, when no player exists.
+        if (GameManager.GetPlayerMovement() != null)
+        {
+            GameManager.GetPlayerMovement().RefreshShopChanges(Utils.GetEquippedVehicleName(), boostAmount, false);
+        }
     }
 
 

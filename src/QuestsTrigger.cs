@@ -293,6 +293,8 @@ public class QuestsTrigger : MonoBehaviour {
         // throw.
         int RandomNumber = UnityEngine.Random.Range(0, slowDownMessages.Length);
         lblTitle.text = "Go Back"; 
+        // Saved here too, so closing this prompt puts back the drag the sled has now.
+        oldDrag = GameManager.GetPlayer().rigidbody.drag;
 
         lblDescription.text = slowDownMessages[RandomNumber]; 
         lblResult.gameObject.SetActive(false);

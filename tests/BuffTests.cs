@@ -201,7 +201,7 @@ namespace Tests {
 				collectibles.CheckAchievementUnlocks(Utils.COLLECTIBLEITEMNAMES.HEARTSHAPEDBOX);
 				collectibles.CheckAchievementUnlocks(Utils.COLLECTIBLEITEMNAMES.HEARTSHAPEDBOX);
 				collectibles.CheckAchievementUnlocks(Utils.COLLECTIBLEITEMNAMES.THEDIRTYHOE);
-				Assert.Equal(2, PlayerPrefs.GetInt("0FEELTHELOVE_count"));
+				Assert.Equal(1, PlayerPrefs.GetInt("0FEELTHELOVE_count"));
 				Assert.False(GameManager.GetAchievementManager().GetAchievementByName(Utils.ACHIEVEMENTNAMES.HOESBEDIRTY).isUnlocked);
 			}
 		}

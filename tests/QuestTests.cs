@@ -23,7 +23,7 @@ namespace Tests {
 				Assert.Equal("0", s.Label("lblQuickSlotCount7"));
 				DriveUntil(s, Utils.ACHIEVEMENTNAMES.HIGHSPEED);
 				Assert.Equal(1, PlayerPrefs.GetInt("0HIGHSPEEDachievement"));
-				Assert.Equal(2, PlayerPrefs.GetInt("0HIGHSPEED_count"));
+				Assert.Equal(1, PlayerPrefs.GetInt("0HIGHSPEED_count"));
 				Assert.Equal(DateTime.Now.ToShortDateString(), PlayerPrefs.GetString("0HIGHSPEED_dateAchieved"));
 				AchievementItem popup = Item("achievementPopup");
 				Assert.Equal("High Speed", Text(popup.lblTitle));
@@ -36,7 +36,7 @@ namespace Tests {
 
 				// Earned again: counted, not paid.
 				GameManager.GetAchievementManager().UnlockAchievement(Utils.ACHIEVEMENTNAMES.HIGHSPEED);
-				Assert.Equal(3, PlayerPrefs.GetInt("0HIGHSPEED_count"));
+				Assert.Equal(2, PlayerPrefs.GetInt("0HIGHSPEED_count"));
 				Assert.Equal(1, Utils.GetPotionCount(Utils.PotionNames.SPEEDPOTION));
 
 				Assert.True(GameManager.GetAchievementManager().GetAchievementByName(Utils.ACHIEVEMENTNAMES.YETIPOTION).isUnlocked);
@@ -52,7 +52,7 @@ namespace Tests {
 				DateTime today = DateTime.Today;
 				Assert.Equal("EARNED: " + today.Month + "." + today.Day + "." + today.Year, Text(row.lblDate));
 				Assert.Equal("You went faster than 50.", Text(row.lblDescription));
-				Assert.Equal("3", Text(row.lblUnlockedAmount));
+				Assert.Equal("2", Text(row.lblUnlockedAmount));
 				Assert.Equal("1 Speed Potions", Text(row.lblReward));
 				Assert.Empty(EngineHost.Errors);
 			}
@@ -74,13 +74,28 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void TimeInTheZoneCountsFromTheFirstEntryToALeaving() {
+		public void TimeInTheZoneCountsFromEachEntryToItsLeaving() {
 			using (Session s = Session.Ride().Do("wait 10")) {
 				Assert.Equal("In the Zone", s.Label("lblBonusMessage"));
-				// Stopped by the first boulder inside the zone, then around it and out.
-				s.Do("wait 55", "hold right 2", "hold up 5", "hold left 2", "wait 1");
-				Assert.Equal("Zone Drop Out", s.Label("lblBonusMessage"));
 				AchievementManager achievements = GameManager.GetAchievementManager();
+				GameObject zone = s.Find("InTheZone");
+				Vector3 course = zone.transform.position;
+				// Out after a short stay, and back a minute later for two seconds: no minute in it.
+				zone.transform.position = course + Vector3.up * 5000;
+				s.Do("wait 1");
+				Assert.Equal("Zone Drop Out", s.Label("lblBonusMessage"));
+				s.Do("wait 59");
+				zone.transform.position = course;
+				s.Do("wait 2");
+				Assert.Equal("In the Zone", s.Label("lblBonusMessage"));
+				zone.transform.position = course + Vector3.up * 5000;
+				s.Do("wait 1");
+				Assert.Equal("Zone Drop Out", s.Label("lblBonusMessage"));
+				Assert.False(achievements.GetAchievementByName(Utils.ACHIEVEMENTNAMES.ZONETIME1).isUnlocked);
+				// Stopped by the first boulder inside the zone, then around it and out.
+				zone.transform.position = course;
+				s.Do("wait 65", "hold right 2", "hold up 5", "hold left 2", "wait 1");
+				Assert.Equal("Zone Drop Out", s.Label("lblBonusMessage"));
 				Assert.True(achievements.GetAchievementByName(Utils.ACHIEVEMENTNAMES.ZONETIME1).isUnlocked);
 				Assert.False(achievements.GetAchievementByName(Utils.ACHIEVEMENTNAMES.ZONETIME5).isUnlocked);
 				Assert.Empty(EngineHost.Errors);
@@ -118,7 +133,10 @@ namespace Tests {
 				Assert.False(s.Active("btnTurnInQuest"));
 				Assert.True(s.Player.isUserInputEnabled);
 				Assert.False(Giver.GetComponent<Collider>().enabled);
-				s.Do("click btnExit", "wait 5.1");
+				float drag = s.Player.rigidbody.drag;
+				s.Do("click btnExit");
+				Assert.Equal(drag, s.Player.rigidbody.drag);
+				s.Do("wait 5.1");
 				Assert.False(s.Active("pnlQuestDialogBox"));
 				Assert.True(Giver.transform.position.z > s.Player.transform.position.z);
 			}

@@ -215,6 +215,11 @@ namespace UnityEngine {
 			return m == null ? null : EngineHost.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
 		}
 
+		public Coroutine StartCoroutine(string methodName, object value) {
+			MethodInfo m = EngineHost.FindMethod(GetType(), methodName, 1);
+			return m == null ? null : EngineHost.StartCoroutine(this, (IEnumerator)m.Invoke(this, new[] { value }), methodName);
+		}
+
 		// Only coroutines started by name are stopped, as in Unity.
 		public void StopCoroutine(string methodName) {
 			foreach (Coroutine c in EngineHost.coroutines) if (c.owner == this && c.methodName == methodName) c.done = true;
