@@ -40,6 +40,8 @@ public class BattleAttack : MonoBehaviour
     private void Awake()
     {
         cc = this.gameObject.GetComponent<CharacterController>();
+        // Marked as playing, so Update does not start a second growl loop beside this one.
+        isPlayingYetiSound = true;
         StartCoroutine(PlayYetiSoundRandomly());
     }
 
@@ -167,15 +169,17 @@ public class BattleAttack : MonoBehaviour
                     else
                     {
                         StopRunning();
+                        moveDirection = Vector3.zero;
                     }
                 }
                 else
                 {
                     StopFunctioning();
+                    moveDirection = Vector3.zero;
                 }
 
-                // Runs on every branch, so the previous moveDirection is reused when the creature
-                // stopped or is out of chase range.
+                // Runs on every branch; a creature that stopped or is out of chase range keeps only
+                // the pull to the ground.
                 moveDirection = CheckGround();
 
                 if (!cc.isGrounded)
@@ -325,9 +329,8 @@ public class BattleAttack : MonoBehaviour
         
         if(temp == Utils.FxName.PoisonFumeBase)
         {
-            // The *= writes the rotated value back to the pelvis transform, so each poison fume
-            // turns the pelvis another 90 degrees.
-            GameManager.GetFxCaster().SpawnFX(temp, true, true, ranLifespan, yetiPelvis.transform.position, yetiPelvis.transform.rotation *= Quaternion.Euler(0.0f, 90.0f, 0.0f), yetiPelvis);
+            // The fume is turned 90 degrees from the pelvis; the pelvis itself keeps its rotation.
+            GameManager.GetFxCaster().SpawnFX(temp, true, true, ranLifespan, yetiPelvis.transform.position, yetiPelvis.transform.rotation * Quaternion.Euler(0.0f, 90.0f, 0.0f), yetiPelvis);
         }
         else
         {

@@ -21,15 +21,23 @@ public class EnemyAI : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // Assumes an object tagged Player exists at Start; otherwise go is null here.
+        // Without an object tagged Player there is no target, and Update does nothing.
         GameObject go = GameObject.FindGameObjectWithTag("Player");
 
-        target = go.transform;
+        if (go != null)
+        {
+            target = go.transform;
+        }
         }
 
     // Update is called once per frame
     private void Update()
     {
+        if (target == null)
+        {
+            return;
+        }
+
         // Debug-draw our character's target
         Debug.DrawLine(target.position, myTransform.position, Color.yellow);
 

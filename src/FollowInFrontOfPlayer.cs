@@ -102,7 +102,11 @@ public class FollowInFrontOfPlayer : MonoBehaviour
             // Tilts the companion to match the ground normal it hit.
             transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.FromToRotation(Vector3.up, hit.normal), Time.deltaTime * lerpRotation);
 		}
-		// When neither ray hits, the hit is default and its point is the origin plus offset.
+		else
+		{
+			// When neither ray hits, the companion's own position is the target, not the origin.
+			return transform.position;
+		}
 		return hit.point + offset;
 	}
 

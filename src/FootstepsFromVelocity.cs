@@ -11,8 +11,10 @@ public class FootstepsFromVelocity : MonoBehaviour
     {
         float vel = cc.velocity.magnitude;
 
-        // Wait scales with speed; stepLength 0.28 at speed 3 gives a 2.8 second wait.
-        float waitTime = stepLength * vel / .3f;
+        // One step per stepLength travelled, so the wait shrinks as speed grows: stepLength 0.28
+        // waits 0.28 seconds at speed 1 and about 0.09 at speed 3. Below speed 0.3, where no step
+        // plays, it waits as at 0.3.
+        float waitTime = stepLength / Mathf.Max(vel, .3f);
         Debug.Log(stepLength);
         yield return new WaitForSeconds(waitTime);
         // Uses the speed measured before the wait, while the grounded check happens after it.

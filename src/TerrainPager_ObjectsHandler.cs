@@ -8,16 +8,19 @@ public class TerrainPager_ObjectsHandler : MonoBehaviour {
 		}
 	}
 	
+	// FindGameObjectsWithTag only returns active objects, so the objects hidden here are kept to
+	// show them again.
+	private GameObject[] hiddenObjects = new GameObject[0];
+
 	public void ModifyTerrainObjectsState(bool setActive){
 		
 		if(setActive){
-			// FindGameObjectsWithTag only returns active objects, so once objects are hidden this
-			// search may no longer find them to show again.
-			foreach (GameObject tempObj in GameObject.FindGameObjectsWithTag("CanDisable")){
+			foreach (GameObject tempObj in hiddenObjects){
 				tempObj.SetActive(true);
 			}
 		}else if(!setActive){
-			foreach (GameObject tempObj in GameObject.FindGameObjectsWithTag("CanDisable")){
+			hiddenObjects = GameObject.FindGameObjectsWithTag("CanDisable");
+			foreach (GameObject tempObj in hiddenObjects){
 				tempObj.SetActive(false);
 			}
 		}

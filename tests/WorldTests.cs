@@ -33,6 +33,9 @@ namespace Tests {
 			return yeti;
 		}
 
+		// The footstep cycles run so far: each logs its step length.
+		static int Steps(Session s) { return s.Log.Count(l => l == "[log] 0.28"); }
+
 		static BattleHandler Battle { get { return GameObject.Find("BattleHandler").GetComponent<BattleHandler>(); } }
 
 		[Fact]
@@ -135,15 +138,27 @@ namespace Tests {
 				s.Do("wait 0.1");
 				Assert.True(yeti.GetComponent<Animation>().IsPlaying("YetiSlide0"));
 				Assert.Equal(50, Hp(s));
-				// It sits on the ground, and chases once the stink is gone.
+				// It sits on the ground, and chases once the stink is gone, its steps quicker as it runs.
 				Vector3 sitting = yeti.transform.position;
+				int steps = Steps(s);
 				s.Do("wait 1");
+				int sittingSteps = Steps(s) - steps;
 				Assert.True(Vector3.Distance(sitting, yeti.transform.position) < 2);
 				Player.GetComponent<PlayerMovement>().isSmellyOrStinky = false;
-				s.Do("wait 1");
+				s.Do("wait 0.5");
+				steps = Steps(s);
+				s.Do("wait 0.5");
+				Assert.True(Steps(s) - steps > 2 * sittingSteps);
 				Assert.True(Vector3.Distance(sitting, yeti.transform.position) > 10);
 				Bounds body = yeti.GetComponent<CharacterController>().bounds;
 				Assert.True(Physics.Raycast(new Vector3(body.center.x, body.min.y + 0.1f, body.center.z), Vector3.down, 1, 1));
+				// Out of chase range it stands where it is.
+				Battle.chanceToAttackPlayer = 0;
+				yeti.transform.position += new Vector3(0, 75, -150);
+				s.Do("wait 0.5");
+				Vector3 stopped = yeti.transform.position;
+				s.Do("wait 1");
+				Assert.True(Vector3.Distance(stopped, yeti.transform.position) < 1);
 			}
 		}
 
@@ -221,6 +236,13 @@ namespace Tests {
 				s.Do("wait 12");
 				Assert.False(banner.activeSelf);
 				Assert.True(crate == null);
+				// Back in the start area, the banner shows again.
+				GameObject start = GameObject.Find("StartAreaZone");
+				Vector3 area = start.transform.position;
+				start.transform.position = Player.transform.position;
+				s.Do("wait 0.1");
+				Assert.True(banner.activeSelf);
+				start.transform.position = area;
 				s.Do("wait 2");
 				GameObject torch = GameObject.Find("GateTorch");
 				Assert.Equal(Ground(410), torch.transform.position.y, 2);
