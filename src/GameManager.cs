@@ -205,12 +205,10 @@ public class GameManager : Singleton<GameManager> {
 	}
 
 	/// <summary>
-	/// Sets isInGame only when the loaded scene is the game scene. In any other scene the flag
-	/// keeps its last value.
+	/// Sets isInGame when the loaded scene is the game scene and clears it in any other scene.
 	/// </summary>
 	private static void SetIsInGame(){
-		if(Application.loadedLevelName == Utils.GetSceneName(Utils.GAMESCENES.GAME))
-			Singleton<GameManager>.Instance.isInGame = true; 
+		Singleton<GameManager>.Instance.isInGame = Application.loadedLevelName == Utils.GetSceneName(Utils.GAMESCENES.GAME); 
 	}
 
 	/// <summary>
@@ -343,10 +341,9 @@ public class GameManager : Singleton<GameManager> {
 	}
 	
 	public static float GetDirectionalLightIntensity(){
-		// The original intensity is recorded only inside GetDirectionalLight, and only when that
-		// method has to find the light. If directionalLight was already set in the inspector,
-		// nothing is recorded and this returns 0. After a scene load the light is found again and
-		// the recorded value is replaced with the new light's intensity.
+		// The original intensity is recorded inside GetDirectionalLight, when it finds the light or,
+		// for a light set in the inspector, on its first call. After a scene load the light is
+		// found again and the recorded value is replaced with the new light's intensity.
 		if(!Singleton<GameManager>.Instance.directionalLightOriginalIntensity.HasValue) GetDirectionalLight(); 
 		if(Singleton<GameManager>.Instance.directionalLightOriginalIntensity != null) 
 			return Singleton<GameManager>.Instance.directionalLightOriginalIntensity.Value;
@@ -360,6 +357,8 @@ public class GameManager : Singleton<GameManager> {
 			// Callers get the value the light had when it was found.
 			Singleton<GameManager>.Instance.directionalLightOriginalIntensity = (float?)Singleton<GameManager>.Instance.directionalLight.intensity; 
 		}
+		if(!Singleton<GameManager>.Instance.directionalLightOriginalIntensity.HasValue)
+			Singleton<GameManager>.Instance.directionalLightOriginalIntensity = (float?)Singleton<GameManager>.Instance.directionalLight.intensity; 
 
 		return Singleton<GameManager>.Instance.directionalLight; 
 	}

@@ -55,13 +55,10 @@ public class GuiStatWindow : MonoBehaviour
 
     public void DisplayStatsOnDeath()
     {
-        // The flags only switch the badges on; nothing here switches them off, so a badge stays
-        // visible on later openings.
-        if (statHandler.isNewHangTimeRecord)
-            lblBestHangTime_NewRecordSet.SetActive(true);
+        // Each badge shows exactly when its flag is set, so none stays from an earlier opening.
+        lblBestHangTime_NewRecordSet.SetActive(statHandler.isNewHangTimeRecord);
 
-        if (statHandler.isNewSpeedRecord)
-            lblTopSpeedRecord_NewRecordSet.SetActive(true);
+        lblTopSpeedRecord_NewRecordSet.SetActive(statHandler.isNewSpeedRecord);
 
         // If TryParse fails it writes 0, so an unreadable stat shows as 0 rather than throwing.
         double temp_double = 0d;

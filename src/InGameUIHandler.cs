@@ -449,9 +449,7 @@ public class InGameUIHandler : MonoBehaviour {
 		float speed = topSpeed;
 		float hang =  topHangTime;		
 
-		// This path formats speed to one decimal, so the label switches between 88.40 and 88.4
-		// depending on which setter ran last.
-		lblSpeedAndHangTime.text = amount.ToString("0.00") + " : " + speed.ToString("0.0");
+		lblSpeedAndHangTime.text = amount.ToString("0.00") + " : " + speed.ToString("0.00");
 	}
 
 	/// <summary>

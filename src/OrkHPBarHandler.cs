@@ -56,9 +56,8 @@ public class OrkHPBarHandler : MonoBehaviour {
 
 		if(amount > 0)
 		{
-			// The whole running armor total is passed here, not just the new amount; current
-			// health is then clamped to the new maximum.
-			float addedMaxHP = GameManager.GetPlayerMovement().AddToHPMax(armorAmount);
+			// Only the new amount is added to the maximum; current health is then clamped to it.
+			float addedMaxHP = GameManager.GetPlayerMovement().AddToHPMax(amount);
 			float addedCurrHP = GameManager.GetPlayerMovement().AddToHPCurrent(amount, true, true);
 
 			GameManager.GetPlayerMovement().SetHPMax(addedMaxHP);
@@ -75,8 +74,8 @@ public class OrkHPBarHandler : MonoBehaviour {
 	
 	public void AddToCurrentHealth(float amount)
 	{
-		// Armor is added on top of the stored maximum before clamping the healed value.
-		var maxHP = GameManager.GetPlayerMovement().GetHPMax() + armorAmount;
+		// The stored maximum already includes the armor.
+		var maxHP = GameManager.GetPlayerMovement().GetHPMax();
 		var curHP = GameManager.GetPlayerMovement().GetHPCurrent() + amount;
 
 		if(curHP > maxHP)

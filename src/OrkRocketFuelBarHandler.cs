@@ -67,6 +67,8 @@ public class OrkRocketFuelBarHandler : MonoBehaviour {
 	public void AddToMaxFuel(float amount)
 	{
 		maxFuelBonus = maxFuelBonus + amount;
+		// The fill ratio changes with the maximum, so the bar is redrawn though the level did not.
+		lastRocketFuelLevel = float.NaN;
 		UpdateRocketFuelBar();
 	}
 

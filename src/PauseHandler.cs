@@ -87,10 +87,10 @@ public class PauseHandler : MonoBehaviour {
 						}
 					}
 				}
+				// Clearing the list makes a second resume restore no animations; the audio list is
+				// kept. A pause in between keeps the list it recorded.
+				animationComponents = null;
 			}
-			// Clearing the list makes a second resume restore no animations; the audio list is
-			// kept.
-			animationComponents = null;
 		}
 	}
 }

@@ -7,6 +7,7 @@ public class PlayerAttack : MonoBehaviour
 {
 	public GameObject target;
 	private Vector2 startTouchPos;
+	private bool hasSwiped;
 	public float attackTimer;
 	public float coolDown;
 	
@@ -95,11 +96,11 @@ public class PlayerAttack : MonoBehaviour
 				if (touch.phase == TouchPhase.Began) {
 
 			        startTouchPos = touch.position;
+					hasSwiped = false;
 			    }
 				
-				// A swipe keeps firing on every Moved event once past the threshold, not once per
-				// gesture.
-				if (touch.phase == TouchPhase.Moved) {
+				// A swipe fires once per gesture, on the first Moved event past the threshold.
+				if (touch.phase == TouchPhase.Moved && !hasSwiped) {
 			        
 					if (touch.position.y > startTouchPos.y + 100f){//up
 			            
@@ -109,9 +110,11 @@ public class PlayerAttack : MonoBehaviour
 			        
 			        if (touch.position.x > startTouchPos.x + 100f){//right
 						AttackTimer(false);
+						hasSwiped = true;
 			        } 
 			        if (touch.position.x < startTouchPos.x - 100f){//left
 						AttackTimer(true);
+						hasSwiped = true;
 			        }
 			    }
 			}

@@ -154,9 +154,14 @@ namespace Tests {
 		[Fact]
 		public void TheLastCopyOfABuffToEndUndoesItsEffectUnlessEachCopyCounts() {
 			using (Session s = Ride(() => Stock(Utils.PotionNames.SLICKPOTION, Utils.PotionNames.SLICKPOTION))) {
-				float drag = s.Player.rigidbody.drag;
+				float drag = s.Player.rigidbody.drag, hpMax = s.Player.GetHPMax();
 				s.Do("key 5");
 				PickUp(s, PoolingHandler.GONAME.GOLDENBOWL);
+				PickUp(s, PoolingHandler.GONAME.OHBUCKET);
+				s.Do("wait 0.1");
+				PickUp(s, PoolingHandler.GONAME.OHBUCKET);
+				// Each bucket adds its own armour to the maximum health.
+				Assert.Equal(hpMax + 200, s.Player.GetHPMax());
 				s.Do("wait 10", "key 5");
 				PickUp(s, PoolingHandler.GONAME.GOLDENBOWL);
 				Assert.Equal(0.1f, s.Player.rigidbody.drag);

@@ -226,6 +226,7 @@ namespace Tests {
 				GameManager.GetVehiclesHandler().SetEquippedVehicle(Utils.VehicleNames.YETISLED);
 				s.Do("key escape", "click btnDisplayQuitMenu", "click btnBackToMainMenu");
 				Assert.Equal("Menu", Application.loadedLevelName);
+				Assert.False(GameManager.IsInGame());
 				Assert.Equal(0, GameManager.GetMoney());
 				Assert.False(GameManager.GetHasUsedCoinsThisRound());
 				Assert.Equal(Utils.VehicleNames.BASESLED, Utils.GetEquippedVehicleName());
