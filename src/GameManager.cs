@@ -390,15 +390,15 @@ public class GameManager : Singleton<GameManager> {
 		if(Singleton<GameManager>.Instance.resultSkinnyBobbyHandler == null){
 			//1a) if skinny handler obj DNE, then create it
 			if(GameObject.Find("ResultSkinnyBobbyHandler") == null){
-				GameObject bigpotObj = new GameObject();
+				GameObject skinnyBobbyObj = new GameObject();
 				// The name matches the lookup string, so later calls and the else branch reuse
 				// this object instead of making another.
-				bigpotObj.name = "ResultSkinnyBobbyHandler";
+				skinnyBobbyObj.name = "ResultSkinnyBobbyHandler";
 				// Needs an active "SystemStuff" object. Without it this line throws and no handler
 				// is cached.
-				bigpotObj.transform.parent = GameObject.Find("SystemStuff").transform;
+				skinnyBobbyObj.transform.parent = GameObject.Find("SystemStuff").transform;
 
-				Singleton<GameManager>.Instance.resultSkinnyBobbyHandler = bigpotObj.AddComponent<ResultSkinnyBobbyHandler>(); 	
+				Singleton<GameManager>.Instance.resultSkinnyBobbyHandler = skinnyBobbyObj.AddComponent<ResultSkinnyBobbyHandler>(); 	
 			}
 			//1b) else copy the obj  
 			else{
@@ -656,8 +656,8 @@ public class GameManager : Singleton<GameManager> {
 		}
 		//otherwise its missing and we need to mke it 
 		else {
-			GameObject obj = new GameObject("PauseHandler"); 
-			Singleton<GameManager>.Instance.pauseHandler = obj.AddComponent<PauseHandler>(); 
+			GameObject pauseHandlerObj = new GameObject("PauseHandler"); 
+			Singleton<GameManager>.Instance.pauseHandler = pauseHandlerObj.AddComponent<PauseHandler>(); 
 		}
 	}
 
