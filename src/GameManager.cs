@@ -328,8 +328,7 @@ public class GameManager : Singleton<GameManager> {
 	public static GameObject GetRagDoll(){
 		// A missing ragdoll leaves null cached, so every call searches again and may return null.
 		if(Singleton<GameManager>.Instance.ragDoll == null){
-			var obj = GameObject.Find("ArmatureRagdoll"); 
-			Singleton<GameManager>.Instance.ragDoll = obj; 
+			Singleton<GameManager>.Instance.ragDoll = GameObject.Find("ArmatureRagdoll"); 
 		}
 
 		return Singleton<GameManager>.Instance.ragDoll; 

@@ -14,8 +14,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 				if(found != null && found.Length > 0) {
 					instance = (T)found[0];
 				} else {
-					GameObject obj = new GameObject(typeof(T).Name);
-					instance = obj.AddComponent<T>();
+					instance = new GameObject(typeof(T).Name).AddComponent<T>();
 				}
 			}
 			return instance;
