@@ -354,10 +354,10 @@ public class GameManager : Singleton<GameManager> {
 			Singleton<GameManager>.Instance.directionalLight = GameObject.Find("DirectionalLight").GetComponent<Light>(); 
 			// Read once at lookup, so later changes to the light's intensity do not alter it.
 			// Callers get the value the light had when it was found.
-			Singleton<GameManager>.Instance.directionalLightOriginalIntensity = (float?)Singleton<GameManager>.Instance.directionalLight.intensity; 
+			Singleton<GameManager>.Instance.directionalLightOriginalIntensity = Singleton<GameManager>.Instance.directionalLight.intensity; 
 		}
 		if(!Singleton<GameManager>.Instance.directionalLightOriginalIntensity.HasValue)
-			Singleton<GameManager>.Instance.directionalLightOriginalIntensity = (float?)Singleton<GameManager>.Instance.directionalLight.intensity; 
+			Singleton<GameManager>.Instance.directionalLightOriginalIntensity = Singleton<GameManager>.Instance.directionalLight.intensity; 
 
 		return Singleton<GameManager>.Instance.directionalLight; 
 	}
