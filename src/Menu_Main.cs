@@ -107,10 +107,10 @@ public class Menu_Main : MonoBehaviour {
 
         // Refresh the labels for the tilt calibration panel
         if (pnlCalibrate.activeSelf) {
-            Vector3 temp = Utils.GetGameCalibration();
+            Vector3 calibration = Utils.GetGameCalibration();
             // Each axis is formatted to one decimal place. For example, (0.12, -0.97, 0.05) is
             // shown as "X:0.1, Y:-1.0, Z:0.1".
-            lblCurrentCalibration.text = "X:" + temp.x.ToString("0.0") + ", Y:" + temp.y.ToString("0.0") + ", Z:" + temp.z.ToString("0.0");
+            lblCurrentCalibration.text = "X:" + calibration.x.ToString("0.0") + ", Y:" + calibration.y.ToString("0.0") + ", Z:" + calibration.z.ToString("0.0");
         }
 
         #region Update player names
