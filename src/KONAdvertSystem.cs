@@ -125,9 +125,9 @@ public class KONAdvertSystem : MonoBehaviour
 		foreach(AdGrouping group in aGroups)
 		{
 			group.advert.SetActive(false);
-			foreach(BtnToURL btnsToURLs in group.btnsToURLs)
+			foreach(BtnToURL btnToURL in group.btnsToURLs)
 			{
-				btnsToURLs.btn.SetActive(false);
+				btnToURL.btn.SetActive(false);
 			}
 		}
 		
