@@ -119,7 +119,7 @@ public class OrkRocketFuelBarHandler : MonoBehaviour {
 
 	}
 
-	public void RestoreFullHealth(){
+	public void RestoreFullFuel(){
 		curRocketFuelLevel  = GetMaxFuelCapacity();
 		UpdateRocketFuelBar();
 	}
