@@ -290,9 +290,9 @@ public class PlayerMovement : MonoBehaviour {
 		foreach(PlayerVehicle pv in this.playerVehicles) {
 			pv.vehicleToManage.SetActive(false);
 		}
-		PlayerVehicle firstOrDefault = playerVehicles.FirstOrDefault(i => i.vehicleName == vName);
-		if(firstOrDefault != null) {
-			firstOrDefault.vehicleToManage.SetActive(true);
+		PlayerVehicle playerVehicle = playerVehicles.FirstOrDefault(i => i.vehicleName == vName);
+		if(playerVehicle != null) {
+			playerVehicle.vehicleToManage.SetActive(true);
 			this.rigidbody.drag = this.equippedVehicle.terrainDrag;
 		} else { 
 			Debug.Log("Null Vehicle Item for " + vName.ToString()); 
@@ -323,13 +323,13 @@ public class PlayerMovement : MonoBehaviour {
 		// Stiffness is inverse to the skill, so 0.05 gives 200000 and 1 gives 10000.
 		spring.spring = 10000 / gravity;
 		
-		var i = 0;
+		var ballBounceBuffs = 0;
 		foreach(var buff in GameManager.GetBuffsHandler().buffs) {
-			if(buff.bName == Utils.BuffNames.BALLBOUNCE) ++i;
+			if(buff.bName == Utils.BuffNames.BALLBOUNCE) ++ballBounceBuffs;
 		}
 		// targetPosition is set to 0 only when no BALLBOUNCE buff is active. Otherwise it keeps
 		// the JointSpring default.
-		if(i == 0) spring.targetPosition = 0;
+		if(ballBounceBuffs == 0) spring.targetPosition = 0;
 
 		rearRearWheel.suspensionSpring = spring;
 		rearLeftWheel.suspensionSpring = spring;
@@ -348,11 +348,11 @@ public class PlayerMovement : MonoBehaviour {
 		rearRightWheel.suspensionDistance = distance;
 	}
 	private float GetVehiclePosition(float gravityStat) {
-		// Every 0.05 of skill lowers the rider by 0.018; skill 0.5 gives up = 10 and a local y of
+		// Every 0.05 of skill lowers the rider by 0.018; skill 0.5 gives steps = 10 and a local y of
 		// -1.19.
-		var up = (int)(gravityStat*20);
+		var steps = (int)(gravityStat*20);
 		var pos = 1.01f;
-		pos += up*0.018f;
+		pos += steps*0.018f;
 		return pos * -1;
 	}
 	private void SetupGUI() {
@@ -367,12 +367,12 @@ public class PlayerMovement : MonoBehaviour {
 	bool IsGrounded() {
 		float distToGround = axle.collider.bounds.extents.y;
 		
-		int i = 0;
-		if(frontLeftWheel.isGrounded) i++;
-		if(frontRightWheel.isGrounded) i++;
-		if(rearLeftWheel.isGrounded) i++;
-		if(rearRearWheel.isGrounded) i++;
-		if(rearRightWheel.isGrounded) i++;
+		int groundedWheels = 0;
+		if(frontLeftWheel.isGrounded) groundedWheels++;
+		if(frontRightWheel.isGrounded) groundedWheels++;
+		if(rearLeftWheel.isGrounded) groundedWheels++;
+		if(rearRearWheel.isGrounded) groundedWheels++;
+		if(rearRightWheel.isGrounded) groundedWheels++;
 
 		// The pitch rises with speed from 0.5. At slidingPitch 40, speed 80 gives 2.5, and it is
 		// capped at 5 from speed 180.
@@ -382,7 +382,7 @@ public class PlayerMovement : MonoBehaviour {
 
 		// The raycast reaches past the axle collider by distToGroundOffset, so the sled counts as
 		// grounded just before a wheel touches. This keeps small bumps from starting hang time.
-		if(i>0 || Physics.Raycast(axle.transform.position, -Vector3.up, distToGround + distToGroundOffset, terrainLayer)) {
+		if(groundedWheels>0 || Physics.Raycast(axle.transform.position, -Vector3.up, distToGround + distToGroundOffset, terrainLayer)) {
 			if(!audio_Slide_IsPlaying) {
 				audio_Slide_IsPlaying = true;
 				// The slide loop resumes from where it was paused instead of restarting.
@@ -621,12 +621,12 @@ public class PlayerMovement : MonoBehaviour {
 							// The reward grows by a random factor. At multiplier 1.5 it is 0.8 to
 							// 2.7, so 50 coins can become 40 up to 135 for the next award and can
 							// also shrink.
-							var max = UnityEngine.Random.Range(hangTimeCoinsMultiplier - 0.7f, hangTimeCoinsMultiplier + 1.2f);
-							hangTimeCoins = (int)(hangTimeCoins * max);
+							var coinsFactor = UnityEngine.Random.Range(hangTimeCoinsMultiplier - 0.7f, hangTimeCoinsMultiplier + 1.2f);
+							hangTimeCoins = (int)(hangTimeCoins * coinsFactor);
 							
-							TimeSpan tempTimeSpan = TimeSpan.FromSeconds(statN_BestHangTime);
+							TimeSpan hangTimeSpan = TimeSpan.FromSeconds(statN_BestHangTime);
 							if(Utils.GetKonPlatformBasic() == Utils.KONPlatformBasic.WEB && GameManager.GetMerchant() == Utils.MERCHANT.KONGREGATE) {
-								KongregateAPI.SubmitStat(KongregateAPI.GetStatisticName(KongregateAPI.STATISTICNAME.BESTHANGTIME), (int)tempTimeSpan.TotalMilliseconds);
+								KongregateAPI.SubmitStat(KongregateAPI.GetStatisticName(KongregateAPI.STATISTICNAME.BESTHANGTIME), (int)hangTimeSpan.TotalMilliseconds);
 							}
 								
 
@@ -743,11 +743,11 @@ public class PlayerMovement : MonoBehaviour {
 				// Input is negative when braking, so (-axis) is positive and the force opposes
 				// horizontal velocity. The vertical part is replaced by the current y velocity,
 				// not damped.
-				Vector3 temp = (rigidbody.velocity) * (getAxisV*-1) * newSensVAirBrakes;
-				temp *= -1;
+				Vector3 brakeForce = (rigidbody.velocity) * (getAxisV*-1) * newSensVAirBrakes;
+				brakeForce *= -1;
 
-				Vector3 newTemp = new Vector3(temp.x, rigidbody.velocity.y, temp.z);
-				rigidbody.AddForce(newTemp);
+				Vector3 airBrakeForce = new Vector3(brakeForce.x, rigidbody.velocity.y, brakeForce.z);
+				rigidbody.AddForce(airBrakeForce);
 			}
 		}
 	}
@@ -877,14 +877,14 @@ public class PlayerMovement : MonoBehaviour {
 					msgDisplay.UpdateGoldCount();
 					// The top speed reward changes by a random factor of 1.2 to 1.8 at the default
 					// 1.5, so it can vary from one award to the next.
-					var max = UnityEngine.Random.Range(topSpeedCoinsMultiplier - 0.3f, topSpeedCoinsMultiplier + 0.3f);
-					topSpeedCoins = (int)(topSpeedCoins * max);
+					var coinsFactor = UnityEngine.Random.Range(topSpeedCoinsMultiplier - 0.3f, topSpeedCoinsMultiplier + 0.3f);
+					topSpeedCoins = (int)(topSpeedCoins * coinsFactor);
 					
 					// Speed is scaled through TimeSpan so it matches the leaderboard unit used for
 					// hang time, where 37.2 becomes 37200.
-					TimeSpan tempTimeSpan = TimeSpan.FromSeconds(statN_SpeedRecord);
+					TimeSpan speedTimeSpan = TimeSpan.FromSeconds(statN_SpeedRecord);
 					if(Utils.GetKonPlatformBasic() == Utils.KONPlatformBasic.WEB && GameManager.GetMerchant() == Utils.MERCHANT.KONGREGATE) {
-						KongregateAPI.SubmitStat(KongregateAPI.GetStatisticName(KongregateAPI.STATISTICNAME.TOPSPEED), (int)tempTimeSpan.TotalMilliseconds);
+						KongregateAPI.SubmitStat(KongregateAPI.GetStatisticName(KongregateAPI.STATISTICNAME.TOPSPEED), (int)speedTimeSpan.TotalMilliseconds);
 					}
 
 					GameManager.GetSpawnHandler().StartSpawning(SpawnHandler.SPAWNSTYLE.MASSIVEDROP, new SpawnHandler.SPAWNNAME[2] {SpawnHandler.SPAWNNAME.HEALTHBALLS,SpawnHandler.SPAWNNAME.SPEEDBALLS}, 1f, 0.2f, 100f);
@@ -898,27 +898,27 @@ public class PlayerMovement : MonoBehaviour {
 	private void CheckAchievement_BoostLevels() {
 		// Boost level is the torque above the starting 25, truncated to an int; 137.8 torque gives
 		// level 112.
-		var loadedLvl = (int)this.engineTorque - 25;
+		var boostLevel = (int)this.engineTorque - 25;
 		
 		// Each tier keeps its own mark and advances by its own step. Level 260 crosses the 100
 		// tier twice but only one step per call, so later calls catch up.
-		if(loadedLvl >= lastBoostLevel1 + 100) {
+		if(boostLevel >= lastBoostLevel1 + 100) {
 			lastBoostLevel1 += 100;
 			GameManager.GetAchievementManager().UnlockAchievement(Utils.ACHIEVEMENTNAMES.BOOSTERLEVEL1);
 		}
-		if(loadedLvl >= lastBoostLevel2 + 250) {
+		if(boostLevel >= lastBoostLevel2 + 250) {
 			lastBoostLevel2 += 250;
 			GameManager.GetAchievementManager().UnlockAchievement(Utils.ACHIEVEMENTNAMES.BOOSTERLEVEL2);
 		}
-		if(loadedLvl >= lastBoostLevel3 + 500) {
+		if(boostLevel >= lastBoostLevel3 + 500) {
 			lastBoostLevel3 += 500;
 			GameManager.GetAchievementManager().UnlockAchievement(Utils.ACHIEVEMENTNAMES.BOOSTERLEVEL3);
 		}
-		if(loadedLvl >= lastBoostLevel4 + 750) {
+		if(boostLevel >= lastBoostLevel4 + 750) {
 			lastBoostLevel4 += 750;
 			GameManager.GetAchievementManager().UnlockAchievement(Utils.ACHIEVEMENTNAMES.BOOSTERLEVEL4);
 		}
-		if(loadedLvl >= lastBoostLevel5 + 1000) {
+		if(boostLevel >= lastBoostLevel5 + 1000) {
 			lastBoostLevel5 += 1000;
 			GameManager.GetAchievementManager().UnlockAchievement(Utils.ACHIEVEMENTNAMES.BOOSTERLEVEL5);
 		}
@@ -1161,16 +1161,16 @@ public class PlayerMovement : MonoBehaviour {
 			Utils.SetPlayerStat(Utils.PSTATS.TOPSPEEDRECORD, (int)timeSpanToConvert.TotalMilliseconds);
 		}
 
-		TimeSpan tempTimeSpan = TimeSpan.FromSeconds(statN_BestHangTime);
+		TimeSpan hangTimeSpan = TimeSpan.FromSeconds(statN_BestHangTime);
 		if(Utils.GetKonPlatformBasic() == Utils.KONPlatformBasic.WEB && GameManager.GetMerchant() == Utils.MERCHANT.KONGREGATE) {
-			KongregateAPI.SubmitStat(KongregateAPI.GetStatisticName(KongregateAPI.STATISTICNAME.BESTHANGTIME), (int)tempTimeSpan.TotalMilliseconds);
+			KongregateAPI.SubmitStat(KongregateAPI.GetStatisticName(KongregateAPI.STATISTICNAME.BESTHANGTIME), (int)hangTimeSpan.TotalMilliseconds);
 		}
 
 		// statBestHangTime holds the saved best in milliseconds, so the run's seconds are
 		// converted first; 3.4 s becomes 3400.
-		if(tempTimeSpan.TotalMilliseconds > statBestHangTime) {
+		if(hangTimeSpan.TotalMilliseconds > statBestHangTime) {
 			statHandler.isNewHangTimeRecord = true;
-			Utils.SetPlayerStat(Utils.PSTATS.BESTHANGTIME, (int)tempTimeSpan.TotalMilliseconds);
+			Utils.SetPlayerStat(Utils.PSTATS.BESTHANGTIME, (int)hangTimeSpan.TotalMilliseconds);
 		}
 
 		Utils.AddToPlayerStat(Utils.PSTATS.DISTANCETRAVELED, statN_LvlDistanceTraveled);
@@ -1302,9 +1302,9 @@ public class PlayerMovement : MonoBehaviour {
 			}
 		}
 	}
-	private void LowerTorque(int p) {
+	private void LowerTorque(int damage) {
 		// Every hard landing costs torque; a damage tier of 20 removes 0.4.
-		engineTorque -= hitTorqueChange * p;
+		engineTorque -= hitTorqueChange * damage;
 		GameManager.GetGameUI().SetCurrentBoost(engineTorque);
 	}
 	
@@ -1520,28 +1520,28 @@ public class PlayerMovement : MonoBehaviour {
 	}
 	
 	private void ShiftGears() {
-		int previousGear = currentGear;
+		int appropriateGear = currentGear;
 		
 		// Upshift picks the first gear whose ratio keeps wheel rpm below the maximum; if none
 		// fits, the current gear stays.
 		if(curEngineRPM >= maxEngineRPM) {
 			for(int i=0; i < gearRatio.Length; i++) {
 				if(frontLeftWheel.rpm * gearRatio[i] < maxEngineRPM) {
-					previousGear = i;
+					appropriateGear = i;
 					break;
 				}
 			}
-			currentGear = previousGear;
+			currentGear = appropriateGear;
 		}
 		if(curEngineRPM <= minEngineRPM) {
-			previousGear = currentGear;
+			appropriateGear = currentGear;
 			for(int j=gearRatio.Length-1; j>=0; j--) {
 				if(frontLeftWheel.rpm * gearRatio[j] > minEngineRPM) {
-					previousGear = j;
+					appropriateGear = j;
 					break;
 				}
 			}
-			currentGear = previousGear;
+			currentGear = appropriateGear;
 		}
 	}
 	
