@@ -61,16 +61,16 @@ public class GuiStatWindow : MonoBehaviour
         lblTopSpeedRecord_NewRecordSet.SetActive(statHandler.isNewSpeedRecord);
 
         // If TryParse fails it writes 0, so an unreadable stat shows as 0 rather than throwing.
-        double temp_double = 0d;
+        double statMilliseconds = 0d;
 
         // SpeedTime
-        double.TryParse(Utils.GetPlayerStat(Utils.PSTATS.TOPSPEEDRECORD).ToString(), out temp_double);
+        double.TryParse(Utils.GetPlayerStat(Utils.PSTATS.TOPSPEEDRECORD).ToString(), out statMilliseconds);
         // The stat is read as milliseconds and shown in seconds, e.g. 12500 shows as 12.5.
-        lblTopSpeedRecord.GetComponent<UILabel>().text = TimeSpan.FromMilliseconds(temp_double).TotalSeconds.ToString();
+        lblTopSpeedRecord.GetComponent<UILabel>().text = TimeSpan.FromMilliseconds(statMilliseconds).TotalSeconds.ToString();
 
         // HangTime
-        double.TryParse(Utils.GetPlayerStat(Utils.PSTATS.BESTHANGTIME).ToString(), out temp_double);
-        lblBestHangTime.GetComponent<UILabel>().text = TimeSpan.FromMilliseconds(temp_double).TotalSeconds.ToString();
+        double.TryParse(Utils.GetPlayerStat(Utils.PSTATS.BESTHANGTIME).ToString(), out statMilliseconds);
+        lblBestHangTime.GetComponent<UILabel>().text = TimeSpan.FromMilliseconds(statMilliseconds).TotalSeconds.ToString();
 
 
         lblHealthPotionsUsed.GetComponent<UILabel>().text = Utils.GetPlayerStat(Utils.PSTATS.HEALTHPOTIONSUSED).ToString();
