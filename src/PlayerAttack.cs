@@ -23,9 +23,9 @@ public class PlayerAttack : MonoBehaviour
     
              fltTargetDist = Vector3.Distance(target.transform.position, transform.position); 
      
-             Vector3 kvctDir = (target.transform.position - transform.position).normalized; 
+             Vector3 vctDir = (target.transform.position - transform.position).normalized; 
      
-             float fltDot = Vector3.Dot(kvctDir, transform.forward);
+             float fltDot = Vector3.Dot(vctDir, transform.forward);
 		Debug.Log(fltDot);
 		
              // A positive dot product means the target lies within 90 degrees of the facing
@@ -44,9 +44,9 @@ public class PlayerAttack : MonoBehaviour
     
              fltTargetDist = Vector3.Distance(target.transform.position, transform.position); 
      
-             Vector3 kvctDir = (target.transform.position - transform.position).normalized; 
+             Vector3 vctDir = (target.transform.position - transform.position).normalized; 
      
-             float fltDot = Vector3.Dot(kvctDir, transform.forward);
+             float fltDot = Vector3.Dot(vctDir, transform.forward);
 		Debug.Log(fltDot);
 		
              if (fltTargetDist < 3.0f && fltDot > 0)
