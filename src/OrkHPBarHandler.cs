@@ -162,8 +162,7 @@ public class OrkHPBarHandler : MonoBehaviour {
 		if(currentHealthReal != lastHP){
 
 			if(currentHealthReal > 0){
-				float temp = currentHealthReal/maxHealthReal;
-				slider.value = temp;
+				slider.value = currentHealthReal/maxHealthReal;
 				// Health between 0 and 1 shows as 1 so a living player never reads 0.
 				if(((int)currentHealthReal) == 0){
 					currentHealthReal = 1;

@@ -109,8 +109,7 @@ public class OrkRocketFuelBarHandler : MonoBehaviour {
 			{
 				// Dividing by a zero capacity is only reached when fuel is positive, which capping
 				// normally prevents.
-				float temp = curRocketFuelLevel / rocketFuelMax;
-				slider.value = temp;
+				slider.value = curRocketFuelLevel / rocketFuelMax;
 			}else{
 				slider.value = 0;
 			}
