@@ -301,87 +301,87 @@ public class GuiShop : MonoBehaviour
 	public int GetSkillPointCost(float floatAmount, Utils.SkillsNames sName)
 	{	
 		//Temp value calc, 
-		float fValue = (floatAmount*20.0f);
+		float scaledAmount = (floatAmount*20.0f);
 		// The slider value is scaled to a tier index: 0.0 maps to tier 0, 0.25 to tier 5, 0.95 to
 		// tier 19. The cast truncates toward zero, so 0.149 maps to tier 2, not 3, and float error
 		// just under a step drops a tier.
-		int iValue = (int)fValue;
+		int tier = (int)scaledAmount;
 		
-		int newAmount = 0;
+		int tablePrice = 0;
 		
 		// Tiers 0 to 19 each have a price, and any other index falls to the default of 0. A skill
 		// at 1.0 (index 20) therefore costs 0, which GetBuyButtonStatus shows as "Full" with the
 		// button disabled. The sName argument is not used, so all slider skills share this table.
-		switch(iValue)
+		switch(tier)
 		{
 		case 0:
-			newAmount = 1000;
+			tablePrice = 1000;
 			break;
 		case 1:
-			newAmount = 1300;
+			tablePrice = 1300;
 			break;
 		case 2:
-			newAmount = 1700;
+			tablePrice = 1700;
 			break;
 		case 3:
-			newAmount = 2200;
+			tablePrice = 2200;
 			break;
 		case 4:
-			newAmount = 2900;
+			tablePrice = 2900;
 			break;
 		case 5:
-			newAmount = 3800;
+			tablePrice = 3800;
 			break;
 		case 6:
-			newAmount = 5000;
+			tablePrice = 5000;
 			break;
 		case 7:
-			newAmount = 6500;
+			tablePrice = 6500;
 			break;
 		case 8:
-			newAmount = 8500;
+			tablePrice = 8500;
 			break;
 		case 9:
-			newAmount = 11000;
+			tablePrice = 11000;
 			break;
 		case 10:
-			newAmount = 14300;
+			tablePrice = 14300;
 			break;
 		case 11:
-			newAmount = 18600;
+			tablePrice = 18600;
 			break;
 		case 12:
-			newAmount = 24000;
+			tablePrice = 24000;
 			break;
 		case 13:
-			newAmount = 31200;
+			tablePrice = 31200;
 			break;
 		case 14:
-			newAmount = 40500;
+			tablePrice = 40500;
 			break;
 		case 15:
-			newAmount = 48600;
+			tablePrice = 48600;
 			break;
 		case 16:
-			newAmount = 58000;
+			tablePrice = 58000;
 			break;
 		case 17:
-			newAmount = 69696;
+			tablePrice = 69696;
 			break;
 		case 18:
-			newAmount = 82800;
+			tablePrice = 82800;
 			break;
 		case 19:
-			newAmount = 99999;
+			tablePrice = 99999;
 			break;
 		default:
-			newAmount=0;
+			tablePrice=0;
 			break;
 		}
 		
 		// The table price is divided by 4 before use. Tier 5 gives 3800 / 4 = 950 coins, and tier
 		// 17 gives 69696 / 4 = 17424.
-		return (int)(newAmount/4.0f);
+		return (int)(tablePrice/4.0f);
 	}
 	
 	string GetBuyButtonStatus(GameObject go, int amount)
