@@ -181,7 +181,7 @@ public class BuffsHandler : MonoBehaviour
 	/// </summary>
 	public void RemoveBuffAffect( Utils.BuffNames bName ) {
 
-		if((bool)pMove)
+		if(pMove)
 		{
 			switch( bName ) {		
 		
