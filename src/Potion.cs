@@ -5,9 +5,6 @@ using static Utils;
 [System.Serializable]
 public class PotionRarity{
     public Utils.COLLECTIBLERARITY rarity;
-    /// <summary>
-    /// The shown code sets no range or scale for chance.
-    /// </summary>
     public float chance;
 }
 
