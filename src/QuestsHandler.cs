@@ -252,7 +252,7 @@ public class QuestsHandler : MonoBehaviour
                     if (questsPrefab)
                     {
 
-                        GameObject qe = NGUITools.AddChild(guiQuestsGrid.gameObject, questsPrefab) as GameObject;
+                        GameObject qe = NGUITools.AddChild(guiQuestsGrid.gameObject, questsPrefab);
                         // The zero pad keeps names sorted by number for the grid, e.g. Quest02
                         // before Quest10, up to 99 quests.
                         if (i < 10)
