@@ -193,10 +193,7 @@ public class AchievementManager : MonoBehaviour
     public int GetAchievementCount(AchievementItem ach)
     {       
 
-        int tmpCnt = PlayerPrefs.GetInt(Utils.GetCurrentPlayerID().ToString() + ach.achievementName.ToString() + "_count");
-        
-
-        return tmpCnt;
+        return PlayerPrefs.GetInt(Utils.GetCurrentPlayerID().ToString() + ach.achievementName.ToString() + "_count");
     }
 
     /// <summary>
