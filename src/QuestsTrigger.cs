@@ -272,9 +272,9 @@ public class QuestsTrigger : MonoBehaviour {
     {
         GameManager.GetGameUI().DisplayHud(true, true);
         MasterCamera cam = GameManager.GetMasterCamera();
-        MCScroll scrollPos = GameManager.GetMasterCamScroller();
+        MCScroll mCamScroll = GameManager.GetMasterCamScroller();
 
-        scrollPos.enableWheelScrolling = false;
+        mCamScroll.enableWheelScrolling = false;
 
 
         cam.cameraRotationMode = MasterCamera.CameraRotation.Quest;
