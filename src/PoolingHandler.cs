@@ -331,160 +331,160 @@ public class PoolingHandler : MonoBehaviour
 	// here we initialize our objects one by one
 	private void LoadGameObjects()
 	{
-		string t = "Loading ";
+		string loadingText = "Loading ";
 		// Each call handles the step for the current curObject and then moves on by one. Creating
 		// pools in a different order only changes which label is shown when.
 		switch(curObject)
 		{
 		case 0:
 			ballsBlue = new PoolingSystem<GameObject>(goBallsBlue, 50);
-			t += "Balls";
+			loadingText += "Balls";
 			break;
 		case 1:
 			ballsRed = new PoolingSystem<GameObject>(goBallsRed, 50);
-			t += "Balls";
+			loadingText += "Balls";
 			break;
 		case 2:
 			ballsWhite = new PoolingSystem<GameObject>(goBallsWhite, 25);
-			t += "Balls";
+			loadingText += "Balls";
 			break;
 		case 3:
 			yetiDude = new PoolingSystem<GameObject>(goYetiDude, 10);
-			t += "Enemies";
+			loadingText += "Enemies";
 			break;
 		case 4:
 			coin = new PoolingSystem<GameObject>(goCoin, 100);
-			t += "Good Stuff";
+			loadingText += "Good Stuff";
 			break;
 		case 5:
 			aBigPotResult = new PoolingSystem<GameObject>(goABigPotResult, 20);
-			t += "Mini-Games";
+			loadingText += "Mini-Games";
 			break;
 		case 6:
 			beachBallResult = new PoolingSystem<GameObject>(goBeachBallResult, 20);
-			t += "Mini-Games";
+			loadingText += "Mini-Games";
 			break;
 		case 7:
 			coldRock = new PoolingSystem<GameObject>(goColdRock, 20);
-			t += "Mini-Games";
+			loadingText += "Mini-Games";
 			break;
 		case 8:
 			glacierRock = new PoolingSystem<GameObject>(goGlacierRock, 20);
-			t += "Mini-Games";
+			loadingText += "Mini-Games";
 			break;
 		case 9:
 			goldenBowl = new PoolingSystem<GameObject>(goGoldenBowl, 3);
-			t += "Trinkets";
+			loadingText += "Trinkets";
 			break;
 		case 10:
 			happyRock = new PoolingSystem<GameObject>(goHappyRock, 3);
-			t += "Trinkets";
+			loadingText += "Trinkets";
 			break;
 		case 11:
 			happyRockResultColdRock = new PoolingSystem<GameObject>(goHappyRockResultColdRock, 20);
-			t += "Mini-Games";
+			loadingText += "Mini-Games";
 			break;
 		case 12:
 			happyRockResultGlacierRock = new PoolingSystem<GameObject>(goHappyRockResultGlacierRock, 20);
-			t += "Mini-Games";
+			loadingText += "Mini-Games";
 			break;
 		case 13:
 			miniBed = new PoolingSystem<GameObject>(goMiniBed, 3);
-			t += "Trinkets";
+			loadingText += "Trinkets";
 			break;
 		case 14:
 			ohBucket = new PoolingSystem<GameObject>(goOhBucket, 3);
-			t += "Trinkets";
+			loadingText += "Trinkets";
 			break;
 		case 15:
 			potionSpawnAntiGravity = new PoolingSystem<GameObject>(goPotionSpawnAntiGravity, 3);
-			t += "Potions";
+			loadingText += "Potions";
 			break;
 		case 16:
 			potionSpawnFrost = new PoolingSystem<GameObject>(goPotionSpawnFrost, 3);
-			t += "Potions";
+			loadingText += "Potions";
 			break;
 		case 17:
 			potionSpawnHealth = new PoolingSystem<GameObject>(goPotionSpawnHealth, 3);
-			t += "Potions";
+			loadingText += "Potions";
 			break;
 		case 18:
 			potionSpawnRainBall = new PoolingSystem<GameObject>(goPotionSpawnRainBall, 3);
-			t += "Potions";
+			loadingText += "Potions";
 			break;
 		case 19:
 			potionSpawnSlick = new PoolingSystem<GameObject>(goPotionSpawnSlick, 3);
-			t += "Potions";
+			loadingText += "Potions";
 			break;
 		case 20:
 			potionSpawnSpeed = new PoolingSystem<GameObject>(goPotionSpawnSpeed, 3);
-			t += "Potions";
+			loadingText += "Potions";
 			break;
 		case 21:
 			potionSpawnStink = new PoolingSystem<GameObject>(goPotionSpawnStink, 3);
-			t += "Potions";
+			loadingText += "Potions";
 			break;
 		case 22:
 			potionSpawnYeti = new PoolingSystem<GameObject>(goPotionSpawnYeti, 1);
-			t += "Potions";
+			loadingText += "Potions";
 			break;
 		case 23:
 			saltySack = new PoolingSystem<GameObject>(goSaltySack, 3);
-			t += "More Trinkets";
+			loadingText += "More Trinkets";
 			break;
 		case 24:
 			smellyStool = new PoolingSystem<GameObject>(goSmellyStool, 3);
-			t += "More Trinkets";
+			loadingText += "More Trinkets";
 			break;
 		case 25:
 			smokyPot = new PoolingSystem<GameObject>(goSmokyPot, 3);
-			t += "More Trinkets";
+			loadingText += "More Trinkets";
 			break;
 		case 26:
 			snowman = new PoolingSystem<GameObject>(goSnowman, 2);
-			t += "More Trinkets";
+			loadingText += "More Trinkets";
 			break;
 		case 27:
 			theDirtyHoe = new PoolingSystem<GameObject>(goTheDirtyHoe, 3);
-			t += "More Trinkets";
+			loadingText += "More Trinkets";
 			break;
 		case 28:
 			theGreenBook = new PoolingSystem<GameObject>(goTheGreenBook, 2);
-			t += "More Trinkets";
+			loadingText += "More Trinkets";
 			break;
 		case 29:
 			coyoteCrusher = new PoolingSystem<GameObject>(goCoyoteCrusher, 2);
-			t += "More Trinkets";
+			loadingText += "More Trinkets";
 			break;
 		case 30:
 			heartShapedBox = new PoolingSystem<GameObject>(goHeartShapedBox, 2);
-			t += "More Trinkets";
+			loadingText += "More Trinkets";
 			break;
 		case 31:
 			beachBall = new PoolingSystem<GameObject>(goBeachBall, 3);
-			t += "More Trinkets";
+			loadingText += "More Trinkets";
 			break;
 		case 32:
 			aBigPot = new PoolingSystem<GameObject>(goABigPot, 3);
-			t += "More Trinkets";
+			loadingText += "More Trinkets";
 			break;
 		case 33:
 			skinnyBobby = new PoolingSystem<GameObject>(goSkinnyBobby, 2);
-			t += "Calling Skinny Bobby";
+			loadingText += "Calling Skinny Bobby";
 			break;
 		case 34:
 			genericRamp = new PoolingSystem<GameObject>(goGenericRamp, 20); 
-			t += "Ramps";
+			loadingText += "Ramps";
 			break;
 		case 35:
 			loopRamp1 = new PoolingSystem<GameObject>(goLoopRamp, 10);
-			t += "Ramps";
+			loadingText += "Ramps";
 			break;
 		}
 
 		// Shows the group of the pool just created. On the extra call after the last step no case
 		// matches, so the text is just "Loading ".
-		lblLoadingText.text = t;
+		lblLoadingText.text = loadingText;
 		
 		// Loading ends on the call after step 35, when curObject reaches 36, so it takes 37 frames
 		// in all.
