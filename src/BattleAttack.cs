@@ -323,32 +323,32 @@ public class BattleAttack : MonoBehaviour
     private void PlayFXMiss()
     {
         Utils.FxName[] ranFx = { Utils.FxName.ChainsawCutBase, Utils.FxName.ClawBase, Utils.FxName.ClawComboBase, Utils.FxName.PoisonFumeBase, Utils.FxName.WindBlastBase };
-        var temp = ranFx[UnityEngine.Random.Range(0, ranFx.Length)];
+        var fxName = ranFx[UnityEngine.Random.Range(0, ranFx.Length)];
 
         var ranLifespan = UnityEngine.Random.Range(10.0f, 30.0f);
         
-        if(temp == Utils.FxName.PoisonFumeBase)
+        if(fxName == Utils.FxName.PoisonFumeBase)
         {
             // The fume is turned 90 degrees from the pelvis; the pelvis itself keeps its rotation.
-            GameManager.GetFxCaster().SpawnFX(temp, true, true, ranLifespan, yetiPelvis.transform.position, yetiPelvis.transform.rotation * Quaternion.Euler(0.0f, 90.0f, 0.0f), yetiPelvis);
+            GameManager.GetFxCaster().SpawnFX(fxName, true, true, ranLifespan, yetiPelvis.transform.position, yetiPelvis.transform.rotation * Quaternion.Euler(0.0f, 90.0f, 0.0f), yetiPelvis);
         }
         else
         {
-            GameManager.GetFxCaster().SpawnFX(temp, true, true, ranLifespan, yetiLeftHand.transform.position, yetiLeftHand.transform.rotation, yetiLeftHand);
-            GameManager.GetFxCaster().SpawnFX(temp, true, true, ranLifespan, yetiRightHand.transform.position, yetiRightHand.transform.rotation, yetiRightHand);
+            GameManager.GetFxCaster().SpawnFX(fxName, true, true, ranLifespan, yetiLeftHand.transform.position, yetiLeftHand.transform.rotation, yetiLeftHand);
+            GameManager.GetFxCaster().SpawnFX(fxName, true, true, ranLifespan, yetiRightHand.transform.position, yetiRightHand.transform.rotation, yetiRightHand);
         }
     }
 
     private void PlayFXAttack()
     {
         Utils.FxName[] ranFx = { Utils.FxName.ManaRitual, Utils.FxName.IceExplosionBase };
-        var temp = ranFx[UnityEngine.Random.Range(0, ranFx.Length)];
+        var fxName = ranFx[UnityEngine.Random.Range(0, ranFx.Length)];
 
         var ranLifespan = UnityEngine.Random.Range(10.0f, 30.0f);
 
         // Hand effects start at the hands but are parented to the player.
-        GameManager.GetFxCaster().SpawnFX(temp, true, true, ranLifespan, yetiLeftHand.transform.position, yetiLeftHand.transform.rotation, GameManager.GetPlayer());
-        GameManager.GetFxCaster().SpawnFX(temp, true, true, ranLifespan, yetiRightHand.transform.position, yetiRightHand.transform.rotation, GameManager.GetPlayer());
+        GameManager.GetFxCaster().SpawnFX(fxName, true, true, ranLifespan, yetiLeftHand.transform.position, yetiLeftHand.transform.rotation, GameManager.GetPlayer());
+        GameManager.GetFxCaster().SpawnFX(fxName, true, true, ranLifespan, yetiRightHand.transform.position, yetiRightHand.transform.rotation, GameManager.GetPlayer());
 
         ranLifespan = UnityEngine.Random.Range(5.0f, 10.0f);
         GameManager.GetFxCaster().SpawnFX(Utils.FxName.BiteBase, true, true, ranLifespan, GameManager.GetPlayer().transform.position, GameManager.GetPlayer().transform.rotation, GameManager.GetPlayer());
