@@ -269,11 +269,11 @@ public class BattleAttack : MonoBehaviour
 
             // Run clip speed scales with runSpeed; at 16 they play at normal speed, at 8 half
             // speed.
-            var temp = runSpeed / 16.0f;
+            var animSpeed = runSpeed / 16.0f;
 
             foreach (AnimationClip anim in runAnimations)
             {
-                animation[anim.name].speed = temp;
+                animation[anim.name].speed = animSpeed;
             }
 
             StopSliding();
