@@ -6,7 +6,7 @@ public class BoosterPickupHealthBall : MonoBehaviour
 {
     #region Private members
 
-    private int random = 1;
+    private int size = 1;
 
     #endregion
 
@@ -15,8 +15,8 @@ public class BoosterPickupHealthBall : MonoBehaviour
         StartCoroutine(AssignObjects());
 
         // Integer Range excludes the upper bound, so the size and healing value are 1 to 4.
-        random = UnityEngine.Random.Range(1, 5);
-        transform.localScale = Vector3.one * random;
+        size = UnityEngine.Random.Range(1, 5);
+        transform.localScale = Vector3.one * size;
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ public class BoosterPickupHealthBall : MonoBehaviour
 
     private void CollectHealthBall()
     {
-        GameManager.GetOrkHPBarHandler().ConsumeHealthBall(random);
+        GameManager.GetOrkHPBarHandler().ConsumeHealthBall(size);
         GameManager.GetAudioSFX().PlayAudioSpecific(true, 11, 0.9f, 1.2f, false, 1.0f, 1.0f);
         // Returned to its pool rather than destroyed so it can be reused.
         GameManager.GetPoolingHandler().GetPooledList(PoolingHandler.GONAME.BALLSRED).ReleaseElement(this.gameObject, true);

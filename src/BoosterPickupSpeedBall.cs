@@ -8,7 +8,7 @@ public class BoosterPickupSpeedBall : MonoBehaviour
 
     private PlayerMovement pMove;
 
-    private int random = 1;
+    private int size = 1;
 
 	#endregion
 	
@@ -17,8 +17,8 @@ public class BoosterPickupSpeedBall : MonoBehaviour
         StartCoroutine(AssignObjects());
 
         // Gives 1 or 2, used both as scale and as the boost multiplier.
-        random = UnityEngine.Random.Range(1, 3);
-        transform.localScale = Vector3.one * random;
+        size = UnityEngine.Random.Range(1, 3);
+        transform.localScale = Vector3.one * size;
     }
 
     private IEnumerator AssignObjects()
@@ -43,7 +43,7 @@ public class BoosterPickupSpeedBall : MonoBehaviour
     private void CollectSpeedBoost()
     {
         // The force is proportional to current velocity, so a stationary player gets no boost.
-        pMove.transform.rigidbody.AddForce(pMove.transform.rigidbody.velocity * 10000.0f * random);
+        pMove.transform.rigidbody.AddForce(pMove.transform.rigidbody.velocity * 10000.0f * size);
 
         GameManager.GetAudioSFX().PlayAudioSpecific(true, 10, 0.9f, 1.2f, false, 1.0f, 1.0f);
         GameManager.GetPoolingHandler().GetPooledList(PoolingHandler.GONAME.BALLSBLUE).ReleaseElement(this.gameObject, true);
