@@ -8,15 +8,12 @@ public class FXCaster : MonoBehaviour {
 
     public void SpawnFX(Utils.FxName fxName, bool isLocalSpace, bool changeSpace, float scale, Vector3 pos, GameObject goParent = null)
     {
-        Quaternion rot = Quaternion.identity;
-        Vector3 vector = Vector3.zero;
-        DoTheSpawn(fxName, isLocalSpace, changeSpace, scale, pos, rot, vector, goParent);
+        DoTheSpawn(fxName, isLocalSpace, changeSpace, scale, pos, Quaternion.identity, Vector3.zero, goParent);
     }
 
     public void SpawnFX(Utils.FxName fxName, bool isLocalSpace, bool changeSpace, float scale, Vector3 pos, Quaternion rot, GameObject goParent = null)
     {
-        Vector3 vector = Vector3.zero;
-        DoTheSpawn(fxName, isLocalSpace, changeSpace, scale, pos, rot, vector, goParent);
+        DoTheSpawn(fxName, isLocalSpace, changeSpace, scale, pos, rot, Vector3.zero, goParent);
     }
 
     public void SpawnFX(Utils.FxName fxName, bool isLocalSpace, bool changeSpace, float scale, Vector3 pos, Quaternion rot, Vector3 velocity, GameObject goParent = null)
