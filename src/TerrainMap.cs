@@ -27,8 +27,7 @@ public class TerrainMap {
 	/// row.
 	/// </summary>
 	public Vector3i GetTerrainPos(int tx, int tz){
-		Vector3i pos = new Vector3i(tx,0,tz);
-		return pos;
+		return new Vector3i(tx,0,tz);
 	}
 
     // Chunk Stuff
