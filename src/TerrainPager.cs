@@ -119,13 +119,13 @@ public class TerrainPager : MonoBehaviour {
     {
         if (player != null)
         {
-            Vector3 tempVector3 = Vector3.zero;
-            tempVector3 = (Vector3)ToSectorPosition(
+            Vector3 playerSector = Vector3.zero;
+            playerSector = (Vector3)ToSectorPosition(
                                 player.transform.position);
             curSector = new Vector3(
-                            tempVector3.x,
-                            tempVector3.y,
-                            tempVector3.z);
+                            playerSector.x,
+                            playerSector.y,
+                            playerSector.z);
             curTerrainPos = ToActualPositionFromSector(
                                 curSector);
             curPlayerPosOffsetFromTerrainPos = ToPosSubSectorOffset();
@@ -305,63 +305,63 @@ public class TerrainPager : MonoBehaviour {
 	/// North is +z, and y drops by one to keep y == -z. South mirrors this.
 	/// </summary>
 	Vector3 GetNorthPosition(){
-		Vector3 tempVector3 = curSector;
-		tempVector3 += Vector3.forward;
-		tempVector3 += Vector3.down;
-		return tempVector3;
+		Vector3 sector = curSector;
+		sector += Vector3.forward;
+		sector += Vector3.down;
+		return sector;
 	}
 	
 	Vector3 GetSouthPosition(){
-		Vector3 tempVector3 = curSector;
-		tempVector3 += Vector3.back;
-		tempVector3 += Vector3.up;
-		return tempVector3;
+		Vector3 sector = curSector;
+		sector += Vector3.back;
+		sector += Vector3.up;
+		return sector;
 	}
 	
 
     Vector3 GetEastPosition()
     {
-        Vector3 tempVector3 = curSector;
-        tempVector3 += Vector3.right;
-        return tempVector3;
+        Vector3 sector = curSector;
+        sector += Vector3.right;
+        return sector;
     }
 
 	Vector3 GetWestPosition(){
-		Vector3 tempVector3 = curSector;
-		tempVector3 += Vector3.left;
-		return tempVector3;
+		Vector3 sector = curSector;
+		sector += Vector3.left;
+		return sector;
 	}
 	
 	Vector3 GetSouthWestPosition(){
-		Vector3 tempVector3 = curSector;
-		tempVector3 += Vector3.back;
-		tempVector3 += Vector3.up;
-		tempVector3 += Vector3.left;
-		return tempVector3;
+		Vector3 sector = curSector;
+		sector += Vector3.back;
+		sector += Vector3.up;
+		sector += Vector3.left;
+		return sector;
 	}
 	
 	Vector3 GetSouthEastPosition(){
-		Vector3 tempVector3 = curSector;
-		tempVector3 += Vector3.back;
-		tempVector3 += Vector3.up;
-		tempVector3 += Vector3.right;
-		return tempVector3;
+		Vector3 sector = curSector;
+		sector += Vector3.back;
+		sector += Vector3.up;
+		sector += Vector3.right;
+		return sector;
 	}
 	
 	Vector3 GetNorthWestPosition(){
-		Vector3 tempVector3 = curSector;
-		tempVector3 += Vector3.forward;
-		tempVector3 += Vector3.down;
-		tempVector3 += Vector3.left;
-		return tempVector3;
+		Vector3 sector = curSector;
+		sector += Vector3.forward;
+		sector += Vector3.down;
+		sector += Vector3.left;
+		return sector;
 	}
 	
 	Vector3 GetNorthEastPosition(){
-		Vector3 tempVector3 = curSector;
-		tempVector3 += Vector3.forward;
-		tempVector3 += Vector3.down;
-		tempVector3 += Vector3.right;
-		return tempVector3;
+		Vector3 sector = curSector;
+		sector += Vector3.forward;
+		sector += Vector3.down;
+		sector += Vector3.right;
+		return sector;
 	}
 	
 
