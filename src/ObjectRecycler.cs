@@ -17,9 +17,9 @@ using UnityEngine;
 		this.objectList = new List<GameObject>(totalObjectsAtStart);
 		this.objectToRecycle = go;
 		for (int i = 0; i < totalObjectsAtStart; i++) {
-			GameObject tmpGameObject =  UnityEngine.Object.Instantiate(go) as GameObject;
-			tmpGameObject.gameObject.SetActive(false);
-			this.objectList.Add(tmpGameObject);
+			GameObject newObject =  UnityEngine.Object.Instantiate(go) as GameObject;
+			newObject.gameObject.SetActive(false);
+			this.objectList.Add(newObject);
 		}
 	}
 
